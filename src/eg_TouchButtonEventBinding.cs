@@ -1,0 +1,5 @@
+/// <summary>
+/// Delegate for TouchButton event-bindings.
+/// </summary>
+	
+public delegate void eg_TouchButtonEventBinding();

@@ -155,7 +155,7 @@ public class NPC : ItemHolder, IStateMachineOwner, InteractionObject
     private void Window_OnShopAction(object sender, ShopArgs shopAction)
     {
         // buy
-        if (shopAction.type == ShopArgs.actionType.Buy)
+        if (shopAction.type == Window.Type.Sell)
         {
             if (money >= shopAction.price)
             {

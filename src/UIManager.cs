@@ -324,7 +324,7 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     public void OpenOptions()
     {
-        if (mainUI.State == GameUI.UIState.Main)
+        if (mainUI.State == GameUI.TopBarState.Default)
         {
             mainUI.SetTopBar(GameUI.TopBarState.Options);
             options.Enable();

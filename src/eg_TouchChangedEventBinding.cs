@@ -1,5 +1,4 @@
 using UnityEngine;
-using UIControl = UnityEngine.UI.Button;
 
 /// <summary>
 /// Delegate for Touch changed event-bindings.

@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+public class AudioMixedController : MonoBehaviour
+{
+    public void OnContusion()
+    {
+        throw new NotImplementedException();
+    }
+}

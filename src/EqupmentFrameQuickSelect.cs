@@ -1,0 +1,8 @@
+public class EqupmentFrameQuickSelect : EqupmentFrame
+{
+    public enum STATE
+    {
+        None,
+        Lock
+    }
+}

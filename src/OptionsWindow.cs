@@ -1,0 +1,14 @@
+using System;
+
+public class OptionsWindow : BaseUIWindow
+{
+    public void Enable()
+    {
+        throw new NotImplementedException();
+    }
+
+    public void Disable()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class PopUpPlayerDie : BaseUIWindow
+{
+    public void Open()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class PopUpSell : BaseUIWindow
+{
+    public void Close()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,6 @@
+namespace WorldMachine
+{
+    public class ActionNode : StateMachineObject
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace WorldMachine
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    public class DivideMethodAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace WorldMachine
+{
+    public class EventLayer : StateMachineObject
+    {
+        [SerializeField] string layerName;
+
+        public string LayerName { get { return layerName; } set { layerName = value; } }
+    }
+}

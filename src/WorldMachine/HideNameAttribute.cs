@@ -1,0 +1,9 @@
+using System;
+
+namespace WorldMachine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public class HideNameAttribute : Attribute
+    {
+    }
+}

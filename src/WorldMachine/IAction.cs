@@ -1,0 +1,6 @@
+namespace WorldMachine
+{
+    public interface IAction
+    {
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace WorldMachine
+{
+    public class MultiNodeExitBehaviour : StateMachineObject, IActionHolder
+    {
+        [SerializeField] List<MultiTransitionsNodeExit> exits = new List<MultiTransitionsNodeExit>();
+
+        public int NodeExitsCount { get { return exits.Count; } }
+
+        public MultiTransitionsNodeExit GetNodeExit(int index)
+        {
+            return exits[index];
+        }
+
+        public virtual bool CanBeAdded(Type type)
+        {
+            return typeof(MultiTransitionsNodeExit).IsAssignableFrom(type);
+        }
+
+        public virtual Transition GetSatisfiedTransition()
+        {
+            for (int i = 0; i < exits.Count; ++i) {
+                Transition result = exits[i].GetSatisfiedTransition();
+
+                if (result != null) {
+                    return result;
+                }
+            }
+
+            return null;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace WorldMachine
+{
+    public class Variable : StateMachineObject
+    {
+        [SerializeField] string variableName;
+
+        public string VariableName { get { return variableName; } set { variableName = value; } }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace WorldMachineDialogueSystem
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    public class ShowStatementMethodAttribute : Attribute
+    {
+    }
+}

@@ -1,8 +1,11 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Keeps items saved under the object's SaveKey (a box, a workbench, a trader's stock); they are
+/// loaded once the item database is ready.
+/// </summary>
 public class ItemHolder : MonoBehaviour
 {
     protected List<BaseItem> m_holder = new List<BaseItem>();
@@ -12,19 +15,27 @@ public class ItemHolder : MonoBehaviour
         get { return GetComponent<SaveKey>().Key; }
     }
 
+    public List<BaseItem> Items
+    {
+        get { return m_holder; }
+    }
+
     protected virtual IEnumerator Start()
     {
-        throw new NotImplementedException();
+        while (!ItemDatabase.Instance.Ready)
+        {
+            yield return null;
+        }
+
+        m_holder.AddRange(SQLite.Instance.GetHolderItems(SaveKey));
     }
 
     protected virtual void OnEnable()
     {
-        throw new NotImplementedException();
     }
 
     protected virtual void OnDisable()
     {
-        throw new NotImplementedException();
     }
 
     public void AddItem(BaseItem item)

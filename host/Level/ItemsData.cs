@@ -1,0 +1,76 @@
+// The item database the package ships (built from src/StreamingAssets/Data.sql) and blank prefabs for the paths its rows name.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Mono.Data.Sqlite;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GameHost
+{
+    public static class ItemsData
+    {
+        static string DatabasePath(string dataPath) { return Path.Combine(dataPath, "assets", "Data.db"); }
+
+        // <dataPath>/assets/Data.db, which ItemDatabase reads as jar:file://<dataPath>!/assets/Data.db; the same SQL gives the same bytes.
+        public static void BuildDatabase(string dataPath)
+        {
+            string path = DatabasePath(dataPath);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.Delete(path);
+            string sql;
+            using (var reader = new StreamReader(typeof(ItemsData).Assembly.GetManifestResourceStream("Data.sql"))) sql = reader.ReadToEnd();
+            using (var connection = new SqliteConnection("URI=file:" + path))
+            using (var command = new SqliteCommand(sql, connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+
+        // The catalogue's icon, pick-up and model paths of the built database, registered for ObjectManager.GetObject.
+        public static void RegisterPrefabs()
+        {
+            using (var connection = new SqliteConnection("URI=file:" + DatabasePath(Application.dataPath)))
+            {
+                connection.Open();
+                var tables = new List<string>();
+                using (var command = new SqliteCommand("SELECT name FROM sqlite_master WHERE type = 'table' AND sql LIKE '%IconPath%' AND name NOT LIKE 'Saved%'", connection))
+                using (var reader = command.ExecuteReader())
+                    while (reader.Read()) tables.Add(reader.GetString(0));
+                foreach (var table in tables)
+                    using (var command = new SqliteCommand("SELECT * FROM " + table, connection))
+                    using (var reader = command.ExecuteReader())
+                        while (reader.Read())
+                            for (int i = 0; i < reader.FieldCount; i++)
+                            {
+                                string column = reader.GetName(i);
+                                if (column == "IconPath") Register(reader.GetString(i), Icon);
+                                else if (column == "PickUpPath") Register(reader.GetString(i), PickUp);
+                                else if (column == "ModelPath" || column == "PrefabPath") Register(reader.GetString(i), go => { });
+                            }
+            }
+        }
+
+        static void Register(string path, Action<GameObject> build)
+        {
+            var prefab = Engine.CreatePrefab(Path.GetFileNameWithoutExtension(path));
+            build(prefab);
+            Engine.RegisterResource(Path.ChangeExtension(path, null), prefab);
+        }
+
+        static void Icon(GameObject go)
+        {
+            go.AddComponent<RectTransform>();
+            go.AddComponent<Image>().sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+            go.AddComponent<IconItem>();
+        }
+
+        static void PickUp(GameObject go)
+        {
+            go.AddComponent<BoxCollider>();
+            go.AddComponent<Rigidbody>();
+            go.AddComponent<PickUpItem>();
+        }
+    }
+}

@@ -1,0 +1,147 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using GameHost;
+using Mono.Data.Sqlite;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world: tests must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class ItemsDataTests
+{
+    const string BoxKey = "Scene Assets/Scenes/Level1.unity item 1";
+    const string TraderKey = "Scene Assets/Scenes/Level1.unity item 2";
+
+    static readonly string[] Classes = { "WeaponItem", "AmmoItem", "ArmorItem", "DrugItem", "EdibleItem", "FoodItem", "AquaItem", "AntiradinItem", "EnergyItem", "BatteryItem", "GarbageItem", "SpecialItem" };
+
+    // A device with the package's Data.db and the item prefabs; persistent data in <dir>/data.
+    static string Device()
+    {
+        Engine.Reset();
+        string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+        string app = Path.Combine(dir, "app");
+        Engine.SetPaths(Path.Combine(dir, "data"), app, Path.Combine(app, "assets"));
+        ItemsData.BuildDatabase(app);
+        ItemsData.RegisterPrefabs();
+        return dir;
+    }
+
+    static string Shipped { get { return Path.Combine(Application.dataPath, "assets", "Data.db"); } }
+    static string SavePath { get { return ItemDatabase.Instance.ConnectionString.Substring("URI=file:".Length); } }
+
+    // The persistent object's ItemDatabase, with a new game's save made as on the first run.
+    static void NewSave()
+    {
+        var go = new GameObject("Application");
+        go.AddComponent<ApplicationManager>().enabled = false;
+        go.AddComponent<ItemDatabase>();
+        Directory.CreateDirectory(Path.GetDirectoryName(SavePath));
+        File.Copy(Shipped, SavePath);
+        SQLite.Instance.ClearSavedData(ItemDatabase.Instance.ConnectionString);
+    }
+
+    // What the item writes to its row (all but the new row's Id), and its loaded ammo's.
+    static string Row(BaseItem item)
+    {
+        var weapon = item as WeaponItem;
+        return item.GetType().Name + ": " + string.Join(", ", item.GetParameters().Where(p => p.ParameterName != "@Id").Select(p => p.ParameterName + "=" + p.Value))
+            + (weapon != null ? " ammo " + Row(weapon.Ammo) : "");
+    }
+
+    static List<string> Columns(string table)
+    {
+        var columns = new List<string>();
+        using (var connection = new SqliteConnection("URI=file:" + SavePath))
+        using (var command = new SqliteCommand("PRAGMA table_info(" + table + ")", connection))
+        {
+            connection.Open();
+            using (var reader = command.ExecuteReader())
+                while (reader.Read()) columns.Add((string)reader["name"]);
+        }
+        return columns;
+    }
+
+    [Fact]
+    public void EveryItemClassComesBackAsSaved()
+    {
+        Device();
+        NewSave();
+        var items = SQLite.Instance.GetAllItems();
+        Assert.Equal(Classes, items.Select(i => i.GetType().Name).Distinct());
+        foreach (var item in items)
+        {
+            var values = Regex.Matches(item.Values, @"@(\w+)").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(values, Columns(item.GetType().Name));
+            Assert.Equal(values, Columns("Saved" + item.GetType().Name));
+            item.wearState = WearState.Inventory;
+            item.Count = 7;
+            item.GetType().GetField("currentSlot")?.SetValue(item, 2);
+            var weapon = item as WeaponItem;
+            if (weapon != null)
+            {
+                Assert.Equal(weapon.Caliber, weapon.Ammo.Caliber);
+                Assert.Equal(0, weapon.Ammo.Count);
+                weapon.Ammo.Count = 5;
+            }
+        }
+        // Drugs, food and water carry effect scripts that the ScriptExecutor runs.
+        var executor = new GameObject("Scripts").AddComponent<ScriptExecutor>();
+        foreach (var drug in items.OfType<DrugItem>())
+            Assert.All(executor.CompileScript(drug.HealPower).commands, c => Assert.NotNull(typeof(ScriptExecutor).GetMethod(c.commandName)));
+        Assert.Equal(3, ((ArmorItem)items.First(i => i is ArmorItem)).Features.Count);
+
+        SQLite.Instance.SaveItems(WearState.Inventory, items);
+        SQLite.Instance.SaveItems(WearState.Player, items.Take(1));
+        Assert.Equal(items.Select(Row), SQLite.Instance.GetItems(WearState.Inventory).Select(Row));
+        Assert.Equal(Row(items[0]), Row(SQLite.Instance.GetItems(WearState.Player).Single()));
+
+        // A new game keeps the catalogue and the world, not the player's items.
+        SQLite.Instance.ClearSavedData(ItemDatabase.Instance.ConnectionString);
+        Assert.Empty(SQLite.Instance.GetItems(WearState.Inventory));
+        Assert.Empty(SQLite.Instance.GetItems(WearState.Player));
+        Assert.Equal(4, SQLite.Instance.GetHolderItems(BoxKey).Count);
+        Assert.Equal(21, SQLite.Instance.GetPickUps("Level1").Count);
+        Assert.Equal(items.Count, SQLite.Instance.GetAllItems().Count);
+    }
+
+    [Fact]
+    public void HoldersKeepTheirItemsByKey()
+    {
+        Device();
+        NewSave();
+        var box = SQLite.Instance.GetHolderItems(BoxKey);
+        var trader = SQLite.Instance.GetHolderItems(TraderKey);
+        var traderRows = trader.Select(Row).ToList();
+        Assert.Equal(new[] { "AmmoItem", "FoodItem", "DrugItem", "BatteryItem" }, box.Select(i => i.GetType().Name));
+        var pistol = (WeaponItem)trader.Single(i => i is WeaponItem);
+        Assert.Equal(CALIBER._9х18, pistol.Ammo.Caliber);
+        Assert.Equal(0, pistol.Ammo.Count);
+
+        box.RemoveAt(0);
+        box[0].Count = 1;
+        pistol.Ammo.Count = 8;
+        box.Add(pistol);
+        SQLite.Instance.SaveHolderItems(BoxKey, box);
+        SQLite.Instance.SaveHolderItems(BoxKey, box);
+        Assert.Equal(box.Select(Row), SQLite.Instance.GetHolderItems(BoxKey).Select(Row));
+        Assert.Equal(traderRows, SQLite.Instance.GetHolderItems(TraderKey).Select(Row));
+        Assert.Empty(SQLite.Instance.GetHolderItems("Scene Assets/Scenes/Level2.unity item 1"));
+
+        // A weapon saved without ammo comes back with an empty stack of its calibre; rows nobody holds are gone.
+        var empty = new WeaponItem("Rifle", "", 3f, 10f, new ItemSize(4, 2), "Icons/AssaultRifle.prefab", "PickUps/AssaultRifle.prefab", "Weapons/AssaultRifle.prefab",
+            CALIBER._5x45x39, 30, 70f, 60f, 35f, 10f, WearTypes.LeftHand | WearTypes.RightHand, WearState.Bag, null);
+        SQLite.Instance.SaveHolderItems(BoxKey, new[] { empty });
+        var back = (WeaponItem)SQLite.Instance.GetHolderItems(BoxKey).Single();
+        Assert.Equal(CALIBER._5x45x39, back.Ammo.Caliber);
+        Assert.Equal(0, back.Ammo.Count);
+        using (var connection = new SqliteConnection(ItemDatabase.Instance.ConnectionString))
+        {
+            connection.Open();
+            // The pick-ups (24) and their weapons' ammo (4), the trader's 5 and its pistol's ammo, the box's weapon saved without ammo.
+            Assert.Equal(24 + 4 + 5 + 1 + 1, Classes.Sum(c => (long)new SqliteCommand("SELECT count(*) FROM Saved" + c, connection).ExecuteScalar()));
+        }
+    }
+}

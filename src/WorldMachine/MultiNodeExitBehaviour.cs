@@ -20,6 +20,21 @@ namespace WorldMachine
             return typeof(MultiTransitionsNodeExit).IsAssignableFrom(type);
         }
 
+        public void OnEnter(Transition transition)
+        {
+            exits.ForEach(x => x.OnEnter(transition));
+        }
+
+        public void Update()
+        {
+            exits.ForEach(x => x.Update());
+        }
+
+        public void OnExit(Transition transition)
+        {
+            exits.ForEach(x => x.OnExit(transition));
+        }
+
         public virtual Transition GetSatisfiedTransition()
         {
             for (int i = 0; i < exits.Count; ++i) {

@@ -1,14 +1,33 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace WorldMachine
 {
     public class StateMachine : ScriptableObject
     {
+        static List<StateMachine> runningMachines = new List<StateMachine>();
+
         [SerializeField] protected LayersGroup layersGroup;
         [SerializeField] protected VariablesGroup variablesGroup;
         [SerializeField] List<StateMachineObject> objects = new List<StateMachineObject>();
+
+        bool started;
+        bool deleted;
+
+        internal bool IsDeleted { get { return deleted; } }
+
+        /// <summary>
+        /// A loaded or copied machine already has its groups; only a new one is initialized.
+        /// </summary>
+        void Awake()
+        {
+            if (layersGroup == null) {
+                Initialize();
+            }
+        }
 
         protected virtual void Initialize()
         {
@@ -27,17 +46,16 @@ namespace WorldMachine
 
         public virtual bool IsNotCollectable(StateMachineObject obj)
         {
-            throw new NotImplementedException();
+            return obj == layersGroup || obj == variablesGroup;
         }
 
         public virtual bool IsInPlaceVariable(Variable variable)
         {
-            throw new NotImplementedException();
+            return true;
         }
 
         protected virtual void TrySetAsStateMachineVariable(Variable variable, StateMachine original, Variable created)
         {
-            throw new NotImplementedException();
         }
 
         public List<Variable> GetAllVariables()
@@ -70,34 +88,154 @@ namespace WorldMachine
             return objects.Find(x => x is T && match(x as T)) as T;
         }
 
-        public StateMachine Clone(GameObject owner)
+        internal void Unregister(StateMachineObject obj)
         {
-            throw new NotImplementedException();
+            objects.Remove(obj);
         }
 
+        /// <summary>
+        /// Copies the machine and all its objects; references between them point at the copies.
+        /// </summary>
+        public StateMachine Clone(GameObject owner)
+        {
+            var copies = new Dictionary<UnityEngine.Object, UnityEngine.Object>();
+            StateMachine clone = Instantiate(this);
+            copies.Add(this, clone);
+
+            for (int i = 0; i < objects.Count; ++i) {
+                copies.Add(objects[i], Instantiate(objects[i]));
+            }
+
+            foreach (UnityEngine.Object copy in copies.Values) {
+                PointAtCopies(copy, copies);
+            }
+
+            List<Variable> variables = GetAllVariables();
+
+            for (int i = 0; i < variables.Count; ++i) {
+                if (!IsInPlaceVariable(variables[i])) {
+                    clone.TrySetAsStateMachineVariable(variables[i], this, copies[variables[i]] as Variable);
+                }
+            }
+
+            return clone;
+        }
+
+        static void PointAtCopies(object target, Dictionary<UnityEngine.Object, UnityEngine.Object> copies)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType) {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+                    if (field.IsNotSerialized || !(field.IsPublic || field.IsDefined(typeof(SerializeField), true))) {
+                        continue;
+                    }
+
+                    object value = field.GetValue(target);
+                    IList list = value as IList;
+                    UnityEngine.Object copy;
+
+                    if (value is UnityEngine.Object) {
+                        if (copies.TryGetValue(value as UnityEngine.Object, out copy)) {
+                            field.SetValue(target, copy);
+                        }
+                    }
+                    else if (list != null) {
+                        for (int i = 0; i < list.Count; ++i) {
+                            if (list[i] is UnityEngine.Object && copies.TryGetValue(list[i] as UnityEngine.Object, out copy)) {
+                                list[i] = copy;
+                            }
+                        }
+                    }
+                    else if (value != null && field.FieldType.IsClass && field.FieldType.IsSerializable && !(value is string)) {
+                        PointAtCopies(value, copies);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Safe from inside the machine's own update: the update stops at the next step.
+        /// </summary>
         public void Delete()
         {
-            throw new NotImplementedException();
+            deleted = true;
+            runningMachines.Remove(this);
+            objects.ForEach(x => Destroy(x));
+            Destroy(this);
         }
 
         public void Update()
         {
-            throw new NotImplementedException();
+            if (deleted) {
+                return;
+            }
+
+            if (!started) {
+                started = true;
+                runningMachines.Add(this);
+            }
+
+            layersGroup.UpdateGroup();
+        }
+
+        /// <summary>
+        /// The running state: started, the current node of each actions layer (an index of the
+        /// objects, -1 for none) and the variables' values.
+        /// </summary>
+        [Serializable]
+        class RunningState
+        {
+            public bool started;
+            public List<int> currentNodes = new List<int>();
+            public List<string> variables = new List<string>();
         }
 
         public string ToJson()
         {
-            throw new NotImplementedException();
+            var state = new RunningState() { started = started };
+
+            objects.ForEach(x => {
+                if (x is ActionsLayer) {
+                    state.currentNodes.Add(objects.IndexOf((x as ActionsLayer).CurrentNode));
+                }
+            });
+            state.variables = GetAllVariables().ConvertAll(x => JsonUtility.ToJson(x));
+
+            return JsonUtility.ToJson(state);
         }
 
+        /// <summary>
+        /// Restores the state saved by ToJson on a copy of the same machine; no node is entered.
+        /// </summary>
         public void FromJson(string json)
         {
-            throw new NotImplementedException();
+            RunningState state = JsonUtility.FromJson<RunningState>(json);
+            List<ActionsLayer> layers = objects.FindAll(x => x is ActionsLayer).ConvertAll(x => x as ActionsLayer);
+            List<Variable> variables = GetAllVariables();
+
+            for (int i = 0; i < layers.Count; ++i) {
+                layers[i].CurrentNode = state.currentNodes[i] < 0 ? null : objects[state.currentNodes[i]] as ActionNode;
+            }
+
+            for (int i = 0; i < variables.Count; ++i) {
+                JsonUtility.FromJsonOverwrite(state.variables[i], variables[i]);
+            }
+
+            if (state.started && !started) {
+                runningMachines.Add(this);
+            }
+
+            started = state.started;
         }
 
         public static void InvokeEventGlobal(string eventName)
         {
-            throw new NotImplementedException();
+            runningMachines.RemoveAll(x => !x);
+
+            foreach (StateMachine machine in runningMachines.ToArray()) {
+                if (!machine.deleted) {
+                    StateMachineObject.Dispatch<IOnEventHandler>(machine.objects.ToArray(), x => x.OnEvent(eventName));
+                }
+            }
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 namespace WorldMachine
@@ -10,7 +11,19 @@ namespace WorldMachine
 
         public void Delete()
         {
-            throw new System.NotImplementedException();
+            owner.Unregister(this);
+            Destroy(this);
+        }
+
+        internal static void Dispatch<T>(IList objects, System.Action<T> call) where T : class
+        {
+            for (int i = 0; i < objects.Count; ++i) {
+                T handler = objects[i] as T;
+
+                if (handler != null) {
+                    call(handler);
+                }
+            }
         }
     }
 }

@@ -84,8 +84,8 @@ public class ScriptExecutor : MonoBehaviour
 
     public void ExecuteScript(string script)
     {
-        // If compiling fails this adds null, which Update then calls Advance on.
-        scripts.Add(CompileScript(script));
+        var compiledScript = CompileScript(script);
+        if(compiledScript != null) scripts.Add(compiledScript);
     }
 
     /// <summary>
@@ -239,7 +239,6 @@ public class ScriptExecutor : MonoBehaviour
             scripts[scriptIndex].Advance(this);
         }
         // A script is removed only when it has no running commands and no pending Wait delay.
-        // Commands not yet started do not keep it alive.
         scripts.RemoveAll(x => x.ScriptIsFinished && x.delay <= 0f);
     }
 
@@ -257,7 +256,7 @@ public class ScriptExecutor : MonoBehaviour
 
         public List<VariableData> variables;
 
-        public bool ScriptIsFinished => executingCommands.Count == 0;
+        public bool ScriptIsFinished => executingCommands.Count == 0 && currentPosition >= commands.Count;
 
         public void Advance(ScriptExecutor executor)
         {
@@ -505,12 +504,8 @@ public class ScriptExecutor : MonoBehaviour
                 else if(parsingStage == ParsingStage.Time)
                 {
                     builder.Append(letter);
-                    // Time is captured only when the last character is reached. Without ":time",
-                    // timeName stays null.
-                    if(charIndex == line.Length - 1)
-                    {
-                        timeName = builder.ToString();
-                    }
+                    // Without ":time", timeName stays null.
+                    timeName = builder.ToString();
                 }
             }
             // The time is also passed as the last argument, so a method takes its parameters plus

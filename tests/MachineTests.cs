@@ -10,7 +10,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // A node action, condition and event handler that records its calls.
-public class Probe : WorldMachine.Action, IOnEnterHandler, IOnUpdateHandler, IOnExitHandler, IOnEventHandler, IContinuousAction, IConditional
+public class MachineProbe : WorldMachine.Action, IOnEnterHandler, IOnUpdateHandler, IOnExitHandler, IOnEventHandler, IContinuousAction, IConditional
 {
     public static readonly List<string> Calls = new List<string>();
     public bool ready = true;
@@ -59,9 +59,9 @@ public class MachineTests
         return Set(m.CreateStateMachineObject<T>(), fieldsAndValues);
     }
 
-    static Probe NewProbe(StateMachine m, string name, bool ready = true)
+    static MachineProbe NewProbe(StateMachine m, string name, bool ready = true)
     {
-        var p = Act<Probe>(m, "ready", ready);
+        var p = Act<MachineProbe>(m, "ready", ready);
         p.name = name;
         return p;
     }
@@ -119,7 +119,7 @@ public class MachineTests
     public void TransitionsWaitForConditionsAndContinuousActionsThenExitBeforeEnter()
     {
         Engine.Reset();
-        Probe.Calls.Clear();
+        MachineProbe.Calls.Clear();
         var m = NewMachine();
         var a = Node(m, NewProbe(m, "p1"), NewProbe(m, "p2", false));
         var b = Node(m, NewProbe(m, "p3"));
@@ -127,21 +127,21 @@ public class MachineTests
 
         m.Update();
         m.Update();
-        Assert.Equal(new[] { "p1 enter", "p2 enter", "c enter", "p1 update", "p2 update", "c update" }, Probe.Calls);
-        m.Find<Probe>(p => p.name == "c").ready = true;
+        Assert.Equal(new[] { "p1 enter", "p2 enter", "c enter", "p1 update", "p2 update", "c update" }, MachineProbe.Calls);
+        m.Find<MachineProbe>(p => p.name == "c").ready = true;
         m.Update();
-        Assert.DoesNotContain("p1 exit", Probe.Calls);
-        m.Find<Probe>(p => p.name == "p2").ready = true;
-        Probe.Calls.Clear();
+        Assert.DoesNotContain("p1 exit", MachineProbe.Calls);
+        m.Find<MachineProbe>(p => p.name == "p2").ready = true;
+        MachineProbe.Calls.Clear();
         m.Update();
-        Assert.Equal(new[] { "p1 update", "p2 update", "c update", "p1 exit", "p2 exit", "c exit", "p3 enter" }, Probe.Calls);
+        Assert.Equal(new[] { "p1 update", "p2 update", "c update", "p1 exit", "p2 exit", "c exit", "p3 enter" }, MachineProbe.Calls);
     }
 
     [Fact]
     public void InventoryEventsReachRunningMachinesOnly()
     {
         Engine.Reset();
-        Probe.Calls.Clear();
+        MachineProbe.Calls.Clear();
         StateMachine running = NewMachine(), idle = NewMachine(), deleted = NewMachine();
         NewProbe(running, "running");
         NewProbe(idle, "idle");
@@ -152,7 +152,7 @@ public class MachineTests
 
         StateMachine.InvokeEventGlobal("Added_Bandage");
 
-        Assert.Equal(new[] { "running Added_Bandage" }, Probe.Calls);
+        Assert.Equal(new[] { "running Added_Bandage" }, MachineProbe.Calls);
     }
 
     [Fact]
@@ -195,7 +195,7 @@ public class MachineTests
     public void RunningStateIsSavedAndRestoredWithoutReenteringNodes()
     {
         Engine.Reset();
-        Probe.Calls.Clear();
+        MachineProbe.Calls.Clear();
         var m = NewMachine();
         var x = Int(m, 0, "x");
         var a = Node(m, Act<AssignValue>(m, "from", Int(m, 7), "to", x));
@@ -209,11 +209,11 @@ public class MachineTests
         run.Delete();
         var restored = m.Clone(null);
         restored.FromJson(json);
-        Probe.Calls.Clear();
+        MachineProbe.Calls.Clear();
         restored.Update();
         StateMachine.InvokeEventGlobal("Removed_Bandage");
 
         Assert.Equal(7, restored.Find<IntegerVariable>(v => v.VariableName == "x").IntegerValue);
-        Assert.Equal(new[] { "p(Clone) update", "p(Clone) Removed_Bandage" }, Probe.Calls);
+        Assert.Equal(new[] { "p(Clone) update", "p(Clone) Removed_Bandage" }, MachineProbe.Calls);
     }
 }

@@ -1,6 +1,10 @@
-using System;
+using System.IO;
 using UnityEngine;
 
+/// <summary>
+/// Creates objects from the prefabs under Resources, by the paths the item database gives
+/// (e.g. "Items/Can.prefab").
+/// </summary>
 public class ObjectManager
 {
     static readonly ObjectManager instance = new ObjectManager();
@@ -9,13 +13,19 @@ public class ObjectManager
         get { return instance; }
     }
 
+    private Object[] prefabs;
+
+    /// <summary>
+    /// Loads every prefab once, so the first GetObject does not wait for it.
+    /// </summary>
     public void PreLoad()
     {
-        throw new NotImplementedException();
+        prefabs = Resources.LoadAll(string.Empty, typeof(GameObject));
     }
 
     public GameObject GetObject(string path)
     {
-        throw new NotImplementedException();
+        GameObject prefab = Resources.Load<GameObject>(Path.ChangeExtension(path, null));
+        return prefab == null ? null : Object.Instantiate(prefab);
     }
 }

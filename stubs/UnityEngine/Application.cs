@@ -40,7 +40,7 @@ namespace UnityEngine
         internal static bool s_Quitting;
         internal static string s_LastURL;
 
-        public static void Quit() { s_Quitting = true; /* runtime: TODO OnApplicationQuit and end of the host loop */ }
+        public static void Quit() { s_Quitting = true; }
         public static void OpenURL(string url) { s_LastURL = url; Debug.Log("OpenURL: " + url); }
     }
 

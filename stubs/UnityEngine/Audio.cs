@@ -1,4 +1,6 @@
 // Stand-in for Unity's audio types (AudioSource play state, AudioClip, and the UnityEngine.Audio mixer types).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
@@ -12,6 +14,8 @@ namespace UnityEngine
         {
             return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
         }
+        // A clip of that many seconds (44.1 kHz mono), for the host.
+        public static AudioClip Create(string name, float lengthSeconds) { return Create(name, (int)(lengthSeconds * 44100f), 1, 44100, false); }
     }
 
     public class AudioSource : Behaviour
@@ -27,18 +31,50 @@ namespace UnityEngine
         public float minDistance { get; set; } = 1f;
         public float maxDistance { get; set; } = 500f;
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
-        public bool isPlaying { get; internal set; }
-        internal bool m_Paused;
+        internal static readonly HashSet<AudioSource> s_Playing = new HashSet<AudioSource>();
+        internal bool m_Playing, m_Paused;
+        internal readonly List<float> m_OneShots = new List<float>();
 
-        // runtime: TODO stop when the clip's length has played (unless loop), and playOnAwake
-        public void Play() { if ((object)clip == null) return; time = 0f; isPlaying = true; m_Paused = false; }
+        // The clip plays for its length in real time (times pitch), unless it loops; so do one-shots.
+        public bool isPlaying { get { return m_Playing || m_OneShots.Count > 0; } }
+
+        internal override void EngineEnable() { if (playOnAwake) Play(); }
+        internal override void EngineDisable() { Stop(); }
+
+        public void Play()
+        {
+            if ((object)clip == null || !isActiveAndEnabled) return;
+            time = 0f; m_Playing = true; m_Paused = false;
+            s_Playing.Add(this);
+        }
         public void Play(ulong delay) { Play(); }
         public void PlayDelayed(float delay) { Play(); }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
-        public void Stop() { isPlaying = false; m_Paused = false; time = 0f; }
-        public void Pause() { if (isPlaying) { isPlaying = false; m_Paused = true; } }
-        public void UnPause() { if (m_Paused) { isPlaying = true; m_Paused = false; } }
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if ((object)clip == null || !isActiveAndEnabled) return;
+            m_OneShots.Add(clip.length);
+            s_Playing.Add(this);
+        }
+        public void Stop() { m_Playing = false; m_Paused = false; time = 0f; m_OneShots.Clear(); }
+        public void Pause() { if (m_Playing) { m_Playing = false; m_Paused = true; } }
+        public void UnPause() { if (m_Paused) { m_Playing = true; m_Paused = false; s_Playing.Add(this); } }
+
+        internal static void Advance(float dt)
+        {
+            foreach (var a in new List<AudioSource>(s_Playing))
+            {
+                float step = dt * Mathf.Abs(a.pitch);
+                for (int i = a.m_OneShots.Count - 1; i >= 0; i--) if ((a.m_OneShots[i] -= step) <= 0f) a.m_OneShots.RemoveAt(i);
+                if (a.m_Playing)
+                {
+                    float length = (object)a.clip == null ? 0f : a.clip.length;
+                    a.time += step;
+                    if (a.time >= length) { if (a.loop && length > 0f) a.time %= length; else { a.m_Playing = false; a.time = 0f; } }
+                }
+                if (!Object.IsAlive(a) || !a.isPlaying) s_Playing.Remove(a);
+            }
+        }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
     }

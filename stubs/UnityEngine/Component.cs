@@ -40,6 +40,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         [SerializeField] bool m_Enabled = true;
+        internal bool m_Awoken, m_Live;
 
         public bool enabled
         {
@@ -48,9 +49,13 @@ namespace UnityEngine
             {
                 if (m_Enabled == value) return;
                 m_Enabled = value;
-                // runtime: TODO OnEnable/OnDisable when the GameObject is active
+                PlayerLoop.SyncBehaviour(this);
             }
         }
+
+        // What the engine does when the behaviour starts or stops being active and enabled.
+        internal virtual void EngineEnable() { }
+        internal virtual void EngineDisable() { }
 
         public bool isActiveAndEnabled { get { return m_Enabled && IsAlive(gameObject) && gameObject.activeInHierarchy; } }
     }

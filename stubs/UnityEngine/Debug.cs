@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Debug and Gizmos (log lines go to the console; drawing does nothing).
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -7,13 +8,20 @@ namespace UnityEngine
 
     public static class Debug
     {
+        // One line on stdout; warnings and errors prefixed with their type; an exception with the place it was thrown.
         static void Write(LogType type, object message)
         {
-            var text = message == null ? "Null" : message.ToString();
+            var e = message as Exception;
+            var text = e == null ? (message == null ? "Null" : message.ToString()) : e.GetType().FullName + ": " + e.Message + Where(e);
             var line = type == LogType.Log ? text : type + ": " + text;
-            if (type == LogType.Log || type == LogType.Warning) Console.Out.WriteLine(line);
-            else Console.Error.WriteLine(line);
-            Application.Log(text, "", type);
+            Console.Out.WriteLine(line.Replace("\r", "").Replace('\n', ' '));
+            Application.Log(text, e == null ? "" : e.StackTrace ?? "", type);
+        }
+
+        static string Where(Exception e)
+        {
+            var frame = (e.StackTrace ?? "").Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.Length > 0);
+            return frame == null ? "" : " (" + frame + ")";
         }
 
         public static void Log(object message) { Write(LogType.Log, message); }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -11,28 +12,39 @@ namespace UnityEngine
     {
         internal static readonly List<string> s_SceneNames = new List<string>();
         internal static readonly Dictionary<string, Action> s_SceneBuilders = new Dictionary<string, Action>();
-        static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
-        static string s_PendingScene;
-        static AsyncOperation s_PendingLoad;
+        static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
+        static readonly List<SceneLoad> s_Loads = new List<SceneLoad>();
+
+        class SceneLoad
+        {
+            public string name;
+            public LoadSceneMode mode;
+            public AsyncOperation op;
+            public bool instant;
+        }
 
         // Seconds of one frame (unscaled); fixed so that runs repeat.
         public static float FrameTime { get; set; } = 1f / 30f;
         public static bool QuitRequested { get { return Application.s_Quitting; } }
         public static string LastOpenedURL { get { return Application.s_LastURL; } }
 
-        // Destroys every object and forgets scenes, resources, input, time and PlayerPrefs' cache; paths stay.
+        // Destroys every object (no script is called) and forgets scenes, resources, input, time, the frame step
+        // and PlayerPrefs' cache; paths stay.
         public static void Reset()
         {
-            foreach (var go in GameObject.s_All.ToArray())
-                if (Object.IsAlive(go) && (object)go.transform.parent == null) DestroyNow(go);
+            foreach (var go in GameObject.s_All.ToArray()) Kill(go);
+            foreach (var asset in Resources.s_Assets.Values) if (asset is GameObject) Kill((GameObject)asset);
             GameObject.s_All.Clear();
             foreach (var so in ScriptableObject.s_All.ToArray()) so.m_Destroyed = true;
             ScriptableObject.s_All.Clear();
+            PlayerLoop.Reset();
+            AudioSource.s_Playing.Clear();
             s_DestroyQueue.Clear();
             s_SceneNames.Clear();
             s_SceneBuilders.Clear();
-            s_PendingScene = null;
-            s_PendingLoad = null;
+            s_Loads.Clear();
+            FrameTime = 1f / 30f;
+            Physics.Reset();
             Resources.s_Assets.Clear();
             SceneManager.Reset();
             Time.Reset();
@@ -110,96 +122,183 @@ namespace UnityEngine
         public static void SetTouches(params Touch[] touches) { Input.s_Touches = touches ?? new Touch[0]; }
         public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
 
+        // Runs frames: Start of new scripts, FixedUpdate steps (physics, triggers), Update, Invoke, coroutines,
+        // animators, LateUpdate, audio, destroys, WaitForEndOfFrame; a pending scene load goes first.
         public static void Step(int frames) { for (int i = 0; i < frames; i++) Frame(); }
 
         public static void Frame()
         {
-            if (s_PendingScene != null) LoadPendingScene();
-            Time.frameCount++;
-            Time.unscaledDeltaTime = FrameTime;
-            Time.unscaledTime += FrameTime;
-            Time.deltaTime = FrameTime * Time.timeScale;
-            Time.time += Time.deltaTime;
-            // runtime: TODO FixedUpdate steps (Time.fixedTime), Awake/OnEnable/Start of new components, Update,
-            // Invoke, coroutines, LateUpdate, WaitForEndOfFrame, trigger enter/exit, animator and audio state
-            DestroyDue();
+            Time.Advance(FrameTime);
+            ProcessLoads();
+            PlayerLoop.Frame();
             Input.EndFrame();
+        }
+
+        // Loads a registered scene now (Single mode), as a finished LoadSceneAsync would; Start runs on the next frame.
+        public static void LoadScene(string name)
+        {
+            if (RequestSceneLoad(name, LoadSceneMode.Single, false) == null) return;
+            var load = s_Loads[s_Loads.Count - 1];
+            s_Loads.Remove(load);
+            LoadNow(load);
+        }
+
+        // Runs code that builds objects as a scene holds them: Awake/OnEnable come once it returns.
+        public static void Build(Action build)
+        {
+            PlayerLoop.s_Defer++;
+            try { build(); }
+            finally { PlayerLoop.s_Defer--; }
+            PlayerLoop.SyncAll();
+        }
+
+        // A tap as the touch screen gives it: pointer down, up and click on the object (each goes up the
+        // hierarchy to the first handler). Nothing when the object is inactive or its Selectable not interactable.
+        public static bool Click(GameObject go)
+        {
+            if (!Pointable(go)) return false;
+            bool down = Pointer(go, ExecuteEvents.pointerDownHandler), up = Pointer(go, ExecuteEvents.pointerUpHandler);
+            return Pointer(go, ExecuteEvents.pointerClickHandler) | down | up;
+        }
+        public static bool PointerDown(GameObject go) { return Pointable(go) && Pointer(go, ExecuteEvents.pointerDownHandler); }
+        public static bool PointerUp(GameObject go) { return Pointable(go) && Pointer(go, ExecuteEvents.pointerUpHandler); }
+
+        static bool Pointable(GameObject go)
+        {
+            if (!Object.IsAlive(go) || !go.activeInHierarchy) return false;
+            var s = go.GetComponent<UI.Selectable>();
+            return (object)s == null || s.IsInteractable();
+        }
+
+        static bool Pointer<T>(GameObject go, ExecuteEvents.EventFunction<T> f) where T : IEventSystemHandler
+        {
+            var data = new PointerEventData(EventSystem.current) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, rawPointerPress = go, pointerEnter = go, clickCount = 1, clickTime = Time.unscaledTime, eligibleForClick = true };
+            return (object)ExecuteEvents.ExecuteHierarchy(go, data, f) != null;
+        }
+
+        // The alpha that Graphic.CrossFadeAlpha has reached (Unity keeps it in the CanvasRenderer).
+        public static float GetAlpha(UI.Graphic graphic) { return graphic.m_CrossFadeAlpha; }
+
+        // Components of type T on active scene objects.
+        internal static List<T> Live<T>() where T : Component
+        {
+            var list = new List<T>();
+            foreach (var go in GameObject.s_All.ToArray())
+                if (Object.IsAlive(go) && go.activeInHierarchy)
+                    foreach (var c in go.m_Components)
+                        if (c is T && Object.IsAlive(c)) list.Add((T)c);
+            return list;
         }
 
         internal static void QueueDestroy(Object obj, float delay)
         {
-            s_DestroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + Mathf.Max(0f, delay)));
+            s_DestroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + Mathf.Max(0f, delay)));
         }
 
-        static void DestroyDue()
+        internal static void DestroyDue()
         {
-            var due = s_DestroyQueue.Where(p => p.Value <= Time.time).ToList();
-            s_DestroyQueue.RemoveAll(p => p.Value <= Time.time);
+            var due = s_DestroyQueue.Where(p => p.Value <= Time.s_Time + 1e-6).ToList();
+            s_DestroyQueue.RemoveAll(p => p.Value <= Time.s_Time + 1e-6);
             foreach (var p in due) DestroyNow(p.Key);
         }
 
+        // OnDisable of the object's active behaviours and OnDestroy of its awoken scripts (children too), then gone.
         internal static void DestroyNow(Object obj)
         {
-            if (!Object.IsAlive(obj)) return;
+            if (!Object.IsAlive(obj) || obj.m_Dying) return;
+            obj.m_Dying = true;
             var go = obj as GameObject;
             var c = obj as Component;
             if ((object)go != null)
             {
-                foreach (var child in go.transform.m_Children.ToArray()) DestroyNow(child.gameObject);
-                // runtime: TODO OnDisable/OnDestroy of its components
-                foreach (var comp in go.m_Components) comp.m_Destroyed = true;
-                var parent = go.transform.m_Parent;
-                if ((object)parent != null) parent.m_Children.Remove(go.transform);
-                GameObject.s_All.Remove(go);
+                var tree = go.GetComponentsInChildren<Component>(true);
+                foreach (var b in tree.OfType<Behaviour>()) if (b.m_Live) PlayerLoop.Disable(b);
+                foreach (var comp in tree) PlayerLoop.Destroying(comp);
+                Kill(go);
             }
             else if ((object)c != null)
             {
-                if (c is Transform) { Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead."); return; }
-                // runtime: TODO OnDisable/OnDestroy
+                if (c is Transform) { obj.m_Dying = false; Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead."); return; }
+                PlayerLoop.Destroying(c);
                 c.gameObject.m_Components.Remove(c);
             }
             else if (obj is ScriptableObject)
             {
+                PlayerLoop.Send(obj, "OnDisable");
+                PlayerLoop.Send(obj, "OnDestroy");
                 ScriptableObject.s_All.Remove((ScriptableObject)obj);
             }
             obj.m_Destroyed = true;
         }
 
+        // Gone without any script being called.
+        static void Kill(GameObject go)
+        {
+            foreach (var child in go.transform.m_Children.ToArray()) Kill(child.gameObject);
+            foreach (var comp in go.m_Components)
+            {
+                comp.m_Destroyed = true;
+                var mb = comp as MonoBehaviour;
+                if ((object)mb == null) continue;
+                foreach (var c in mb.m_Coroutines) c.m_Done = true;
+                mb.m_Coroutines.Clear();
+                mb.m_Invokes.Clear();
+            }
+            var parent = go.transform.m_Parent;
+            if ((object)parent != null) parent.m_Children.Remove(go.transform);
+            GameObject.s_All.Remove(go);
+            go.m_Destroyed = true;
+        }
+
         internal static string SceneName(int buildIndex) { return buildIndex >= 0 && buildIndex < s_SceneNames.Count ? s_SceneNames[buildIndex] : null; }
 
-        internal static AsyncOperation RequestSceneLoad(string name, LoadSceneMode mode)
+        // LoadScene takes effect at the start of the next frame; LoadSceneAsync's progress climbs to 0.9 over
+        // three frames, and the scene is built on the next (while allowSceneActivation).
+        internal static AsyncOperation RequestSceneLoad(string name, LoadSceneMode mode, bool async)
         {
             if (name == null || !s_SceneBuilders.ContainsKey(name))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
                 return null;
             }
-            // runtime: TODO Additive mode; progress over several frames
-            s_PendingScene = name;
-            s_PendingLoad = new AsyncOperation();
-            return s_PendingLoad;
+            var load = new SceneLoad { name = name, mode = mode, op = new AsyncOperation(), instant = !async };
+            s_Loads.Add(load);
+            return load.op;
         }
 
-        // A Single load at the start of the next frame: every root outside DontDestroyOnLoad goes, the new scene is built.
-        static void LoadPendingScene()
+        static void ProcessLoads()
         {
-            string name = s_PendingScene;
-            var op = s_PendingLoad;
-            s_PendingScene = null;
-            s_PendingLoad = null;
+            if (s_Loads.Count == 0) return;
+            var load = s_Loads[0];
+            if (!load.instant && load.op.progress < 0.9f) { load.op.progress = Mathf.Min(0.9f, load.op.progress + 0.3f); return; }
+            if (!load.op.allowSceneActivation) return;
+            s_Loads.RemoveAt(0);
+            LoadNow(load);
+        }
+
+        // Single: every root outside DontDestroyOnLoad goes, the new scene is built and becomes the active one.
+        static void LoadNow(SceneLoad load)
+        {
             var old = SceneManager.GetActiveScene();
-            foreach (var go in GameObject.s_All.ToArray())
-                if (Object.IsAlive(go) && (object)go.transform.parent == null && go.m_Scene != SceneManager.DontDestroyOnLoadScene) DestroyNow(go);
-            SceneManager.s_Scenes.Remove(old.handle);
-            SceneManager.RaiseUnloaded(old);
-            var scene = SceneManager.NewScene(name);
+            if (load.mode == LoadSceneMode.Single)
+            {
+                foreach (var go in GameObject.s_All.ToArray())
+                    if (Object.IsAlive(go) && (object)go.transform.parent == null && go.m_Scene != SceneManager.DontDestroyOnLoadScene) DestroyNow(go);
+                foreach (var handle in SceneManager.s_Scenes.Keys.Where(h => h > 0).ToList())
+                {
+                    PlayerLoop.Guard(() => SceneManager.RaiseUnloaded(new Scene(handle)));
+                    SceneManager.s_Scenes.Remove(handle);
+                }
+            }
+            var scene = SceneManager.NewScene(load.name);
             SceneManager.s_Active = scene;
             Time.levelLoadTime = Time.time;
-            s_SceneBuilders[name]();
-            op.progress = 1f;
-            op.isDone = true;
-            SceneManager.RaiseActiveChanged(old, scene);
-            SceneManager.RaiseLoaded(scene, LoadSceneMode.Single);
+            Build(() => s_SceneBuilders[load.name]());
+            if (load.mode == LoadSceneMode.Additive) SceneManager.s_Active = old;
+            load.op.progress = 1f;
+            PlayerLoop.Guard(() => load.op.isDone = true);
+            if (load.mode == LoadSceneMode.Single) PlayerLoop.Guard(() => SceneManager.RaiseActiveChanged(old, scene));
+            PlayerLoop.Guard(() => SceneManager.RaiseLoaded(scene, load.mode));
         }
     }
 }

@@ -52,7 +52,7 @@ namespace UnityEngine
         {
             if (m_ActiveSelf == value) return;
             m_ActiveSelf = value;
-            // runtime: TODO OnEnable/OnDisable (and first Awake) of the components whose activeInHierarchy changed
+            PlayerLoop.Sync(this);
         }
 
         // Creates the component without lifecycle calls (used by AddComponent and Instantiate).
@@ -74,7 +74,8 @@ namespace UnityEngine
                 foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (req != null && (object)GetComponent(req) == null) AddComponent(req);
             var c = CreateComponent(componentType);
-            // runtime: TODO Awake/OnEnable when active and not an asset (Start before the next Update)
+            var b = c as Behaviour;
+            if ((object)b != null && !m_IsAsset && PlayerLoop.s_Defer == 0 && activeInHierarchy) PlayerLoop.Wake(b);
             return c;
         }
 

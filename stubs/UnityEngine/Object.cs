@@ -13,7 +13,7 @@ namespace UnityEngine
         static int s_NextInstanceID;
 
         internal readonly int m_InstanceID = --s_NextInstanceID;
-        internal bool m_Destroyed;
+        internal bool m_Destroyed, m_Dying;
         string m_Name = "";
 
         public string name
@@ -98,7 +98,8 @@ namespace UnityEngine
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             Serialization.InitFields(so);
             so.name = "";
-            // runtime: TODO Awake/OnEnable of the new instance
+            PlayerLoop.Send(so, "Awake");
+            PlayerLoop.Send(so, "OnEnable");
             return so;
         }
         public static ScriptableObject CreateInstance(string className)

@@ -55,6 +55,9 @@ namespace UnityEngine.SceneManagement
             s_Scenes[1] = new SceneInfo { name = "", path = "", buildIndex = -1 };
             s_NextHandle = 1;
             s_Active = new Scene(1);
+            sceneLoaded = null;
+            sceneUnloaded = null;
+            activeSceneChanged = null;
         }
 
         static SceneManager() { Reset(); }
@@ -84,10 +87,10 @@ namespace UnityEngine.SceneManagement
         public static Scene GetSceneByName(string name) { return s_Scenes.Where(p => p.Value.name == name && p.Key > 0).Select(p => new Scene(p.Key)).FirstOrDefault(); }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestSceneLoad(sceneName, mode); }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestSceneLoad(sceneName, mode, false); }
         public static void LoadScene(int sceneBuildIndex) { LoadScene(Engine.SceneName(sceneBuildIndex)); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Engine.RequestSceneLoad(sceneName, mode); }
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Engine.RequestSceneLoad(sceneName, mode, true); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { return LoadSceneAsync(Engine.SceneName(sceneBuildIndex), mode); }
     }
 }

@@ -62,16 +62,19 @@ namespace UnityEngine
         {
             if (depth > MaxDepth) return;
             foreach (var f in Fields(obj.GetType()))
-            {
-                if (f.GetValue(obj) != null || f.FieldType.IsValueType) continue;
-                var t = f.FieldType;
-                object v = null;
-                if (t == typeof(string)) v = "";
-                else if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
-                else if (t.IsGenericType) v = Activator.CreateInstance(t);
-                else if (IsPlainClass(t)) { v = Activator.CreateInstance(t, true); InitFields(v, depth + 1); }
-                if (v != null) f.SetValue(obj, v);
-            }
+                if (!f.FieldType.IsValueType && f.GetValue(obj) == null) f.SetValue(obj, NewDefault(f.FieldType, depth));
+        }
+
+        // The value Unity's serializer puts in a null field: "", an empty array or list, a new [Serializable] object.
+        internal static object NewDefault(Type t, int depth = 0)
+        {
+            if (t == typeof(string)) return "";
+            if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
+            if (!IsPlainClass(t) || depth >= MaxDepth) return null;
+            var v = Activator.CreateInstance(t, true);
+            InitFields(v, depth + 1);
+            return v;
         }
 
         internal static void CopyFields(object src, object dst, IDictionary<Object, Object> map)
@@ -124,19 +127,25 @@ namespace UnityEngine
                 map[original] = copy;
                 Serialization.CopyFields(original, copy, map);
                 copy.name = original.name + "(Clone)";
-                // runtime: TODO Awake/OnEnable of a copied ScriptableObject
+                if (copy is ScriptableObject) { PlayerLoop.Send(copy, "Awake"); PlayerLoop.Send(copy, "OnEnable"); }
                 return copy;
             }
             var src = original as GameObject ?? ((Component)original).gameObject;
-            var go = CloneTree(src, map);
-            foreach (var pair in map.ToArray())
-                if (pair.Key is Component) Serialization.CopyFields(pair.Key, pair.Value, map);
-            go.name = src.name + "(Clone)";
-            var t = go.transform;
-            if (!hasPosition && (object)parent == null) { position = src.transform.position; rotation = src.transform.rotation; hasPosition = true; }
-            if ((object)parent != null) t.SetParent(parent, worldSpace);
-            if (hasPosition) { t.position = position; t.rotation = rotation; }
-            // runtime: TODO Awake/OnEnable of the copy's active components (Start before their first Update)
+            GameObject go;
+            PlayerLoop.s_Defer++;
+            try
+            {
+                go = CloneTree(src, map);
+                foreach (var pair in map.ToArray())
+                    if (pair.Key is Component) Serialization.CopyFields(pair.Key, pair.Value, map);
+                go.name = src.name + "(Clone)";
+                var t = go.transform;
+                if (!hasPosition && (object)parent == null) { position = src.transform.position; rotation = src.transform.rotation; hasPosition = true; }
+                if ((object)parent != null) t.SetParent(parent, worldSpace);
+                if (hasPosition) { t.position = position; t.rotation = rotation; }
+            }
+            finally { PlayerLoop.s_Defer--; }
+            PlayerLoop.Sync(go);
             return original is GameObject ? (Object)go : map[original];
         }
 

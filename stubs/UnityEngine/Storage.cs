@@ -82,7 +82,18 @@ namespace UnityEngine
             {
                 var p = base.CreateProperty(member, memberSerialization);
                 p.Readable = p.Writable = true;
+                p.ValueProvider = new Defaulting(p.ValueProvider, ((FieldInfo)member).FieldType);
                 return p;
+            }
+
+            // Unity writes a null string, list or [Serializable] object as "", [] or the object with its defaults.
+            class Defaulting : IValueProvider
+            {
+                readonly IValueProvider m_Inner;
+                readonly Type m_Type;
+                public Defaulting(IValueProvider inner, Type type) { m_Inner = inner; m_Type = type; }
+                public object GetValue(object target) { return m_Inner.GetValue(target) ?? Serialization.NewDefault(m_Type); }
+                public void SetValue(object target, object value) { m_Inner.SetValue(target, value); }
             }
 
             static bool RefersToObject(Type t)

@@ -4,13 +4,15 @@ namespace UnityEngine
     public static class Time
     {
         internal static float s_TimeScale = 1f;
+        internal static double s_Time, s_Unscaled, s_FixedTime;
+        internal static float s_FrameDelta;
 
-        public static float time { get; internal set; }
+        public static float time { get { return (float)s_Time; } }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
+        public static float unscaledTime { get { return (float)s_Unscaled; } }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedTime { get; internal set; }
-        public static float fixedUnscaledTime { get; internal set; }
+        public static float fixedTime { get { return (float)s_FixedTime; } }
+        public static float fixedUnscaledTime { get { return (float)s_FixedTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float smoothDeltaTime { get { return deltaTime; } }
@@ -25,9 +27,19 @@ namespace UnityEngine
             set { s_TimeScale = value < 0f ? 0f : value; }
         }
 
+        internal static void Advance(float step)
+        {
+            frameCount++;
+            unscaledDeltaTime = step;
+            s_Unscaled += step;
+            deltaTime = s_FrameDelta = step * s_TimeScale;
+            s_Time += s_FrameDelta;
+        }
+
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = fixedUnscaledTime = levelLoadTime = 0f;
+            s_Time = s_Unscaled = s_FixedTime = 0;
+            deltaTime = unscaledDeltaTime = s_FrameDelta = levelLoadTime = 0f;
             fixedDeltaTime = 0.02f;
             s_TimeScale = 1f;
             frameCount = 0;

@@ -140,7 +140,7 @@ namespace UnityEngine
                 var ps = (object)parent == null ? Vector3.one : parent.lossyScale;
                 m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
-            // runtime: TODO OnEnable/OnDisable when activeInHierarchy changed
+            PlayerLoop.Sync(gameObject);
         }
 
         public bool IsChildOf(Transform parent)

@@ -56,8 +56,26 @@ namespace UnityEngine.UI
 
         // The alpha the renderer fades to (Unity keeps it apart from color).
         internal float m_CrossFadeAlpha = 1f;
+        Coroutine m_Fade;
 
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { m_CrossFadeAlpha = alpha; /* runtime: TODO fade over duration */ }
+        // Over duration seconds (unscaled if asked) while the object is active; at once otherwise.
+        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
+        {
+            if (m_Fade != null) StopCoroutine(m_Fade);
+            m_Fade = null;
+            if (duration <= 0f || !gameObject.activeInHierarchy) m_CrossFadeAlpha = alpha;
+            else m_Fade = StartCoroutine(Fade(m_CrossFadeAlpha, alpha, duration, ignoreTimeScale));
+        }
+
+        System.Collections.IEnumerator Fade(float from, float to, float duration, bool ignoreTimeScale)
+        {
+            for (float t = 0f; t < duration; )
+            {
+                t += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+                m_CrossFadeAlpha = Mathf.Lerp(from, to, t / duration);
+                yield return null;
+            }
+        }
         public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { }
         public virtual void SetAllDirty() { }
         public virtual void SetLayoutDirty() { }

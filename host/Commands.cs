@@ -1,0 +1,195 @@
+// The typed commands, one a line, standing for the player's touches and keys; each runs a few frames after.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace GameHost
+{
+    public static class Commands
+    {
+        const int FramesAfter = 10;
+        const string Usage = "Commands: tap NAME, hold NAME, release NAME, key NAME, move X Y N, turn YAW PITCH, face NAME, walkto NAME, type NAME TEXT, frames N, screen, quit";
+
+        // Runs one line; false when the program ends (quit, or the game quit).
+        public static bool Run(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0) return true;
+            Console.WriteLine("> " + line);
+            int space = line.IndexOf(' ');
+            string command = space < 0 ? line : line.Substring(0, space);
+            string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+            var a = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            try
+            {
+                switch (command)
+                {
+                    case "tap": Pointer(rest, true, false); Engine.Frame(); Pointer(rest, false, true); break;
+                    case "hold": Pointer(rest, true, false); break;
+                    case "release": Pointer(rest, false, true); break;
+                    case "key": Key(rest, true); Engine.Frame(); Key(rest, false); break;
+                    case "move": Move(F(a[0]), F(a[1]), int.Parse(a[2])); break;
+                    case "turn": Turn(F(a[0]), F(a[1])); break;
+                    case "face": Face(rest); break;
+                    case "walkto": WalkTo(rest); break;
+                    case "type": Type(a[0], rest.Substring(a[0].Length).Trim()); break;
+                    case "frames": Engine.Step(int.Parse(a[0])); return !Engine.QuitRequested;
+                    case "screen": Screen(); return true;
+                    case "quit": return false;
+                    default: Console.WriteLine(Usage); return true;
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine(Usage);
+                return true;
+            }
+            Engine.Step(FramesAfter);
+            return !Engine.QuitRequested;
+        }
+
+        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        // Shown: active, and no CanvasGroup above it hides it (or, for touches, lets them through).
+        static bool Visible(GameObject go, bool touch)
+        {
+            if (!go.activeInHierarchy) return false;
+            for (var t = go.transform; t != null; t = t.parent)
+            {
+                var g = t.GetComponent<CanvasGroup>();
+                if (g == null || !g.enabled) continue;
+                if (g.alpha <= 0f || touch && !g.blocksRaycasts) return false;
+                if (g.ignoreParentGroups) break;
+            }
+            return true;
+        }
+
+        // The active object of that name (or path end), shown ones first.
+        static GameObject Find(string name, bool touch)
+        {
+            var all = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
+                .Where(go => go.name == name || Path(go).EndsWith("/" + name)).ToList();
+            var found = all.FirstOrDefault(go => Visible(go, touch)) ?? (touch ? null : all.FirstOrDefault());
+            if (found == null) Console.WriteLine("No " + (touch ? "visible " : "") + "object " + name);
+            return found;
+        }
+
+        static string Path(GameObject go) { return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name; }
+
+        static void Pointer(string name, bool down, bool up)
+        {
+            var go = Find(name, true);
+            if (go == null) return;
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = go, eligibleForClick = true };
+            if (down) ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
+            if (up)
+            {
+                ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
+                ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
+            }
+        }
+
+        // An input button (Menu, Inventory, Slot 1, ...) or a key (F10, Space, ...).
+        static void Key(string name, bool down)
+        {
+            Engine.SetButton(name, down);
+            Engine.SetKey(name, down);
+        }
+
+        static void Move(float x, float y, int frames)
+        {
+            Engine.SetAxis("Horizontal", x);
+            Engine.SetAxis("Vertical", y);
+            Engine.Step(frames);
+            Engine.SetAxis("Horizontal", 0f);
+            Engine.SetAxis("Vertical", 0f);
+        }
+
+        static FPCamera PlayerCamera()
+        {
+            var camera = UnityEngine.Object.FindObjectOfType<FPCamera>();
+            if (camera == null) Console.WriteLine("No player");
+            return camera;
+        }
+
+        static Transform Body(FPCamera camera)
+        {
+            var controller = camera.GetComponentInParent<FPController>();
+            return controller != null ? controller.transform : camera.transform;
+        }
+
+        static void Turn(float yaw, float pitch)
+        {
+            var camera = PlayerCamera();
+            if (camera == null) return;
+            float x = camera.transform.localEulerAngles.x;
+            camera.SetRotation(new Vector2((x > 180f ? x - 360f : x) - pitch, Body(camera).eulerAngles.y + yaw));
+        }
+
+        static void Look(FPCamera camera, Vector3 target)
+        {
+            var d = target - camera.transform.position;
+            camera.SetRotation(new Vector2(-Mathf.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * Mathf.Rad2Deg, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg));
+        }
+
+        static void Face(string name)
+        {
+            var camera = PlayerCamera();
+            var target = Find(name, false);
+            if (camera != null && target != null) Look(camera, target.transform.position);
+        }
+
+        // Turns towards the object and walks until within 1.5 m of it (at most 20 s).
+        static void WalkTo(string name)
+        {
+            var camera = PlayerCamera();
+            var target = Find(name, false);
+            if (camera == null || target == null) return;
+            for (int i = 0; i < 600; i++)
+            {
+                var d = target.transform.position - Body(camera).position;
+                if (new Vector2(d.x, d.z).magnitude < 1.5f) break;
+                Look(camera, target.transform.position);
+                Move(0f, 1f, 1);
+            }
+        }
+
+        // Enters the line into the object's text.
+        static void Type(string name, string text)
+        {
+            var go = Find(name, true);
+            var field = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetProperty("text", typeof(string)) != null);
+            if (field != null) field.GetType().GetProperty("text", typeof(string)).SetValue(field, text);
+        }
+
+        // What the player sees: texts (by the button they are on, else their own name), bars, windows, what can be touched.
+        static void Screen()
+        {
+            Console.WriteLine("Screen (" + SceneManager.GetActiveScene().name + "):");
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
+                if (text.isActiveAndEnabled && text.text.Length > 0 && text.color.a > 0f && Visible(text.gameObject, false))
+                    Console.WriteLine("  " + Owner(text.gameObject).name + ": " + text.text.Replace("\n", " / "));
+            foreach (var slider in UnityEngine.Object.FindObjectsOfType<Slider>())
+                if (Visible(slider.gameObject, false)) Console.WriteLine("  " + slider.name + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
+            var windows = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+                .Where(c => (c is BaseUIWindow ? ((BaseUIWindow)c).isActive : c.GetType().Name.Contains("Window")) && Visible(c.gameObject, false))
+                .Select(c => c.name + " (" + c.GetType().Name + ")").Distinct();
+            Console.WriteLine("  windows: " + string.Join(", ", windows));
+            var touchable = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+                .Where(c => (c is IPointerClickHandler || c is IPointerDownHandler) && !(c is Selectable && !((Selectable)c).IsInteractable()) && Visible(c.gameObject, true))
+                .Select(c => c.name).Distinct();
+            Console.WriteLine("  touch: " + string.Join(", ", touchable));
+        }
+
+        static GameObject Owner(GameObject go)
+        {
+            for (var t = go.transform; t != null; t = t.parent)
+                if (t.GetComponents<Component>().Any(c => c is IPointerClickHandler || c is IPointerDownHandler)) return t.gameObject;
+            return go;
+        }
+    }
+}

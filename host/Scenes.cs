@@ -1,0 +1,17 @@
+// The scenes of the build, in build order, each built in code (what the editor's scene files hold).
+using UnityEngine;
+
+namespace GameHost
+{
+    public static class Scenes
+    {
+        public const string MainMenu = "MainMenu";
+        public const string Level1 = "Level1";
+
+        public static void Register()
+        {
+            Engine.RegisterScene(MainMenu, () => Build.Scene(GameHost.MainMenu.Build));
+            Engine.RegisterScene(Level1, () => Build.Scene(Level.Level1));
+        }
+    }
+}

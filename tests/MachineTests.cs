@@ -7,8 +7,6 @@ using WorldMachine;
 using WorldMachineDialogueSystem;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 // A node action, condition and event handler that records its calls.
 public class MachineProbe : WorldMachine.Action, IOnEnterHandler, IOnUpdateHandler, IOnExitHandler, IOnEventHandler, IContinuousAction, IConditional
 {
@@ -43,8 +41,7 @@ public class MachineTests
         throw new MissingFieldException(name);
     }
 
-    static StateMachine NewMachine() { return Wake(ScriptableObject.CreateInstance<StateMachine>()); }
-    static T Wake<T>(T m) { if (Get(m, "layersGroup") == null) typeof(StateMachine).GetMethod("Awake", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m, null); return m; } // TEMP
+    static StateMachine NewMachine() { return ScriptableObject.CreateInstance<StateMachine>(); }
 
     static IntegerVariable Int(StateMachine m, int value, string name = "")
     {
@@ -184,7 +181,7 @@ public class MachineTests
         Assert.Equal(5, clone.Find<IntegerVariable>(v => v.VariableName == "x").IntegerValue);
         Assert.Equal(1, x.IntegerValue);
 
-        var dialogue = Wake(ScriptableObject.CreateInstance<DialogueStateMachine>());
+        var dialogue = ScriptableObject.CreateInstance<DialogueStateMachine>();
         var runtime = (DialogueStateMachine)dialogue.Clone(lamp);
         Assert.NotSame(dialogue.DefaultStatementAuthor, runtime.DefaultStatementAuthor);
         Assert.Same(runtime, runtime.DefaultVariantAuthor.Owner);

@@ -185,22 +185,17 @@ namespace WorldMachine
         class RunningState
         {
             public bool started;
-            public List<int> currentNodes = new List<int>();
-            public List<string> variables = new List<string>();
+            public List<int> currentNodes;
+            public List<string> variables;
         }
 
         public string ToJson()
         {
-            var state = new RunningState() { started = started };
-
-            objects.ForEach(x => {
-                if (x is ActionsLayer) {
-                    state.currentNodes.Add(objects.IndexOf((x as ActionsLayer).CurrentNode));
-                }
+            return JsonUtility.ToJson(new RunningState() {
+                started = started,
+                currentNodes = GetActionsLayers().ConvertAll(x => objects.IndexOf(x.CurrentNode)),
+                variables = GetAllVariables().ConvertAll(x => JsonUtility.ToJson(x))
             });
-            state.variables = GetAllVariables().ConvertAll(x => JsonUtility.ToJson(x));
-
-            return JsonUtility.ToJson(state);
         }
 
         /// <summary>
@@ -209,7 +204,7 @@ namespace WorldMachine
         public void FromJson(string json)
         {
             RunningState state = JsonUtility.FromJson<RunningState>(json);
-            List<ActionsLayer> layers = objects.FindAll(x => x is ActionsLayer).ConvertAll(x => x as ActionsLayer);
+            List<ActionsLayer> layers = GetActionsLayers();
             List<Variable> variables = GetAllVariables();
 
             for (int i = 0; i < layers.Count; ++i) {
@@ -225,6 +220,11 @@ namespace WorldMachine
             }
 
             started = state.started;
+        }
+
+        List<ActionsLayer> GetActionsLayers()
+        {
+            return objects.FindAll(x => x is ActionsLayer).ConvertAll(x => x as ActionsLayer);
         }
 
         public static void InvokeEventGlobal(string eventName)

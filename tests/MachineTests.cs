@@ -135,21 +135,24 @@ public class MachineTests
     }
 
     [Fact]
-    public void InventoryEventsReachRunningMachinesOnly()
+    public void InventoryEventsReachTheEventLayersOfRunningMachinesOnly()
     {
         Engine.Reset();
         MachineProbe.Calls.Clear();
         StateMachine running = NewMachine(), idle = NewMachine(), deleted = NewMachine();
-        NewProbe(running, "running");
-        NewProbe(idle, "idle");
-        NewProbe(deleted, "deleted");
+        foreach (var m in new[] { running, idle, deleted })
+        {
+            var node = Act<ActionNode>(m, "actions", new List<WorldMachine.Action> { NewProbe(m, m == running ? "running" : "other") });
+            Set(m.Find<EventLayer>(x => true), "layerName", "Added_Bandage", "entryNode", node);
+        }
         running.Update();
         deleted.Update();
         deleted.Delete();
 
+        StateMachine.InvokeEventGlobal("Removed_Bandage");
         StateMachine.InvokeEventGlobal("Added_Bandage");
 
-        Assert.Equal(new[] { "running Added_Bandage" }, MachineProbe.Calls);
+        Assert.Equal(new[] { "running enter" }, MachineProbe.Calls.Where(c => c.EndsWith(" enter")));
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -5,10 +6,8 @@ using System.Text.RegularExpressions;
 using GameHost;
 using Mono.Data.Sqlite;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
-
-// The engine stand-in is one static world: tests must not run side by side.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class ItemsDataTests
 {
@@ -41,6 +40,33 @@ public class ItemsDataTests
         Directory.CreateDirectory(Path.GetDirectoryName(SavePath));
         File.Copy(Shipped, SavePath);
         SQLite.Instance.ClearSavedData(ItemDatabase.Instance.ConnectionString);
+    }
+
+    // The persistent object as the game level holds it; frames run until its ItemDatabase is ready.
+    static void Boot()
+    {
+        var go = new GameObject("Application");
+        go.AddComponent<ApplicationManager>().enabled = false;
+        go.AddComponent<ItemDatabase>();
+        Engine.Step(3);
+        Assert.True(ItemDatabase.Instance.Ready);
+    }
+
+    // What a coroutine of the game does when it is yielded (these ones need no frames).
+    static void Run(IEnumerator routine)
+    {
+        while (routine.MoveNext())
+            if (routine.Current is IEnumerator) Run((IEnumerator)routine.Current);
+    }
+
+    static void ChangeShipped(string sql)
+    {
+        using (var connection = new SqliteConnection("URI=file:" + Shipped))
+        using (var command = new SqliteCommand(sql, connection))
+        {
+            connection.Open();
+            command.ExecuteNonQuery();
+        }
     }
 
     // What the item writes to its row (all but the new row's Id), and its loaded ammo's.
@@ -143,5 +169,111 @@ public class ItemsDataTests
             // The pick-ups (24) and their weapons' ammo (4), the trader's 5 and its pistol's ammo, the box's weapon saved without ammo.
             Assert.Equal(24 + 4 + 5 + 1 + 1, Classes.Sum(c => (long)new SqliteCommand("SELECT count(*) FROM Saved" + c, connection).ExecuteScalar()));
         }
+    }
+
+    [Fact]
+    public void ItemDatabaseMakesKeepsAndUpdatesTheSave()
+    {
+        string dir = Device();
+        string data = Path.Combine(dir, "data", "data", "data.db"), save = Path.Combine(dir, "data", "autosave", "autoSave.db");
+        // First run: the shipped file is copied, and the save is a new game's.
+        Boot();
+        Assert.Equal(File.ReadAllBytes(Shipped), File.ReadAllBytes(data));
+        Assert.Equal(21, SQLite.Instance.GetPickUps("Level1").Count);
+        Assert.Empty(SQLite.Instance.GetItems(WearState.Inventory));
+        SQLite.Instance.SaveItems(WearState.Inventory, SQLite.Instance.GetAllItems().Take(2));
+
+        // Unchanged: the save stays.
+        Engine.Reset();
+        Boot();
+        Assert.Equal(2, SQLite.Instance.GetItems(WearState.Inventory).Count);
+
+        // Changed, with a save: the new catalogue, the saved rows kept.
+        ChangeShipped("UPDATE AmmoItem SET Price = 99");
+        Engine.Reset();
+        Boot();
+        Assert.Equal(File.ReadAllBytes(Shipped), File.ReadAllBytes(data));
+        Assert.All(SQLite.Instance.GetAllItems().OfType<AmmoItem>(), a => Assert.Equal(99f, a.Price));
+        Assert.Equal(2, SQLite.Instance.GetItems(WearState.Inventory).Count);
+
+        // Missing save: a new game.
+        File.Delete(save);
+        Engine.Reset();
+        Boot();
+        Assert.Empty(SQLite.Instance.GetItems(WearState.Inventory));
+        Assert.All(SQLite.Instance.GetAllItems().OfType<AmmoItem>(), a => Assert.Equal(99f, a.Price));
+
+        // Changed, without a save: a new game from the new file.
+        SQLite.Instance.SaveItems(WearState.Inventory, SQLite.Instance.GetAllItems().Take(2));
+        File.Delete(save);
+        ChangeShipped("UPDATE AmmoItem SET Price = 7");
+        Engine.Reset();
+        Boot();
+        Assert.Equal(File.ReadAllBytes(Shipped), File.ReadAllBytes(data));
+        Assert.Empty(SQLite.Instance.GetItems(WearState.Inventory));
+        Assert.All(SQLite.Instance.GetAllItems().OfType<AmmoItem>(), a => Assert.Equal(7f, a.Price));
+        Assert.Equal(4, SQLite.Instance.GetHolderItems(BoxKey).Count);
+    }
+
+    [Fact]
+    public void PickUpsAreSavedAndRecreatedPerScene()
+    {
+        Device();
+        Boot();
+        Run(PickUpManager.Instance.CreatePickUpItems("Level1"));
+        var lying = Object.FindObjectsOfType<PickUpItem>();
+        Assert.Equal(21, lying.Length);
+        var rifle = lying.First(p => p.Item is WeaponItem);
+        Assert.Equal(new Vector3(-7.5f, 0.5f, 4f), rifle.transform.position);
+        Assert.Equal(30, ((WeaponItem)rifle.Item).Ammo.Count);
+        Assert.NotNull(rifle.Body);
+
+        // One is picked up, one dropped; the level is left, the second one opened.
+        Object.Destroy(rifle.gameObject);
+        var dropped = PickUpManager.Instance.GetPickUp(SQLite.Instance.GetAllItems().OfType<GarbageItem>().First());
+        dropped.transform.position = new Vector3(1f, 2f, 3f);
+        dropped.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+        Engine.Frame();
+        var pose = dropped.transform.position;
+        Run(PickUpManager.Instance.RemovePickUpItems("Level1"));
+        Engine.Frame();
+        Assert.Empty(Object.FindObjectsOfType<PickUpItem>());
+        Run(PickUpManager.Instance.CreatePickUpItems("Level2"));
+        Assert.Equal(new[] { "AmmoItem", "AquaItem", "GarbageItem" }, Object.FindObjectsOfType<PickUpItem>().Select(p => p.Item.GetType().Name));
+
+        Run(PickUpManager.Instance.RemovePickUpItems("Level2"));
+        Engine.Frame();
+        Run(PickUpManager.Instance.CreatePickUpItems("Level1"));
+        lying = Object.FindObjectsOfType<PickUpItem>();
+        Assert.Equal(21, lying.Length);
+        Assert.Equal(3, lying.Count(p => p.Item is WeaponItem));
+        var back = lying.Single(p => p.transform.position == pose);
+        Assert.IsType<GarbageItem>(back.Item);
+        Assert.True(Quaternion.Euler(0f, 90f, 0f) == back.transform.rotation);
+        Assert.Equal(3, SQLite.Instance.GetPickUps("Level2").Count);
+    }
+
+    [Fact]
+    public void HoldersLoadWhenTheDatabaseIsReadyAndAreSavedWithTheScene()
+    {
+        Device();
+        Engine.RegisterScene("Level1", () =>
+        {
+            var app = new GameObject("Application");
+            app.AddComponent<ApplicationManager>().enabled = false;
+            app.AddComponent<ItemDatabase>();
+            var box = new GameObject("Box");
+            typeof(SaveKey).GetField("itemIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(box.AddComponent<SaveKey>(), 1);
+            box.AddComponent<Box>();
+        });
+        SceneManager.LoadScene("Level1");
+        Engine.Step(5);
+        var holder = Object.FindObjectOfType<Box>();
+        Assert.Equal(BoxKey, holder.SaveKey);
+        Assert.Equal(4, holder.ItemsCount);
+
+        holder.AddItem(SQLite.Instance.GetAllItems().OfType<SpecialItem>().First());
+        Run(new ItemHolderSaveHandler().Save());
+        Assert.Equal(holder.Items.Select(Row), SQLite.Instance.GetHolderItems(BoxKey).Select(Row));
     }
 }

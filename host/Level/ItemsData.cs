@@ -18,8 +18,10 @@ namespace GameHost
             string path = DatabasePath(dataPath);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.Delete(path);
-            string sql;
-            using (var reader = new StreamReader(typeof(ItemsData).Assembly.GetManifestResourceStream("Data.sql"))) sql = reader.ReadToEnd();
+            // The program runs from its build folder inside the project.
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "src", "StreamingAssets", "Data.sql"))) dir = dir.Parent;
+            string sql = File.ReadAllText(Path.Combine(dir.FullName, "src", "StreamingAssets", "Data.sql"));
             using (var connection = new SqliteConnection("URI=file:" + path))
             using (var command = new SqliteCommand(sql, connection))
             {

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class ScriptExecutorTests
+{
+    [Fact]
+    public void DrugScriptsHealOverTimeWaitIncludeAndSurviveSaving()
+    {
+        Engine.Reset();
+        var player = new GameObject("Player");
+        player.AddComponent<FPPlayerEventHandler>();
+        var health = player.AddComponent<FPPlayerDamageHandler>();
+        player.AddComponent<Player>().enabled = false; // asked for as Player.Instance only
+        var executor = new GameObject("Scripts").AddComponent<ScriptExecutor>();
+        var medkit = new TextAsset("{ amount=30:health; t=1:; }\nHeal(amount):t ;\nWait():2;\nHeal(amount):t;\n") { name = "medkit" };
+        MachineTests.Set(executor, "scriptSources", new List<TextAsset> { medkit });
+        health.SetCurrentHealth(10);
+
+        executor.ExecuteScript("include:missing");
+        executor.ExecuteScript("include: medkit");
+        Engine.Step(45);
+        Assert.InRange(health.CurrentHealth, 39.5f, 41.5f);
+
+        var json = JsonUtility.ToJson(executor, true);
+        Object.Destroy(executor.gameObject);
+        Engine.Step(1);
+        JsonUtility.FromJsonOverwrite(json, new GameObject("Scripts").AddComponent<ScriptExecutor>());
+        Engine.Step(60);
+        Assert.InRange(health.CurrentHealth, 69.5f, 72.5f);
+    }
+}

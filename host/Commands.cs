@@ -170,6 +170,9 @@ namespace GameHost
         static void Screen()
         {
             Console.WriteLine("Screen (" + SceneManager.GetActiveScene().name + "):");
+            var player = UnityEngine.Object.FindObjectOfType<FPController>();
+            if (player != null)
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  you: at ({0:0.#}, {1:0.#}, {2:0.#}) facing {3:0}°", player.transform.position.x, player.transform.position.y, player.transform.position.z, player.transform.eulerAngles.y));
             foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
                 if (text.isActiveAndEnabled && text.text.Length > 0 && text.color.a > 0f && Visible(text.gameObject, false))
                     Console.WriteLine("  " + Owner(text.gameObject).name + ": " + text.text.Replace("\n", " / "));

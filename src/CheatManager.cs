@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.UI;
 
 public class CheatManager : MonoBehaviour
 {
@@ -13,4 +14,24 @@ public class CheatManager : MonoBehaviour
     }
 
     public CheatEvent OnCheatEntered = new CheatEvent();
+
+    [SerializeField]
+    private InputField input;
+    [SerializeField]
+    private Text reply;
+
+    private void Awake()
+    {
+        input.onEndEdit.AddListener(OnLineEntered);
+    }
+
+    private void OnLineEntered(string line)
+    {
+        OnCheatEntered.Invoke(line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), ShowReply);
+    }
+
+    private void ShowReply(string text)
+    {
+        reply.text = text;
+    }
 }

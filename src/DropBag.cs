@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 public class DropBag : Singleton<DropBag>
 {
@@ -6,12 +7,14 @@ public class DropBag : Singleton<DropBag>
 
     public bool isActive
     {
-        get { throw new NotImplementedException(); }
+        get { return GetComponent<CanvasGroup>().alpha == 1.0f; }
     }
 
     public void SetActive(bool enable)
     {
-        throw new NotImplementedException();
+        CanvasGroup view = GetComponent<CanvasGroup>();
+        view.alpha = enable ? 1 : 0;
+        view.interactable = view.blocksRaycasts = enable;
     }
 
     public void Open(Box box)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public class Equpment : Singleton<Equpment>
 {
@@ -10,12 +11,14 @@ public class Equpment : Singleton<Equpment>
 
     public bool isActive
     {
-        get { throw new NotImplementedException(); }
+        get { return GetComponent<CanvasGroup>().alpha == 1.0f; }
     }
 
     public void SetActive(bool enable)
     {
-        throw new NotImplementedException();
+        CanvasGroup view = GetComponent<CanvasGroup>();
+        view.alpha = enable ? 1 : 0;
+        view.interactable = view.blocksRaycasts = enable;
     }
 
     public void SetQuickSelectActive(EqupmentFrameQuickSelect.STATE state)

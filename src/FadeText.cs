@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class FadeText : MonoBehaviour
 {
@@ -7,7 +8,7 @@ public class FadeText : MonoBehaviour
     {
         set
         {
-            throw new NotImplementedException();
+            GetComponent<Text>().text = value;
         }
     }
 }

@@ -10,14 +10,11 @@ public class Inventory : MonoBehaviour
 
     public static Inventory Instance { get; private set; }
 
-    public float Weight
-    {
-        get { throw new NotImplementedException(); }
-    }
+    public float Weight { get; private set; }
 
     public bool isActive
     {
-        get { throw new NotImplementedException(); }
+        get { return GetComponent<CanvasGroup>().alpha == 1.0f; }
     }
 
     private void Awake()
@@ -27,7 +24,9 @@ public class Inventory : MonoBehaviour
 
     public void SetActive(bool enable)
     {
-        throw new NotImplementedException();
+        CanvasGroup view = GetComponent<CanvasGroup>();
+        view.alpha = enable ? 1 : 0;
+        view.interactable = view.blocksRaycasts = enable;
     }
 
     public List<IconItem> GetIcons()

@@ -1,9 +1,7 @@
-using System;
-
 public class PopUpPlayerDie : BaseUIWindow
 {
     public void Open()
     {
-        throw new NotImplementedException();
+        SetActive(true);
     }
 }

@@ -1,14 +1,17 @@
-using System;
+using UnityEngine;
 
+/// <summary>
+/// Input buttons by name: a device button or key, or a touch control of that name.
+/// </summary>
 public static class eg_Input
 {
     public static bool GetButtonDown(string button)
     {
-        throw new NotImplementedException();
+        return Input.GetButtonDown(button) || InputMobile.GetButtonDown(button);
     }
 
     public static bool GetButtonUp(string button)
     {
-        throw new NotImplementedException();
+        return Input.GetButtonUp(button) || InputMobile.GetButtonUp(button);
     }
 }

@@ -7,6 +7,9 @@ namespace GameHost
         public static void Level1()
         {
             Core();
+            var player = Player();
+            Hud(player);
+            World();
         }
     }
 }

@@ -6,6 +6,7 @@ public class FPInput : FPComponent
     [SerializeField] private Vector2 m_MouseLookSensitivity = new Vector2(5f, 5f);
 
     private FPPlayerEventHandler m_FPPlayer;
+    private bool m_AllowGameplayInput = true;
 
     public FPPlayerEventHandler FPPlayer
     {
@@ -19,7 +20,16 @@ public class FPInput : FPComponent
         }
     }
 
-    public bool AllowGameplayInput { get; set; } = true;
+    // Gameplay input off is the player's "Freeze" state.
+    public bool AllowGameplayInput
+    {
+        get { return m_AllowGameplayInput; }
+        set
+        {
+            m_AllowGameplayInput = value;
+            FPPlayer.SetState("Freeze", !value, true);
+        }
+    }
 
     public Vector2 MouseLookSensitivity
     {

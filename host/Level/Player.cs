@@ -1,0 +1,72 @@
+// The Player rig: the first-person kit, the survival handlers, the camera with the flashlight, footstep surfaces.
+using System.Collections.Generic;
+using System.Linq;
+using ColorTransition;
+using Localization;
+using UnityEngine;
+
+namespace GameHost
+{
+    public static partial class Level
+    {
+        // The ground's texture, which the footstep table knows as concrete.
+        static readonly Texture Concrete = new Texture2D(1, 1) { name = "concrete" };
+
+        // Made once: the Player keeps itself (DontDestroyOnLoad) with its HUD, as if it came from the first level opened.
+        static GameObject Player()
+        {
+            var existing = Object.FindObjectOfType<Player>();
+            if (existing != null) return existing.gameObject;
+            var go = Build.Root("Player", typeof(FPPlayerEventHandler), typeof(FPInputMobile), typeof(FPController), typeof(FPPlayerDamageHandler),
+                typeof(Player), typeof(HungryHandler), typeof(BleedingHandler), typeof(RadiationHandler), typeof(ToxicityHandler),
+                typeof(FootStepManager), typeof(DamageSelf));
+            go.tag = "Player";
+            go.layer = 30;
+            go.transform.position = new Vector3(0f, 1f, 0f);
+            go.GetComponent<AudioSource>().playOnAwake = false;
+            go.GetComponent<DamageSelf>().Set("damage", 25f);
+
+            var camera = go.Child("Camera", typeof(Camera), typeof(FPCamera));
+            camera.tag = "MainCamera";
+            camera.transform.localPosition = new Vector3(0f, 0.7f, 0f);
+            var light = camera.Child("Flashlight", typeof(Light), typeof(FlashLight));
+            light.GetComponent<Light>().intensity = 1.5f;
+            light.GetComponent<Light>().enabled = false;
+            light.GetComponent<FlashLight>().Set("helpMsg", Bundle("The battery is flat: use a battery", "Батарейка села: используйте батарейку"));
+
+            var player = go.GetComponent<Player>();
+            player.Set("playerName", Bundle("Stalker", "Сталкер")).Set("money", 500f).Set("flashLight", light.GetComponent<FlashLight>());
+            player.Get<EnergyHandler>("energyHandler").Set("reduceEnergySpeed", 10f).Set("growthEnergySpeed", 5f);
+
+            var hungry = go.GetComponent<HungryHandler>();
+            hungry.HungryLevel.Set("hungrySpeed", 1f).Set("yellowStateDamage", new DamageData { damage = 1f, delay = 2f }).Set("redStateDamage", new DamageData { damage = 3f, delay = 1f });
+            hungry.ThirstyLevel.Set("hungrySpeed", 2f).Set("yellowStateDamage", new DamageData { damage = 1f, delay = 2f }).Set("redStateDamage", new DamageData { damage = 3f, delay = 1f });
+
+            var bleedingSound = go.Child("BleedingSound", typeof(AudioSource)).GetComponent<AudioSource>();
+            bleedingSound.playOnAwake = false;
+            bleedingSound.clip = Build.Clip("heartbeat");
+            var bleedingData = new List<BleedingHandler.BleedingData>();
+            foreach (var type in new[] { DamageInfo.DamageType.Unknown, DamageInfo.DamageType.Bullet, DamageInfo.DamageType.Explosion, DamageInfo.DamageType.Physical })
+                bleedingData.Add(new BleedingHandler.BleedingData { type = type, bleedingChanceOverDamage = AnimationCurve.Linear(0f, 0f, 20f, 1f) });
+            go.GetComponent<BleedingHandler>().Set("bleedingSound", bleedingSound).Set("data", bleedingData).Set("states", new List<BleedingHandler.State>
+            {
+                new BleedingHandler.State().Set("color", Color.yellow).Set("minRatio", 0f),
+                new BleedingHandler.State().Set("color", Color.red).Set("minRatio", 0.5f),
+            });
+
+            go.GetComponent<FootStepManager>().surfaceTypes = new List<FootStepManager.SurfaceType>
+            {
+                new FootStepManager.SurfaceType { SurfaceName = "Concrete", Sounds = Clips("concrete step 1", "concrete step 2"), Textures = new List<Texture> { Concrete } },
+                new FootStepManager.SurfaceType { SurfaceName = "Metal", Sounds = Clips("metal step 1", "metal step 2") },
+            };
+            return go;
+        }
+
+        static List<AudioClip> Clips(params string[] names) { return names.Select(n => Build.Clip(n)).ToList(); }
+
+        static LocalizedStringBundle Bundle(string en, string ru)
+        {
+            return new LocalizedStringBundle(new LocalizedString(en, SystemLanguage.English), new LocalizedString(ru, SystemLanguage.Russian));
+        }
+    }
+}

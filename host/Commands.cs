@@ -1,5 +1,6 @@
 // The typed commands, one a line, standing for the player's touches and keys; each runs a few frames after.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -12,7 +13,7 @@ namespace GameHost
     public static class Commands
     {
         const int FramesAfter = 10;
-        const string Usage = "Commands: tap NAME, hold NAME, release NAME, key NAME, move X Y N, turn YAW PITCH, face NAME, walkto NAME, type NAME TEXT, frames N, screen, quit";
+        const string Usage = "Commands: tap NAME, hold NAME, release NAME, key NAME, move X Y N (N 0: held), turn YAW PITCH, face NAME, walkto NAME, type NAME TEXT, frames N, screen, quit";
 
         // Runs one line; false when the program ends (quit, or the game quit).
         public static bool Run(string line)
@@ -100,10 +101,12 @@ namespace GameHost
             Engine.SetKey(name, down);
         }
 
+        // The stick for N frames; with N 0 it stays held until the next move.
         static void Move(float x, float y, int frames)
         {
             Engine.SetAxis("Horizontal", x);
             Engine.SetAxis("Vertical", y);
+            if (frames == 0) return;
             Engine.Step(frames);
             Engine.SetAxis("Horizontal", 0f);
             Engine.SetAxis("Vertical", 0f);
@@ -116,31 +119,39 @@ namespace GameHost
             return camera;
         }
 
-        static Transform Body(FPCamera camera)
+        // A drag on the look pad for one frame: the look axes that turn the view by yaw and pitch (up) degrees.
+        static void Drag(FPCamera camera, float yaw, float pitch)
         {
-            var controller = camera.GetComponentInParent<FPController>();
-            return controller != null ? controller.transform : camera.transform;
+            var sensitivity = camera.GetComponentInParent<FPInput>().MouseLookSensitivity;
+            Engine.SetAxis("Mouse X", yaw / sensitivity.x);
+            Engine.SetAxis("Mouse Y", pitch / sensitivity.y);
         }
 
         static void Turn(float yaw, float pitch)
         {
             var camera = PlayerCamera();
             if (camera == null) return;
-            float x = camera.transform.localEulerAngles.x;
-            camera.SetRotation(new Vector2((x > 180f ? x - 360f : x) - pitch, Body(camera).eulerAngles.y + yaw));
+            Drag(camera, yaw, pitch);
+            Engine.Frame();
+            Drag(camera, 0f, 0f);
         }
 
-        static void Look(FPCamera camera, Vector3 target)
+        // Sets the drag that turns the view towards the target.
+        static void Aim(FPCamera camera, Vector3 target)
         {
             var d = target - camera.transform.position;
-            camera.SetRotation(new Vector2(-Mathf.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * Mathf.Rad2Deg, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg));
+            float pitch = Mathf.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * Mathf.Rad2Deg, x = camera.transform.localEulerAngles.x;
+            Drag(camera, Mathf.DeltaAngle(camera.transform.eulerAngles.y, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg), pitch + (x > 180f ? x - 360f : x));
         }
 
         static void Face(string name)
         {
             var camera = PlayerCamera();
             var target = Find(name, false);
-            if (camera != null && target != null) Look(camera, target.transform.position);
+            if (camera == null || target == null) return;
+            Aim(camera, target.transform.position);
+            Engine.Frame();
+            Drag(camera, 0f, 0f);
         }
 
         // Turns towards the object and walks until within 1.5 m of it (at most 20 s).
@@ -151,19 +162,22 @@ namespace GameHost
             if (camera == null || target == null) return;
             for (int i = 0; i < 600; i++)
             {
-                var d = target.transform.position - Body(camera).position;
+                var d = target.transform.position - camera.transform.position;
                 if (new Vector2(d.x, d.z).magnitude < 1.5f) break;
-                Look(camera, target.transform.position);
+                Aim(camera, target.transform.position);
                 Move(0f, 1f, 1);
             }
+            Drag(camera, 0f, 0f);
         }
 
-        // Enters the line into the object's text.
+        // Enters the line into the object's text field: types it, then Enter.
         static void Type(string name, string text)
         {
             var go = Find(name, true);
             var field = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetProperty("text", typeof(string)) != null);
-            if (field != null) field.GetType().GetProperty("text", typeof(string)).SetValue(field, text);
+            if (field == null) return;
+            field.GetType().GetProperty("text", typeof(string)).SetValue(field, text);
+            ExecuteEvents.Execute(go, new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
         }
 
         // What the player sees: texts (by the button they are on, else their own name), bars, windows, what can be touched.
@@ -178,14 +192,35 @@ namespace GameHost
                     Console.WriteLine("  " + Owner(text.gameObject).name + ": " + text.text.Replace("\n", " / "));
             foreach (var slider in UnityEngine.Object.FindObjectsOfType<Slider>())
                 if (Visible(slider.gameObject, false)) Console.WriteLine("  " + slider.name + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
+            List("icons", UnityEngine.Object.FindObjectsOfType<Image>()
+                .Where(i => i.sprite != null && i.isActiveAndEnabled && i.color.a > 0f && Engine.GetAlpha(i) > 0f && Visible(i.gameObject, false)).Select(i => i.sprite.name + Tint(i.color)));
+            List("lights", UnityEngine.Object.FindObjectsOfType<Light>().Where(l => l.isActiveAndEnabled).Select(l => l.name));
+            List("hear", UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && !a.mute && a.volume > 0f && a.clip != null).Select(a => a.clip.name));
+            List("effects", UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Where(p => p.isPlaying).Select(p => p.name));
+            // Windows: pop-ups that say so, panels shown by their own CanvasGroup, and anything called a window.
             var windows = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
-                .Where(c => (c is BaseUIWindow ? ((BaseUIWindow)c).isActive : c.GetType().Name.Contains("Window")) && Visible(c.gameObject, false))
+                .Where(c => (c is BaseUIWindow ? ((BaseUIWindow)c).isActive : c.GetType().Name.Contains("Window") || c.GetComponent<CanvasGroup>() != null && c.GetComponent<Canvas>() == null) && Visible(c.gameObject, false))
                 .Select(c => c.name + " (" + c.GetType().Name + ")").Distinct();
             Console.WriteLine("  windows: " + string.Join(", ", windows));
             var touchable = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
                 .Where(c => (c is IPointerClickHandler || c is IPointerDownHandler) && !(c is Selectable && !((Selectable)c).IsInteractable()) && Visible(c.gameObject, true))
                 .Select(c => c.name).Distinct();
             Console.WriteLine("  touch: " + string.Join(", ", touchable));
+        }
+
+        static void List(string what, IEnumerable<string> names)
+        {
+            var shown = names.Distinct().ToList();
+            if (shown.Count > 0) Console.WriteLine("  " + what + ": " + string.Join(", ", shown));
+        }
+
+        // The colour of an icon, when it is not white.
+        static string Tint(Color c)
+        {
+            Color[] tints = { Color.white, Color.red, Color.green, Color.yellow, Color.black };
+            string[] names = { "", " (red)", " (green)", " (yellow)", " (black)" };
+            var d = tints.Select(t => new Vector3(t.r - c.r, t.g - c.g, t.b - c.b).sqrMagnitude).ToList();
+            return names[d.IndexOf(d.Min())];
         }
 
         static GameObject Owner(GameObject go)

@@ -252,7 +252,7 @@ public class BleedingHandler : MonoBehaviour
     public void ApplyBleedingDamage(float amount)
     {
         damage.Type = DamageInfo.DamageType.Bleeding;
-        damage.Damage = amount * Time.deltaTime;
+        damage.Damage = amount;
         Singleton<Player>.Instance.DamageHandler.Damage(damage);
     }
 

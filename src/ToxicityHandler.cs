@@ -1,15 +1,20 @@
-using System;
-using UnityEngine;
-
-public class ToxicityHandler : MonoBehaviour
+/// <summary>
+/// The player's toxicity: raised and lowered by scripts.
+/// </summary>
+public class ToxicityHandler : DamageLevelHandler
 {
+    protected override DamageInfo.DamageType DamageType
+    {
+        get { return DamageInfo.DamageType.Chemical; }
+    }
+
     public void AddToxicity(float amount)
     {
-        throw new NotImplementedException();
+        Raise(amount);
     }
 
     public void Detoxicate(float amount)
     {
-        throw new NotImplementedException();
+        Raise(-amount);
     }
 }

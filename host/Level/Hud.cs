@@ -179,7 +179,9 @@ namespace GameHost
             var sniper = hud.Ui("SniperView");
             ui.Get<object>("sniperView").Set("scope", sniper.Icon("Scope", "scope")).Set("zoomX1", sniper.Button("ZoomX1", "x1"))
                 .Set("zoomX2", sniper.Button("ZoomX2", "x2")).Set("zoomX3", sniper.Button("ZoomX3", "x3"));
-            ui.Get<object>("reflexSightView").Set("scope", hud.Icon("ReflexSight", "reflex sight"));
+            var reflex = hud.Icon("ReflexSight", "reflex sight");
+            reflex.enabled = false;
+            ui.Get<object>("reflexSightView").Set("scope", reflex);
         }
 
         // The cheat console: a line typed into "Cheat" (e.g. `type Cheat energy 5`) and the reply under it.

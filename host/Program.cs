@@ -35,8 +35,8 @@ namespace GameHost
         // What the package holds: <app>/assets is read as jar:file://<app>!/assets/... and as streamingAssetsPath.
         static void PrepareApp(string app)
         {
-            Directory.CreateDirectory(Path.Combine(app, "assets"));
-            // <app>/assets/Data.db is built from src/StreamingAssets/Data.sql here.
+            ItemsData.BuildDatabase(app);
+            ItemsData.RegisterPrefabs();
         }
     }
 }

@@ -7,11 +7,13 @@ namespace GameHost
     {
         public const string MainMenu = "MainMenu";
         public const string Level1 = "Level1";
+        public const string Level2 = "Level2";
 
         public static void Register()
         {
             Engine.RegisterScene(MainMenu, () => Build.Scene(GameHost.MainMenu.Build));
             Engine.RegisterScene(Level1, () => Build.Scene(Level.Level1));
+            Engine.RegisterScene(Level2, () => Build.Scene(Level.Level2));
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 
 namespace UnityEngine
 {
@@ -102,7 +103,9 @@ namespace UnityEngine
                 foreach (var item in (IList)value) l.Add(Copy(item, map, depth + 1));
                 return l;
             }
-            var copy = type.IsValueType ? RuntimeHelpers.GetObjectValue(value) : Activator.CreateInstance(type, true);
+            // Like Unity's serializer: a class without a parameterless constructor is made without one.
+            var copy = type.IsValueType ? RuntimeHelpers.GetObjectValue(value)
+                : type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(type, true) : FormatterServices.GetUninitializedObject(type);
             foreach (var f in Fields(type)) f.SetValue(copy, Copy(f.GetValue(value), map, depth + 1));
             return copy;
         }

@@ -1,0 +1,19 @@
+// The second level: its ground, a box and the door back. The Application object and the Player with its HUD come from
+// Level1 (DontDestroyOnLoad); the game reaches Level2 only through Level1 (a door, or a resume that starts there).
+using UnityEngine;
+
+namespace GameHost
+{
+    public static partial class Level
+    {
+        public static void Level2()
+        {
+            Solid("Ground", new Vector3(0f, -0.5f, 0f), new Vector3(30f, 1f, 30f)).AddComponent<MeshRenderer>().material.mainTexture = Concrete;
+            // Its own SaveKey index in this scene.
+            var box = Solid("Box", new Vector3(3f, 0.5f, 0f), Vector3.one);
+            box.AddComponent<SaveKey>().Set("itemIndex", 1);
+            box.AddComponent<Box>().Set("m_name", Bundle("Box", "Ящик"));
+            Door("DoorToLevel1", new Vector3(0f, 1f, -6f), false);
+        }
+    }
+}

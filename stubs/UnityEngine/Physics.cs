@@ -462,7 +462,9 @@ namespace UnityEngine
         {
             Vector3 force = m_Force, torque = m_Torque;
             m_Force = m_Torque = Vector3.zero;
-            if (isKinematic || m_Sleeping) return;
+            if (isKinematic) return;
+            // As PhysX wakes what rested on a collider that goes away: asleep while something holds it up.
+            if (m_Sleeping) { float d; if (!useGravity || Ground(0f, out d)) return; m_Sleeping = false; }
             var v = m_Velocity + ((useGravity ? Physics.gravity : Vector3.zero) + force / mass) * dt;
             var w = angularVelocity + torque / mass * dt;
             v *= 1f / (1f + drag * dt);

@@ -221,6 +221,8 @@ namespace UnityEngine
         // Runs the routine up to its next yield and notes what it waits for.
         static void Step(Coroutine c)
         {
+            // Routines below this depth were waited for since an earlier frame.
+            int waited = c.m_Stack.Count;
             while (!c.m_Done)
             {
                 var top = c.m_Stack.Peek();
@@ -230,8 +232,12 @@ namespace UnityEngine
                 if (c.m_Done) return;
                 if (!more)
                 {
+                    bool atOnce = c.m_Stack.Count > waited;
                     c.m_Stack.Pop();
                     if (c.m_Stack.Count == 0) { Stop(c); return; }
+                    // As in Unity, a routine that yields one which ends at once goes on next frame.
+                    if (atOnce) { NextFrame(c); return; }
+                    waited = c.m_Stack.Count;
                     continue;
                 }
                 var y = top.Current;
@@ -239,7 +245,7 @@ namespace UnityEngine
                 var other = y as Coroutine;
                 if (other != null)
                 {
-                    if (other.m_Done) continue;
+                    if (other.m_Done) { NextFrame(c); return; }
                     c.m_Wait = Wait.Coroutine;
                     other.m_Waiters.Add(c);
                     return;
@@ -252,6 +258,13 @@ namespace UnityEngine
                 else if (y is WaitForEndOfFrame) { c.m_Wait = Wait.EndOfFrame; c.m_Frame = s_InEndOfFrame ? Time.frameCount + 1 : Time.frameCount; }
                 return;
             }
+        }
+
+        static void NextFrame(Coroutine c)
+        {
+            c.m_Yield = null;
+            c.m_Frame = Time.frameCount + 1;
+            c.m_Wait = Wait.Frame;
         }
 
         // Ends the coroutine (finished, stopped or thrown); whoever waits for it goes on.

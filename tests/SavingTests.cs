@@ -1,0 +1,194 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GameHost;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class SavingTests
+{
+    // The program started afresh on the data folder `dir` (nothing kept in memory), then `start` in the main menu.
+    static Player Open(string dir, string start = "tap NewGame", int frames = 30)
+    {
+        Engine.Reset();
+        Localization.LocalizationManager.OnLanguageChanged.RemoveAllListeners();
+        foreach (var hub in new object[] { EventManager.Instance, SceneLoadManager.Instance, typeof(Window), typeof(Inventory) })
+            foreach (var f in (hub as Type ?? hub.GetType()).GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(f.IsStatic ? null : hub, null);
+        typeof(PlayerSaveManager).GetField("save", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        Program.Start(dir, Path.Combine(dir, "app"));
+        Engine.Step(2);
+        Commands.Run(start);
+        Engine.Step(frames);
+        return UnityEngine.Object.FindObjectOfType<Player>();
+    }
+
+    static string NewFolder() { return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName; }
+    static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+    static string Toast() { return Find<Text>("Toast").text; }
+    static int PickUps() { return UnityEngine.Object.FindObjectsOfType<PickUpItem>().Length; }
+    static void Use(string name) { GameObject.Find(name).GetComponent<InteractionObject>().OnUse(UnityEngine.Object.FindObjectOfType<Player>()); }
+    static bool Muted() { return AudioManager.Instance.Get<bool>("mute"); }
+
+    [Fact]
+    public void J2_ResumeLoadsTheSavedLevelAtTheSavedPointWithThePlayersState()
+    {
+        var dir = NewFolder();
+        var player = Open(dir);
+        var ground = GameObject.Find("Ground");
+        Assert.Equal(21, PickUps());
+        Commands.Run("key F10");
+        Commands.Run("key Flashlight");
+        Commands.Run("move 0 -1 30");
+        player.Set("money", 321f);
+        float hp = 0f, energy = 0f, hunger = 0f, bleeding = 0f;
+        var point = Vector3.zero;
+        EventManager.Instance.OnSaveGame += () =>
+        {
+            hp = player.DamageHandler.CurrentHealth; energy = player.Get<EnergyHandler>("energyHandler").Energy;
+            hunger = player.HungryHandler.HungryLevel.hungry; bleeding = player.BleedingHandler.BleedingLevel; point = player.transform.position;
+        };
+        Use("SaveTerminal");
+        Commands.Run("frames 5");
+        Assert.Same(ground, GameObject.Find("Ground"));
+        Assert.True(bleeding > 0f && hp < 100f);
+        Commands.Run("move 1 0 30");
+
+        Open(dir, "tap Resume", 0);
+        bool muted = true;
+        float progress = 0f;
+        GameObject splash = null;
+        for (int i = 0; i < 60; i++, Engine.Frame())
+        {
+            splash = splash ?? GameObject.Find("LoadingSplash");
+            if (splash == null) continue;
+            if (!splash.activeSelf) break;
+            muted &= Muted();
+            progress = Mathf.Max(progress, splash.transform.Find("LoadingBar").GetComponent<Image>().fillAmount);
+        }
+        Assert.True(muted);
+        Assert.False(splash.activeSelf);
+        Assert.True(progress >= 0.6f);
+        player = UnityEngine.Object.FindObjectOfType<Player>();
+        Assert.False(Muted());
+        Commands.Run("frames 30");
+        Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<ApplicationManager>());
+        Assert.False(SceneLoadManager.Instance.LevelLoading);
+        Assert.Equal(21, PickUps());
+        Assert.Equal(point, player.transform.position);
+        // Bleeding and hunger go on after the load.
+        Assert.InRange(player.DamageHandler.CurrentHealth, hp - 5f, hp);
+        Assert.Equal(energy, player.Get<EnergyHandler>("energyHandler").Energy, 0);
+        Assert.Equal(321f, player.Money);
+        Assert.Equal(FlashLight.STATE.On, Find<FlashLight>("Flashlight").State);
+        Assert.InRange(player.HungryHandler.HungryLevel.hungry, hunger, hunger + 2f);
+        Assert.True(player.BleedingHandler.BleedingLevel > 0f);
+    }
+
+    [Fact]
+    public void J3_TerminalAndCheckPointSaveOnceAtATimeAndShowGameSaved()
+    {
+        var dir = NewFolder();
+        Open(dir);
+        UnityEngine.Object.FindObjectOfType<PickUpItem>().OnUse(UnityEngine.Object.FindObjectOfType<Player>());
+        Commands.Run("frames 1");
+        int saved = 0;
+        EventManager.Instance.OnGameSaved += () => saved++;
+        Use("SaveTerminal");
+        Use("SaveTerminal");
+        Commands.Run("frames 5");
+        Assert.Equal(1, saved);
+        Assert.Equal("Game Saved", Toast());
+        Assert.Equal(20, SQLite.Instance.GetPickUps(Scenes.Level1).Count);
+        Assert.True(File.Exists(Path.Combine(dir, "autosave", "player.save")));
+
+        Find<Text>("Toast").text = "";
+        Commands.Run("walkto CheckPoint");
+        Assert.Equal(2, saved);
+        Assert.Equal("Game Saved", Toast());
+        Assert.True(PlayerSaveManager.LoadSave<SpawnPoint>("playerLocation").playerPosition.z < -7f);
+    }
+
+    [Fact]
+    public void J4_DoorAndLinkTakeThePlayerToLevel2AndBack()
+    {
+        var dir = NewFolder();
+        var player = Open(dir);
+        UnityEngine.Object.FindObjectOfType<PickUpItem>().OnUse(player);
+        Commands.Run("walkto Passage");
+        Assert.Equal("Go to Level 2?", Find<Text>("Question").text);
+        Assert.True(player.FPController.StateEnabled("Freeze"));
+        Commands.Run("tap No");
+        Assert.Null(GameObject.Find("Question"));
+        Assert.False(player.FPController.StateEnabled("Freeze"));
+        Commands.Run("move 0 -1 30");
+        Commands.Run("walkto Passage");
+        Commands.Run("tap Yes");
+        Commands.Run("frames 20");
+        Assert.Equal(Scenes.Level2, SceneManager.GetActiveScene().name);
+        Assert.Equal(new Vector3(0f, 1f, -3f), player.transform.position);
+        Assert.Equal(3, PickUps());
+        Assert.Equal("Game Saved", Toast());
+        Assert.Equal(20, SQLite.Instance.GetPickUps(Scenes.Level1).Count);
+        var box = UnityEngine.Object.FindObjectOfType<Box>();
+        Assert.Equal("Scene Assets/Scenes/Level2.unity item 1", box.SaveKey);
+        box.AddItem(SQLite.Instance.GetAllItems().First());
+        UnityEngine.Object.FindObjectOfType<PickUpItem>().OnUse(player);
+        Commands.Run("frames 1");
+
+        Use("DoorToLevel1");
+        Commands.Run("frames 20");
+        Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
+        Assert.Equal(new Vector3(10f, 1f, -4f), player.transform.position);
+        Assert.Equal(20, PickUps());
+
+        player = Open(dir, "tap Resume");
+        Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
+        Use("DoorToLevel2");
+        Commands.Run("frames 20");
+        Assert.Equal(2, PickUps());
+        Assert.Equal(1, UnityEngine.Object.FindObjectOfType<Box>().ItemsCount);
+    }
+
+    [Fact]
+    public void J7_TheHatchAndTheCrateAreRememberedAfterALoad()
+    {
+        var dir = NewFolder();
+        Open(dir);
+        Use("HatchLever");
+        Commands.Run("frames 60");
+        Assert.Null(GameObject.Find("HatchLid"));
+        Assert.NotNull(GameObject.Find("HatchLamp"));
+        var crate = GameObject.Find("Crate").transform;
+        Assert.Equal(0.5f, crate.position.y, 1);
+        crate.rotation = Quaternion.Euler(0f, 30f, 0f);
+        Use("SaveTerminal");
+        Commands.Run("frames 5");
+
+        Open(dir, "tap Resume");
+        Assert.Null(GameObject.Find("HatchLid"));
+        Assert.NotNull(GameObject.Find("HatchLamp"));
+        crate = GameObject.Find("Crate").transform;
+        Assert.Equal(0.5f, crate.position.y, 1);
+        Assert.Equal(30f, crate.eulerAngles.y, 1);
+    }
+
+    // Each SaveKey of a scene has a key of its own, or two holders would share their saved items.
+    [Fact]
+    public void SaveKeysOfEachLevelDiffer()
+    {
+        var dir = NewFolder();
+        Open(dir);
+        foreach (var scene in new[] { Scenes.Level1, Scenes.Level2 })
+        {
+            Engine.LoadScene(scene);
+            var keys = UnityEngine.Object.FindObjectsOfType<SaveKey>().Select(k => k.Key).ToList();
+            Assert.NotEmpty(keys);
+            Assert.Equal(keys.Count, keys.Distinct().Count());
+        }
+    }
+}

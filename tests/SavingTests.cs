@@ -110,7 +110,7 @@ public class SavingTests
         Commands.Run("walkto CheckPoint");
         Assert.Equal(2, saved);
         Assert.Equal("Game Saved", Toast());
-        Assert.True(PlayerSaveManager.LoadSave<SpawnPoint>("playerLocation").playerPosition.z < -7f);
+        Assert.True(PlayerSaveManager.LoadSave<SpawnPoint>("playerLocation").playerPosition.z < -9f);
     }
 
     [Fact]
@@ -143,7 +143,7 @@ public class SavingTests
         Use("DoorToLevel1");
         Commands.Run("frames 20");
         Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
-        Assert.Equal(new Vector3(10f, 1f, -4f), player.transform.position);
+        Assert.Equal(new Vector3(12f, 1f, 0f), player.transform.position);
         Assert.Equal(20, PickUps());
 
         player = Open(dir, "tap Resume");

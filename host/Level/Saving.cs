@@ -14,23 +14,23 @@ namespace GameHost
 
         static void Saving()
         {
-            Solid("SaveTerminal", new Vector3(-3f, 1f, -4f), new Vector3(0.6f, 2f, 0.4f)).AddComponent<SaveButton>()
+            Solid("SaveTerminal", new Vector3(-5f, 1f, -7f), new Vector3(0.6f, 2f, 0.4f)).AddComponent<SaveButton>()
                 .Set("m_name", Bundle("Save terminal", "Терминал сохранения"));
 
-            // A 4 m square 10 m behind the start: walking in saves.
-            var checkPoint = Solid("CheckPoint", new Vector3(0f, 1f, -10f), new Vector3(4f, 2f, 4f));
+            // A 4 m square 12 m behind the start: walking in saves.
+            var checkPoint = Solid("CheckPoint", new Vector3(0f, 1f, -12f), new Vector3(4f, 2f, 4f));
             checkPoint.AddComponent<CheckPoint>();
 
-            Door("DoorToLevel2", new Vector3(12f, 1f, -4f), true);
-            var link = Door("Passage", new Vector3(-12f, 1f, -4f), true).Child("Link", typeof(BoxCollider), typeof(Link.Link));
+            Door("DoorToLevel2", new Vector3(14f, 1f, 0f), true);
+            var link = Door("Passage", new Vector3(-14f, 1f, -8f), true).Child("Link", typeof(BoxCollider), typeof(Link.Link));
             link.GetComponent<BoxCollider>().isTrigger = true;
             link.GetComponent<BoxCollider>().size = new Vector3(4f, 2f, 4f);
             link.GetComponent<Link.Link>().Set("text", Bundle("Go to Level 2?", "Перейти на уровень 2?")).Set("panel", LinkWindow);
 
-            // A hatch 2 m up (its own SaveKey index: 1 and 2 are the box and the trader) with a crate on it; the lever opens it.
+            // A hatch 2 m up (a SaveKey index of its own: 1 box, 2 trader, 3 workbench) with a crate on it; the lever opens it.
             var hatch = Build.Root("Hatch", typeof(SaveKey), typeof(StateSaver));
-            hatch.transform.position = new Vector3(6f, 0f, -5f);
-            hatch.GetComponent<SaveKey>().Set("itemIndex", 3);
+            hatch.transform.position = new Vector3(14f, 0f, 8f);
+            hatch.GetComponent<SaveKey>().Set("itemIndex", 10);
             var lid = hatch.Child("HatchLid", typeof(BoxCollider));
             lid.transform.localPosition = new Vector3(0f, 2f, 0f);
             lid.GetComponent<BoxCollider>().size = new Vector3(2f, 0.2f, 2f);
@@ -39,12 +39,12 @@ namespace GameHost
             var opened = new StateSaverLoadingEvent().Set("stateName", "open").Set("onStateLoaded", new UnityEvent());
             Open(opened.OnStateLoaded, lid, lamp);
             hatch.GetComponent<StateSaver>().Set("events", new List<StateSaverLoadingEvent> { opened });
-            var lever = Solid("HatchLever", new Vector3(4f, 1f, -5f), new Vector3(0.2f, 1f, 0.2f)).AddComponent<InteractableObject>()
+            var lever = Solid("HatchLever", new Vector3(12f, 1f, 8f), new Vector3(0.2f, 1f, 0.2f)).AddComponent<InteractableObject>()
                 .Set("objectName", Bundle("Hatch lever", "Рычаг люка"));
             Engine.AddPersistentListener(lever.OnInteraction, hatch.GetComponent<StateSaver>(), "AddState", "open");
             Open(lever.OnInteraction, lid, lamp);
 
-            var crate = Solid("Crate", new Vector3(6f, 2.6f, -5f), Vector3.one);
+            var crate = Solid("Crate", new Vector3(14f, 2.6f, 8f), Vector3.one);
             crate.AddComponent<Rigidbody>();
             crate.AddComponent<PositionSaver>().GetComponent<UniqueId>().Set("key", "Level1 crate").Set("id", 1);
         }
@@ -80,7 +80,7 @@ namespace GameHost
                 if (s_SpawnPoints) return s_SpawnPoints;
                 s_SpawnPoints = ScriptableObject.CreateInstance<SpawnPointData>();
                 var branch = new SpawnPointData.SpawnPointBranch(Scenes.Level1, Scenes.Level2);
-                branch.from.playerPosition = new Vector3(10f, 1f, -4f);
+                branch.from.playerPosition = new Vector3(12f, 1f, 0f);
                 branch.from.playerRotation = Quaternion.Euler(0f, -90f, 0f);
                 branch.to.playerPosition = new Vector3(0f, 1f, -3f);
                 branch.to.playerRotation = Quaternion.identity;

@@ -332,7 +332,9 @@ public class HungryHandler : MonoBehaviour
         if (save != null)
         {
             hungryLevel.hungry = save.HungryLevel;
+            hungryLevel.OnSave();
             thirstyLevel.hungry = save.ThirstyLevel;
+            thirstyLevel.OnSave();
         }
     }
 

@@ -1487,10 +1487,9 @@ public class Player : Singleton<Player>
 		if (look != null)
 		{
 			look.OnUse(this);
-			// Interact is a one-shot action and ends after one use. With nothing in view it stays
-			// active.
-			FPPlayer.Interact.Stop(0f);
 		}
+		// Interact is a one-shot action and ends after one use.
+		FPPlayer.Interact.Stop(0f);
 	}
 
 	public void FlashlightSwitch()

@@ -4,6 +4,7 @@ using System.Linq;
 using ColorTransition;
 using Localization;
 using UnityEngine;
+using UnityEngine.Audio;
 
 namespace GameHost
 {
@@ -41,6 +42,11 @@ namespace GameHost
             var hungry = go.GetComponent<HungryHandler>();
             hungry.HungryLevel.Set("hungrySpeed", 1f).Set("yellowStateDamage", new DamageData { damage = 1f, delay = 2f }).Set("redStateDamage", new DamageData { damage = 3f, delay = 1f });
             hungry.ThirstyLevel.Set("hungrySpeed", 2f).Set("yellowStateDamage", new DamageData { damage = 1f, delay = 2f }).Set("redStateDamage", new DamageData { damage = 3f, delay = 1f });
+
+            var ringing = camera.Child("Ears", typeof(AudioSource), typeof(AudioMixedController)).GetComponent<AudioSource>();
+            ringing.playOnAwake = false;
+            ringing.clip = AudioClip.Create("ringing", 3f);
+            ringing.GetComponent<AudioMixedController>().Set("ringing", ringing).Set("normal", new AudioMixerSnapshot { name = "Normal" }).Set("contusion", new AudioMixerSnapshot { name = "Contusion" });
 
             var bleedingSound = go.Child("BleedingSound", typeof(AudioSource)).GetComponent<AudioSource>();
             bleedingSound.playOnAwake = false;

@@ -14,12 +14,11 @@ namespace GameHost
 
         static void Saving()
         {
-            Solid("SaveTerminal", new Vector3(-5f, 1f, -7f), new Vector3(0.6f, 2f, 0.4f)).AddComponent<SaveButton>()
+            Box("SaveTerminal", new Vector3(-5f, 1f, -7f), new Vector3(0.6f, 2f, 0.4f)).AddComponent<SaveButton>()
                 .Set("m_name", Bundle("Save terminal", "Терминал сохранения"));
 
             // A 4 m square 12 m behind the start: walking in saves.
-            var checkPoint = Solid("CheckPoint", new Vector3(0f, 1f, -12f), new Vector3(4f, 2f, 4f));
-            checkPoint.AddComponent<CheckPoint>();
+            Box("CheckPoint", new Vector3(0f, 1f, -12f), new Vector3(4f, 2f, 4f)).AddComponent<CheckPoint>();
 
             Door("DoorToLevel2", new Vector3(14f, 1f, 0f), true);
             var link = Door("Passage", new Vector3(-14f, 1f, -8f), true).Child("Link", typeof(BoxCollider), typeof(Link.Link));
@@ -39,12 +38,12 @@ namespace GameHost
             var opened = new StateSaverLoadingEvent().Set("stateName", "open").Set("onStateLoaded", new UnityEvent());
             Open(opened.OnStateLoaded, lid, lamp);
             hatch.GetComponent<StateSaver>().Set("events", new List<StateSaverLoadingEvent> { opened });
-            var lever = Solid("HatchLever", new Vector3(12f, 1f, 8f), new Vector3(0.2f, 1f, 0.2f)).AddComponent<InteractableObject>()
+            var lever = Box("HatchLever", new Vector3(12f, 1f, 8f), new Vector3(0.2f, 1f, 0.2f)).AddComponent<InteractableObject>()
                 .Set("objectName", Bundle("Hatch lever", "Рычаг люка"));
             Engine.AddPersistentListener(lever.OnInteraction, hatch.GetComponent<StateSaver>(), "AddState", "open");
             Open(lever.OnInteraction, lid, lamp);
 
-            var crate = Solid("Crate", new Vector3(14f, 2.6f, 8f), Vector3.one);
+            var crate = Box("Crate", new Vector3(14f, 2.6f, 8f), Vector3.one);
             crate.AddComponent<Rigidbody>();
             crate.AddComponent<PositionSaver>().GetComponent<UniqueId>().Set("key", "Level1 crate").Set("id", 1);
         }
@@ -55,18 +54,10 @@ namespace GameHost
             Engine.AddPersistentListener(e, lamp, "SetActive", true);
         }
 
-        static GameObject Solid(string name, Vector3 position, Vector3 size)
-        {
-            var go = Build.Root(name, typeof(BoxCollider));
-            go.transform.position = position;
-            go.GetComponent<BoxCollider>().size = size;
-            return go;
-        }
-
         // A door to the other level, as the editor's teleport tool sets it: the branch's hash and the way through it.
         static GameObject Door(string name, Vector3 position, bool forward)
         {
-            var door = Solid(name, position, new Vector3(1.5f, 2f, 0.2f));
+            var door = Box(name, position, new Vector3(1.5f, 2f, 0.2f));
             door.AddComponent<Teleport>().Set("m_name", Bundle(forward ? "Door to Level 2" : "Door to Level 1", forward ? "Дверь на уровень 2" : "Дверь на уровень 1"))
                 .Set("spawnPointData", SpawnPoints).Set("moveForward", forward).Set("spawnPointHash", SpawnPoints.spawnPointList[0].GetHashCode());
             return door;

@@ -119,6 +119,7 @@ public class SavingTests
         var dir = NewFolder();
         var player = Open(dir);
         UnityEngine.Object.FindObjectOfType<PickUpItem>().OnUse(player);
+        Use("HatchLever");
         Commands.Run("walkto Passage");
         Assert.Equal("Go to Level 2?", Find<Text>("Question").text);
         Assert.True(player.FPController.StateEnabled("Freeze"));
@@ -145,6 +146,7 @@ public class SavingTests
         Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
         Assert.Equal(new Vector3(12f, 1f, 0f), player.transform.position);
         Assert.Equal(20, PickUps());
+        Assert.Null(GameObject.Find("HatchLid"));
 
         player = Open(dir, "tap Resume");
         Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);

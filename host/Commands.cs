@@ -13,7 +13,7 @@ namespace GameHost
     public static class Commands
     {
         const int FramesAfter = 10;
-        const string Usage = "Commands: tap NAME, hold NAME, release NAME, key NAME, move X Y N (N 0: held), turn YAW PITCH, face NAME, walkto NAME, type NAME TEXT, frames N, screen, quit";
+        const string Usage = "Commands: tap NAME, hold NAME, release NAME, key NAME, move X Y N (N 0: held), turn YAW PITCH, face NAME, walkto NAME, type NAME TEXT, drag NAME X Y, frames N, screen, quit";
 
         // Runs one line; false when the program ends (quit, or the game quit).
         public static bool Run(string line)
@@ -38,6 +38,7 @@ namespace GameHost
                     case "face": Face(rest); break;
                     case "walkto": WalkTo(rest); break;
                     case "type": Type(a[0], rest.Substring(a[0].Length).Trim()); break;
+                    case "drag": Drag(a[0], new Vector2(F(a[1]), F(a[2]))); break;
                     case "frames": Engine.Step(int.Parse(a[0])); return !Engine.QuitRequested;
                     case "screen": Screen(); return true;
                     case "quit": return false;
@@ -170,10 +171,28 @@ namespace GameHost
             Drag(camera, 0f, 0f);
         }
 
-        // Enters the line into the object's text field: types it, then Enter.
+        // A finger put on the object and moved to the screen point (pixels), in four frames.
+        static void Drag(string name, Vector2 to)
+        {
+            var go = Find(name, false);
+            if (go == null) return;
+            var from = Engine.ScreenPosition(go.transform);
+            Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0}: ({1:0}, {2:0}) -> ({3:0}, {4:0})", name, from.x, from.y, to.x, to.y));
+            var steps = new[] { (TouchPhase.Began, from), (TouchPhase.Moved, (from + to) / 2f), (TouchPhase.Moved, to), (TouchPhase.Ended, to) };
+            foreach (var (phase, at) in steps)
+            {
+                Engine.SetTouches(new Touch { phase = phase, position = at });
+                Engine.Frame();
+            }
+            Engine.SetTouches();
+        }
+
+        // Enters the line into the object's text field (types it, then Enter), or sets its slider.
         static void Type(string name, string text)
         {
             var go = Find(name, true);
+            var slider = go == null ? null : go.GetComponent<Slider>();
+            if (slider != null) { slider.value = F(text); return; }
             var field = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetProperty("text", typeof(string)) != null);
             if (field == null) return;
             field.GetType().GetProperty("text", typeof(string)).SetValue(field, text);

@@ -25,14 +25,25 @@ namespace GameHost
             Engine.AddPersistentListener(menu.Get<UnityEvent>("onStartLoading"), loading, "SetActive", true);
             Engine.AddPersistentListener(menu.Get<FloatEvent>("onLoading"), bar, "value");
 
+            var graphics = Settings(canvas);
+            graphics.AddComponent<GraphicsInitializator>().Set("vSyncCount", 0).Set("targetFrameRate", 30);
+            var effects = canvas.Text("Effects", "Shader effects").gameObject;
+            Engine.AddPersistentListener(graphics.AddComponent<ShaderModelChecker>().Get<ShaderModelEvent>("shaderModel30"), effects, "SetActive");
+
+            var site = canvas.Button("Site", "Web site");
+            Click(site, site.gameObject.AddComponent<URLOpener>(), "OpenURL", "https://example.com/");
+        }
+
+        // The language and graphics buttons (the in-game options page has them too); returns the graphics object.
+        public static GameObject Settings(GameObject canvas)
+        {
             foreach (var language in new[] { SystemLanguage.English, SystemLanguage.Russian })
             {
                 var b = canvas.Button(language.ToString(), language == SystemLanguage.English ? "English" : "Русский");
                 Click(b, b.gameObject.AddComponent<LanguageSwitcher>().Set("language", language), "Switch", null);
             }
 
-            var graphics = canvas.Ui("Graphics", typeof(QualityManager), typeof(GraphicsSwitcher), typeof(GraphicsInitializator), typeof(ShaderModelChecker));
-            graphics.GetComponent<GraphicsInitializator>().Set("vSyncCount", 0).Set("targetFrameRate", 30);
+            var graphics = canvas.Ui("Graphics", typeof(QualityManager), typeof(GraphicsSwitcher));
             var switcher = graphics.GetComponent<GraphicsSwitcher>();
             string[] levels = { "Low", "Medium", "High" };
             var variants = new System.Collections.Generic.List<QualityLevelChangeHandler>();
@@ -47,11 +58,7 @@ namespace GameHost
             graphics.AddComponent<QualityChangeHandler>().Set("onQualityChanged", variants);
             Click(canvas.Button("QualityLow", "Quality: Very Low"), switcher, "SwitchQuality", 0);
             Click(canvas.Button("QualityHigh", "Quality: Ultra"), switcher, "SwitchQuality", QualitySettings.names.Length - 1);
-            var effects = canvas.Text("Effects", "Shader effects").gameObject;
-            Engine.AddPersistentListener(graphics.GetComponent<ShaderModelChecker>().Get<ShaderModelEvent>("shaderModel30"), effects, "SetActive");
-
-            var site = canvas.Button("Site", "Web site");
-            Click(site, site.gameObject.AddComponent<URLOpener>(), "OpenURL", "https://example.com/");
+            return graphics;
         }
 
         // The button's onClick as the inspector sets it; returns its label.

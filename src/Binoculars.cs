@@ -12,13 +12,12 @@ public class Binoculars : BaseUIWindow
         throw new NotImplementedException();
     }
 
+    // The binoculars' view has no controls of its own for the layout editor to show or hide.
     public void StartEditButtons()
     {
-        throw new NotImplementedException();
     }
 
     public void StopEditButtons()
     {
-        throw new NotImplementedException();
     }
 }

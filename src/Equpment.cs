@@ -21,9 +21,15 @@ public class Equpment : Singleton<Equpment>
         view.interactable = view.blocksRaycasts = enable;
     }
 
+    /// <summary>
+    /// Locked quick-select frames take no touches (while the HUD layout is edited).
+    /// </summary>
     public void SetQuickSelectActive(EqupmentFrameQuickSelect.STATE state)
     {
-        throw new NotImplementedException();
+        foreach (var frame in GetComponentsInChildren<EqupmentFrameQuickSelect>(true))
+        {
+            frame.enabled = state == EqupmentFrameQuickSelect.STATE.None;
+        }
     }
 
     public void UpdateArmor(int armor)

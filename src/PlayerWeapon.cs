@@ -48,9 +48,12 @@ public class PlayerWeapon
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// After a death (which stopped the player's coroutines) no hide or change is running any more.
+    /// </summary>
     public void Retrive()
     {
-        throw new NotImplementedException();
+        HideWeaponNow = ChangeWeaponNow = false;
     }
 
     public void CreateWeapon(IconItem icon)

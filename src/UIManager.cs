@@ -346,6 +346,7 @@ public class UIManager : Singleton<UIManager>
             {
                 Inventory.Instance.SetActive(false);
                 Singleton<AudioManager>.Instance.PlaySound("closeInventory");
+                EventManager.Instance.FreezeInput(false);
             }
             if (Singleton<Equpment>.Instance.isActive)
             {

@@ -21,6 +21,7 @@ namespace GameHost
             HudTopBar(hud, ui);
             HudViews(hud, ui);
             HudCheats(hud);
+            HudMenus(hud, ui);
         }
 
         // A window hidden by its CanvasGroup until the game shows it.

@@ -176,6 +176,9 @@ namespace UnityEngine
             return (object)ExecuteEvents.ExecuteHierarchy(go, data, f) != null;
         }
 
+        // Where a UI object is on the screen, in pixels.
+        public static Vector2 ScreenPosition(Transform t) { return RectTransformUtility.WorldToScreen(t, t.position); }
+
         // The alpha that Graphic.CrossFadeAlpha has reached (Unity keeps it in the CanvasRenderer).
         public static float GetAlpha(UI.Graphic graphic) { return graphic.m_CrossFadeAlpha; }
 

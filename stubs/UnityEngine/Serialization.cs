@@ -102,7 +102,9 @@ namespace UnityEngine
                 foreach (var item in (IList)value) l.Add(Copy(item, map, depth + 1));
                 return l;
             }
-            var copy = type.IsValueType ? RuntimeHelpers.GetObjectValue(value) : Activator.CreateInstance(type, true);
+            // Like Unity, a class without a parameterless constructor is still copied (made without one).
+            var copy = type.IsValueType ? RuntimeHelpers.GetObjectValue(value)
+                : IsPlainClass(type) ? Activator.CreateInstance(type, true) : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
             foreach (var f in Fields(type)) f.SetValue(copy, Copy(f.GetValue(value), map, depth + 1));
             return copy;
         }

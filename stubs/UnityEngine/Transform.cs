@@ -244,13 +244,32 @@ namespace UnityEngine
     {
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
         {
-            return rect.rect.Contains((Vector2)rect.InverseTransformPoint(screenPoint));
+            return rect.rect.Contains((Vector2)rect.InverseTransformPoint(ScreenToWorld(rect, screenPoint)));
+        }
+
+        // An overlay canvas is laid on the screen: its root's pivot at the screen's centre, a unit a pixel.
+        internal static Vector3 ScreenToWorld(Transform t, Vector2 screenPoint)
+        {
+            var root = RootCanvas(t);
+            return (object)root == null ? (Vector3)screenPoint : root.TransformPoint(screenPoint - new Vector2(Screen.width, Screen.height) / 2f);
+        }
+
+        internal static Vector2 WorldToScreen(Transform t, Vector3 world)
+        {
+            var root = RootCanvas(t);
+            return (object)root == null ? (Vector2)world : (Vector2)root.InverseTransformPoint(world) + new Vector2(Screen.width, Screen.height) / 2f;
+        }
+
+        static Transform RootCanvas(Transform t)
+        {
+            var canvases = t.GetComponentsInParent<Canvas>(true);
+            return canvases.Length == 0 ? null : canvases[canvases.Length - 1].transform;
         }
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) { return RectangleContainsScreenPoint(rect, screenPoint); }
 
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
-            localPoint = rect.InverseTransformPoint(screenPoint);
+            localPoint = rect.InverseTransformPoint(ScreenToWorld(rect, screenPoint));
             return true;
         }
     }

@@ -21,7 +21,7 @@ namespace GameHost
             HudTopBar(hud, ui);
             HudViews(hud, ui);
             HudCheats(hud);
-            HudMenus(hud, ui);
+            HudMenus(hud);
         }
 
         // A window hidden by its CanvasGroup until the game shows it.

@@ -6,7 +6,7 @@ namespace GameHost
 {
     public static partial class Level
     {
-        static void HudMenus(GameObject hud, UIManager ui)
+        static void HudMenus(GameObject hud)
         {
             // Where the movable buttons sit, in pixels from the centre of the 1024 x 576 screen.
             var layout = new (string, float, float)[]
@@ -17,10 +17,12 @@ namespace GameHost
             foreach (var (name, x, y) in layout) hud.transform.Find(name).localPosition = new Vector3(x, y, 0f);
 
             var options = hud.transform.Find("OptionsWindow").gameObject;
-            options.GetComponent<OptionsWindow>().Set("sensivity", Slider(options, "Sensitivity", 0.5f, 20f)).Set("zoomSensivity", Slider(options, "ZoomSensitivity", 0.1f, 5f));
+            options.GetComponent<OptionsWindow>().Set("sensivity", Slider(options, "Sensitivity", "Look sensitivity", 0.5f, 20f))
+                .Set("zoomSensivity", Slider(options, "ZoomSensitivity", "Zoom sensitivity", 0.1f, 5f));
             MainMenu.Settings(options);
 
-            hud.transform.Find("DeathWindow").GetComponent<PopUpPlayerDie>().Set("restart", hud.transform.Find("DeathWindow").gameObject.Button("Restart", "Restart"));
+            var dead = hud.transform.Find("DeathWindow").gameObject;
+            dead.GetComponent<PopUpPlayerDie>().Set("restart", dead.Button("Restart", "Restart"));
 
             var sell = hud.transform.Find("SellPopUp").gameObject;
             sell.GetComponent<PopUpSell>().Set("question", sell.Text("Question", "")).Set("yes", sell.Button("Yes", "Yes")).Set("no", sell.Button("No", "No"))
@@ -29,9 +31,9 @@ namespace GameHost
             hud.transform.Find("Palmtop").GetComponent<PaltopButton>().Set("palmtopPrefab", Palmtop());
         }
 
-        static Slider Slider(GameObject parent, string name, float min, float max)
+        static Slider Slider(GameObject parent, string name, string label, float min, float max)
         {
-            parent.Text(name + "Label", name);
+            parent.Text(name + "Label", label);
             var slider = parent.Ui(name, typeof(Slider)).GetComponent<Slider>();
             slider.minValue = min;
             slider.maxValue = max;
@@ -45,8 +47,10 @@ namespace GameHost
             palmtop.AddComponent<RectTransform>();
             palmtop.AddComponent<CanvasGroup>();
             palmtop.Text("Title", "Palmtop").Localized("Palmtop", "Наладонник");
-            PalmtopQuestLog(palmtop.Ui("QuestLog"));
-            PalmtopRecipes(palmtop.Ui("Recipes"));
+            var questLog = palmtop.Ui("QuestLog");
+            var recipes = palmtop.Ui("Recipes");
+            PalmtopQuestLog(questLog);
+            PalmtopRecipes(recipes);
             Engine.AddPersistentListener(palmtop.Button("ClosePalmtop", "Close").onClick, palmtop.AddComponent<Palmtop>(), "Close");
             return palmtop;
         }

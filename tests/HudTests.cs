@@ -1,6 +1,4 @@
-using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using GameHost;
 using UnityEngine;
@@ -9,27 +7,18 @@ using Xunit;
 
 public class HudTests
 {
-    // The host's Level1 on the data folder `dir` (a new one by default), entered by `start`.
-    static string Open(string dir = null, string start = "tap NewGame")
-    {
-        dir = dir ?? Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-        Engine.Reset();
-        // Engine.Reset calls no OnDisable: the game's static hubs would still call the old objects.
-        Localization.LocalizationManager.OnLanguageChanged.RemoveAllListeners();
-        foreach (var hub in new object[] { EventManager.Instance, SceneLoadManager.Instance })
-            foreach (var f in hub.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(hub, null);
-        Program.Start(dir, Path.Combine(dir, "app"));
-        Engine.Step(2);
-        Commands.Run(start);
-        Engine.Step(30);
-        return dir;
-    }
-
     static Player Player { get { return UnityEngine.Object.FindObjectOfType<Player>(); } }
     static bool Shown(string window) { return GameObject.Find(window).GetComponent<CanvasGroup>().alpha == 1f; }
     static Text Toast { get { return GameObject.Find("Toast").GetComponent<Text>(); } }
     static Vector2 At(string name) { return Engine.ScreenPosition(GameObject.Find("HUD").transform.Find(name)); }
+
+    // The host's Level1 on the data folder `dir` (a new one by default), entered by `start`, as PlayerTests opens it.
+    static string Open(string dir = null, string start = "tap NewGame")
+    {
+        dir = dir ?? Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+        typeof(PlayerTests).GetMethod("Open", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { dir, start });
+        return dir;
+    }
 
     [Fact]
     public void J5_DeathWindowRestartsFromTheLastSave()

@@ -121,10 +121,10 @@ public class SavingTests
         UnityEngine.Object.FindObjectOfType<PickUpItem>().OnUse(player);
         Use("HatchLever");
         Commands.Run("walkto Passage");
-        Assert.Equal("Go to Level 2?", Find<Text>("Question").text);
+        Assert.Equal("Go to Level 2?", UnityEngine.Object.FindObjectOfType<Link.ModalWindow>().TextField.text);
         Assert.True(player.FPController.StateEnabled("Freeze"));
         Commands.Run("tap No");
-        Assert.Null(GameObject.Find("Question"));
+        Assert.Null(UnityEngine.Object.FindObjectOfType<Link.ModalWindow>());
         Assert.False(player.FPController.StateEnabled("Freeze"));
         Commands.Run("move 0 -1 30");
         Commands.Run("walkto Passage");

@@ -13,7 +13,7 @@ namespace GameHost
     public static class Commands
     {
         const int FramesAfter = 10;
-        const string Usage = "Commands: tap NAME, hold NAME, release NAME, key NAME, move X Y N (N 0: held), turn YAW PITCH, face NAME, walkto NAME, type NAME TEXT, frames N, screen, quit";
+        const string Usage = "Commands: tap NAME, hold NAME, release NAME, drag NAME X Y, key NAME, move X Y N (N 0: held), turn YAW PITCH, face NAME, walkto NAME, type NAME TEXT, frames N, screen, quit";
 
         // Runs one line; false when the program ends (quit, or the game quit).
         public static bool Run(string line)
@@ -32,6 +32,7 @@ namespace GameHost
                     case "tap": Pointer(rest, true, false); Engine.Frame(); Pointer(rest, false, true); break;
                     case "hold": Pointer(rest, true, false); break;
                     case "release": Pointer(rest, false, true); break;
+                    case "drag": Drag(string.Join(" ", a.Take(a.Length - 2)), new Vector2(F(a[a.Length - 2]), F(a[a.Length - 1]))); break;
                     case "key": Key(rest, true); Engine.Frame(); Key(rest, false); break;
                     case "move": Move(F(a[0]), F(a[1]), int.Parse(a[2])); break;
                     case "turn": Turn(F(a[0]), F(a[1])); break;
@@ -73,7 +74,7 @@ namespace GameHost
         static GameObject Find(string name, bool touch)
         {
             var all = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
-                .Where(go => go.name == name || Path(go).EndsWith("/" + name)).ToList();
+                .Where(go => go.name == name || Path(go).EndsWith("/" + name) || go.GetComponent<Text>() != null && go.GetComponent<Text>().text == name).ToList();
             var found = all.FirstOrDefault(go => Visible(go, touch)) ?? (touch ? null : all.FirstOrDefault());
             if (found == null) Console.WriteLine("No " + (touch ? "visible " : "") + "object " + name);
             return found;
@@ -92,6 +93,16 @@ namespace GameHost
                 ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
                 ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
             }
+        }
+
+        // A finger on the object moves by (X, Y) pixels and stays down there.
+        static void Drag(string name, Vector2 delta)
+        {
+            var go = Find(name, true);
+            if (go == null) return;
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = go, delta = delta, dragging = true };
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.dragHandler);
         }
 
         // An input button (Menu, Inventory, Slot 1, ...) or a key (F10, Space, ...).

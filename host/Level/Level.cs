@@ -9,6 +9,7 @@ namespace GameHost
             Core();
             var player = Player();
             Hud(player);
+            Npcs(player);
             World();
         }
     }

@@ -103,6 +103,7 @@ namespace MiniGames
 
         public void CancelGame()
         {
+            OnCancel.Invoke();
             EndMiniGame();
         }
 
@@ -132,10 +133,8 @@ namespace MiniGames
                 // the slider clamping at its minimum of zero.
                 if (Mathf.Approximately(timeSlider.value, 0))
                 {
-                    // The failure path does not make the UI visible again, unlike EndMiniGame.
                     OnFailure.Invoke();
-                    EventManager.Instance.FreezeInput(false);
-                    Destroy(gameObject);
+                    EndMiniGame();
                     yield break;
                 }
 

@@ -52,7 +52,7 @@ namespace WorldMachineDialogueSystem
     }
 
     [MenuLocation("Dialogue system/Windows management/Change window visibility state")]
-    public class ChangeWindowVisibilityState : ChangeDialogueWindowVisibilityStateAction, IAction
+    public class ChangeWindowVisibilityState : ChangeDialogueWindowVisibilityStateAction, IOnEnterHandler
     {
         [SerializeField] private BoolVariable setVisible;
         

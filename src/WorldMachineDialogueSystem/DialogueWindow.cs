@@ -13,7 +13,7 @@ namespace WorldMachineDialogueSystem
 
         protected virtual void OnEnable()
         {
-            throw new System.NotImplementedException();
+            DialogueWindowsManager.Register(this);
         }
     }
 }

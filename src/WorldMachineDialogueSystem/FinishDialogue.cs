@@ -6,7 +6,7 @@ using WorldMachine;
 namespace WorldMachineDialogueSystem
 {
 	[MenuLocation("Dialogue system/Finish dialogue")]
-	public class FinishDialogue : WorldMachine.Action, IAction
+	public class FinishDialogue : WorldMachine.Action, IOnEnterHandler
 	{
 		/// <summary>
 		/// Hides the selected window, clears it, then lets it run its own finish handling;

@@ -5,7 +5,7 @@ using WorldMachine;
 namespace WorldMachineDialogueSystem
 {
 	[MenuLocation("Dialogue system/Windows management/Hide window")]
-	public class HideWindowAction : ChangeDialogueWindowVisibilityStateAction, IAction
+	public class HideWindowAction : ChangeDialogueWindowVisibilityStateAction, IOnEnterHandler
 	{
 		/// <summary>
 		/// Hides the window chosen through the base class lookup.

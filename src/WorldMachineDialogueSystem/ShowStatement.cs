@@ -7,7 +7,7 @@ using WorldMachine;
 namespace WorldMachineDialogueSystem
 {
 	[MenuLocation("Dialogue system/Show statement")]
-	public class ShowStatement : DialogueStatementAction, IAction, IInitializableStateMachineObject
+	public class ShowStatement : DialogueStatementAction, IOnEnterHandler, IInitializableStateMachineObject
 	{
 		[SerializeField] private DialogueWindowTypeReference windowType;
 		[SerializeField] private DialogueStatement author;

@@ -10,7 +10,7 @@ namespace WorldMachineDialogueSystem
 	/// Reply choice: on enter it asks the window to show the variant, and becomes ready once the
 	/// player clicks it.
 	/// </summary>
-	public class ShowVariant : DialogueExitAction, IAction, IInitializableStateMachineObject
+	public class ShowVariant : DialogueExitAction, IOnEnterHandler, IOnExitHandler, IInitializableStateMachineObject
 	{
 		private Action<bool> deleteAction;
 		private bool wasSelected = false;

@@ -5,7 +5,7 @@ using WorldMachine;
 namespace WorldMachineDialogueSystem
 {
 	[MenuLocation("Dialogue system/Windows management/Show window")]
-	public class ShowWindowAction : ChangeDialogueWindowVisibilityStateAction, IAction
+	public class ShowWindowAction : ChangeDialogueWindowVisibilityStateAction, IOnEnterHandler
 	{
 		/// <summary>
 		/// Shows the window chosen through the base class lookup.

@@ -72,9 +72,16 @@ namespace UnityEngine
             if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
             if (!IsPlainClass(t) || depth >= MaxDepth) return null;
-            var v = Activator.CreateInstance(t, true);
+            var v = New(t);
             InitFields(v, depth + 1);
             return v;
+        }
+
+        // As Unity's serializer: the parameterless constructor when there is one, else no constructor at all.
+        static object New(Type t)
+        {
+            return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t);
         }
 
         internal static void CopyFields(object src, object dst, IDictionary<Object, Object> map)
@@ -102,7 +109,7 @@ namespace UnityEngine
                 foreach (var item in (IList)value) l.Add(Copy(item, map, depth + 1));
                 return l;
             }
-            var copy = type.IsValueType ? RuntimeHelpers.GetObjectValue(value) : Activator.CreateInstance(type, true);
+            var copy = type.IsValueType ? RuntimeHelpers.GetObjectValue(value) : New(type);
             foreach (var f in Fields(type)) f.SetValue(copy, Copy(f.GetValue(value), map, depth + 1));
             return copy;
         }

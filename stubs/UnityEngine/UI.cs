@@ -46,6 +46,7 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
@@ -204,7 +205,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : UIBehaviour, EventSystems.IDragHandler
     {
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2> { }
@@ -224,6 +225,11 @@ namespace UnityEngine.UI
         public float horizontalNormalizedPosition { get { return m_NormalizedPosition.x; } set { normalizedPosition = new Vector2(value, m_NormalizedPosition.y); } }
         public float verticalNormalizedPosition { get { return m_NormalizedPosition.y; } set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); } }
         public void StopMovement() { }
+        // A finger dragging the content moves it along the allowed axes.
+        public void OnDrag(EventSystems.PointerEventData eventData)
+        {
+            if (content != null) content.anchoredPosition += new Vector2(horizontal ? eventData.delta.x : 0f, vertical ? eventData.delta.y : 0f);
+        }
     }
 
     public interface ILayoutElement

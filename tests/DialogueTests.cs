@@ -1,0 +1,141 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GameHost;
+using QuestSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using WorldMachineDialogueSystem;
+using Xunit;
+
+public class DialogueTests
+{
+    // Level1 through the host: a new game on a fresh data folder, or the saved game of `dir` resumed.
+    static string Play(string dir = null, System.Action assets = null)
+    {
+        bool resume = dir != null;
+        dir = dir ?? Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+        Engine.Reset();
+        Localization.LocalizationManager.OnLanguageChanged.RemoveAllListeners();
+        // A new session here: no listeners of the last one's objects (Reset calls no OnDisable), no quests found in its Resources.
+        foreach (var type in new[] { typeof(EventManager), typeof(Window), typeof(Inventory), typeof(QuestHolderSerializedData), typeof(Tag) })
+            foreach (var f in type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance))
+                if (typeof(System.Delegate).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(QuestStateMachine[]))
+                    f.SetValue(f.IsStatic ? null : EventManager.Instance, null);
+                else if (f.IsStatic && f.GetValue(null) is System.Collections.IDictionary)
+                    ((System.Collections.IDictionary)f.GetValue(null)).Clear();
+        Program.Start(dir, Path.Combine(dir, "app"));
+        if (assets != null) assets();
+        Engine.Step(2);
+        Commands.Run(resume ? "tap Resume" : "tap NewGame");
+        Engine.Step(60);
+        return dir;
+    }
+
+    static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+
+    static string[] Texts(string under) { return GameObject.Find(under).GetComponentsInChildren<Text>().Select(t => t.text).ToArray(); }
+
+    static bool Free { get { return UIManager.Instance.IsVisible && Player.Instance.GetComponent<FPInput>().AllowGameplayInput; } }
+
+    static void Talk()
+    {
+        Find<NPC>().OnUse(Player.Instance);
+        Engine.Step(3);
+    }
+
+    [Fact]
+    public void J46_TalkShowsStatementsAndRepliesAndEnds()
+    {
+        Play();
+        Talk();
+        Assert.False(Free);
+        Assert.Equal(new[] { "Trader", "Hello, stalker. Trade or work?", "Any work for me?", "Goodbye.", "Trade" }, Texts("DialogueWindow"));
+        Commands.Run("tap Any work for me?");
+        Assert.Equal(new[] { "Trader", "Hello, stalker. Trade or work?", "Stalker", "Any work for me?" }, Texts("Messages").Take(4));
+        Assert.Contains("artefact", Find<MainDialogueWindow>().GetComponentsInChildren<Image>().Where(i => i.sprite != null).Select(i => i.sprite.name));
+        Assert.Equal(new[] { "I will bring it." }, Texts("Replies"));
+        Commands.Run("tap I will bring it.");
+        Assert.False(Find<MainDialogueWindow>().IsVisible);
+        Assert.Empty(Texts("DialogueWindow").Except(new[] { "Trade" }));
+        Assert.True(Free);
+        Assert.Null(Find<NPC>().RuntimeStateMachine);
+    }
+
+    static DialogueStateMachine OtherDialogue()
+    {
+        var dialogue = ScriptableObject.CreateInstance<DialogueStateMachine>();
+        Engine.RegisterResource("Dialogues/Other", dialogue.Set("dialogueID", "Other"));
+        return dialogue;
+    }
+
+    [Fact]
+    public void J48_TraderMoneyMarkupAndDialogueAreSavedAndRestored()
+    {
+        var dir = Play();
+        var npc = Find<NPC>();
+        npc.Money = 123f;
+        npc.Markup = 2f;
+        npc.Dialogue = OtherDialogue();
+        EventManager.Instance.SaveGame();
+
+        Play(dir, () => OtherDialogue());
+        npc = Find<NPC>();
+        Assert.Equal(new[] { 123f, 2f }, new[] { npc.Money, npc.Markup });
+        Assert.Equal("Other", npc.Dialogue.DialogueID);
+    }
+
+    [Fact]
+    public void J49_QuestStartsFromDialogueRunsCompletesAndIsSavedAndListed()
+    {
+        var dir = Play();
+        Talk();
+        Commands.Run("tap Any work for me?");
+        Commands.Run("tap I will bring it.");
+        Engine.Step(30);
+        var holder = Find<PlayerQuestsHolder>();
+        Assert.Equal(1, holder.ActiveQuestsCount);
+        Assert.False(GameObject.Find("Gate"));
+        EventManager.Instance.SaveGame();
+
+        Play(dir);
+        holder = Find<PlayerQuestsHolder>();
+        Assert.Equal("Quest 0", holder.GetActiveQuest(0).Key.QuestId);
+        WorldMachine.StateMachine.InvokeEventGlobal("Added_Artefact");
+        Engine.Step(3);
+        Assert.Equal(new[] { 0, 1 }, new[] { holder.ActiveQuestsCount, holder.CompletedQuestsCount });
+        Assert.True(holder.HasCompletedQuest(Resources.Load<QuestStateMachine>(Level.ArtefactQuest)));
+        EventManager.Instance.SaveGame();
+
+        Play(dir);
+        Commands.Run("tap Palmtop");
+        Assert.Equal(new[] { "Find the artefact" }, Texts("CompletedQuests"));
+        Assert.Empty(Texts("ActiveQuests"));
+        Commands.Run("tap Find the artefact");
+        Assert.Equal(new[] { "Find the artefact", "Bring the trader the artefact from behind the gate." }, Texts("QuestDescription"));
+        Commands.Run("tap ClosePalmtop");
+        Assert.True(UIManager.Instance.IsVisible);
+    }
+
+    static string Mine(params string[] commands)
+    {
+        Find<Interactables.InteractableObject>().OnUse(Player.Instance);
+        Engine.Step(3);
+        Assert.False(Free);
+        foreach (var c in commands) Commands.Run(c);
+        return GameObject.Find("Ore/Result").GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void J53_J54_MiningEndsBySuccessTimeoutOrCancelWithTheHudBack()
+    {
+        Play();
+        Assert.Equal("Ore mined", Mine("frames 70", "drag Knob 40 0", "frames 200"));
+        Assert.True(Free);
+        Assert.Equal("The vein crumbled", Mine("frames 400"));
+        Assert.True(Free);
+        Assert.Equal("Mining cancelled", Mine("tap CancelMining"));
+        Assert.True(Free);
+        Assert.Null(Find<MiniGames.MineMiniGame>());
+    }
+}

@@ -21,6 +21,7 @@ namespace GameHost
             HudTopBar(hud, ui);
             HudViews(hud, ui);
             HudCheats(hud);
+            HudItems(hud, ui, player);
         }
 
         // A window hidden by its CanvasGroup until the game shows it.

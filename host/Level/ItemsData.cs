@@ -65,7 +65,8 @@ namespace GameHost
         {
             go.AddComponent<RectTransform>();
             go.AddComponent<Image>().sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-            go.AddComponent<IconItem>();
+            go.GetComponent<Image>().sprite.name = go.name;
+            go.AddComponent<IconItem>().Set("count", go.Text("Count", ""));
         }
 
         static void PickUp(GameObject go)

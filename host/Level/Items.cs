@@ -109,6 +109,24 @@ namespace GameHost
             Build.Root("InventoryListener", typeof(InventoryListener));
         }
 
+        // The recipe book in the palmtop's place for it: RecipesPanel lists what the level's RecipesHolder holds.
+        static partial void PalmtopRecipes(GameObject place)
+        {
+            var icon = Engine.CreatePrefab("RecipeIcon");
+            icon.AddComponent<RectTransform>();
+            var probability = icon.Ui("Probability");
+            icon.AddComponent<RecipeItemIcon>().Set("image", icon.AddComponent<Image>()).Set("probabilityPanel", probability.transform)
+                .Set("probabilityText", probability.Text("Percent", "")).Set("countText", icon.Text("Count", ""));
+            var item = Engine.CreatePrefab("RecipeItem");
+            item.AddComponent<RectTransform>();
+            item.AddComponent<RecipeItem>().Set("recipeItemText", item.Text("RecipeName", "")).Set("iconPrefab", icon)
+                .Set("recipeIngredientsPanel", item.Ui("Ingredients", typeof(HorizontalLayoutGroup)).transform)
+                .Set("recipeResultsPanel", item.Ui("Results", typeof(HorizontalLayoutGroup)).transform);
+            place.Ui("RecipeList", typeof(RecipesPanel)).GetComponent<RecipesPanel>().Set("recipeItemPrefab", item);
+        }
+
+        static partial void PalmtopRecipes(GameObject place);
+
         static Component Holder(string name, System.Type type, Vector3 position, int itemIndex)
         {
             var go = Build.Root(name, typeof(BoxCollider), typeof(SaveKey), type);
@@ -117,13 +135,13 @@ namespace GameHost
             return go.GetComponent(type);
         }
 
-        // Scrap metal makes a battery; canned meat and water make rusks (an assembly).
+        // Three scrap metal make a battery; two canned meat and two water make three rusks (an assembly).
         static List<Recipe> Recipes()
         {
             return new List<Recipe>
             {
-                MakeRecipe("Battery", Recipe.RecipeType.Single, Result("Battery", 1f), Ingredient("ScrapMetal", 1)),
-                MakeRecipe("Rusks", Recipe.RecipeType.Assembly, Result("Rusks", 1f, 2), Ingredient("CannedMeat", 1), Ingredient("Water", 1)),
+                MakeRecipe("Battery", Recipe.RecipeType.Single, Result("Battery", 1f), Ingredient("ScrapMetal", 3)),
+                MakeRecipe("Rusks", Recipe.RecipeType.Assembly, Result("Rusks", 1f, 3), Ingredient("CannedMeat", 2), Ingredient("Water", 2)),
             };
         }
 

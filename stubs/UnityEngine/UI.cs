@@ -277,5 +277,7 @@ namespace UnityEngine.UI
     }
 
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 }
 

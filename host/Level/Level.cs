@@ -11,6 +11,7 @@ namespace GameHost
             Hud(player);
             Npcs(player);
             World();
+            Items();
         }
     }
 }

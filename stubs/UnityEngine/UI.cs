@@ -283,5 +283,7 @@ namespace UnityEngine.UI
     }
 
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 }
 

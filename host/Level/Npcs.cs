@@ -22,12 +22,11 @@ namespace GameHost
             var palmtop = player.GetComponentInChildren<PaltopButton>(true);
             if (palmtop.Get<GameObject>("palmtopPrefab") == null) palmtop.Set("palmtopPrefab", Palmtop());
             var sell = player.GetComponentInChildren<PopUpSell>(true).gameObject;
-            if (sell.transform.childCount == 0)
-                sell.GetComponent<PopUpSell>().Set("message", sell.Text("SellMessage", "")).Set("yes", sell.Button("SellAnyway", "Yes")).Set("no", sell.Button("KeepItems", "No"));
+            if (sell.transform.childCount == 0) Shop(sell, player.GetComponentInChildren<UIManager>(true));
             if (Resources.Load<QuestStateMachine>(ArtefactQuest) == null) Engine.RegisterResource(ArtefactQuest, Quest());
             if (Resources.Load<DialogueStateMachine>(TraderDialogue) == null) Engine.RegisterResource(TraderDialogue, Dialogue(Resources.Load<QuestStateMachine>(ArtefactQuest)));
 
-            var ui = Build.Root("Dialogues", typeof(RectTransform), typeof(Canvas), typeof(DialogueWindowsManager), typeof(InventoryListener));
+            var ui = Build.Root("Dialogues", typeof(RectTransform), typeof(Canvas), typeof(DialogueWindowsManager));
             DialogueWindow(ui);
 
             var trader = Build.Root("Trader", typeof(SaveKey), typeof(CapsuleCollider), typeof(NPC));
@@ -48,6 +47,19 @@ namespace GameHost
             Engine.AddPersistentListener(ore.GetComponent<InteractableObject>().OnInteraction, game, "StartGame");
             foreach (var outcome in new[] { "onSuccess:Ore mined", "onFailure:The vein crumbled", "onCancel:Mining cancelled" })
                 Engine.AddPersistentListener(game.Get<UnityEngine.Events.UnityEvent>(outcome.Split(':')[0]), result, "text", outcome.Split(':')[1]);
+        }
+
+        // The shop windows' lists, the leave button, the forced-sale pop-up.
+        static void Shop(GameObject sell, UIManager ui)
+        {
+            foreach (var window in ui.GetComponentsInChildren<Window>(true))
+            {
+                bool buy = window.Get<Window.Type>("type") == Window.Type.Buy;
+                window.Get<CellHolder>("allItems").Set("state", buy ? WearState.AllBuyItems : WearState.AllSaleItems);
+                window.Get<CellHolder>("selectedItems").Set("state", buy ? WearState.ItemsForBuy : WearState.ItemsForSale);
+                if (!buy) Engine.AddPersistentListener(window.gameObject.Button("LeaveShop", "Leave").onClick, ui, "OnEqupmentExitClick");
+            }
+            sell.GetComponent<PopUpSell>().Set("message", sell.Text("SellMessage", "")).Set("yes", sell.Button("SellAnyway", "Yes")).Set("no", sell.Button("KeepItems", "No"));
         }
 
         // The main dialogue window: messages, reply variants, the trade button, and the prefab of a message with a picture.
@@ -165,6 +177,7 @@ namespace GameHost
                 quest.AddComponent<QuestPalmtopItem>().Set("questName", quest.Text("Name", ""));
                 palmtop.Ui(type + "Quests", typeof(VerticalLayoutGroup), typeof(QuestLogPanel)).GetComponent<QuestLogPanel>().Set("questItemPrefab", quest).Set("type", type);
             }
+            PalmtopRecipes(palmtop.Ui("Recipes"));
             var description = Hidden(palmtop, "QuestDescription", typeof(QuestDescriptionPanel));
             description.GetComponent<QuestDescriptionPanel>().Set("questName", description.Text("QuestName", "")).Set("questDescription", description.Text("Description", ""));
             Engine.AddPersistentListener(palmtop.Button("ClosePalmtop", "Close").onClick, palmtop.AddComponent<global::Palmtop>(), "Close");
@@ -180,7 +193,7 @@ namespace GameHost
             var time = game.Ui("Time", typeof(Slider)).GetComponent<Slider>();
             time.maxValue = 10f;
             time.value = 10f;
-            game.Ui("Progress", typeof(Slider)).GetComponent<Slider>().maxValue = 10f;
+            game.Ui("Progress", typeof(Slider)).GetComponent<Slider>().maxValue = 30f;
             var pad = game.Ui("Pad", typeof(Image), typeof(ScrollRect));
             var knob = pad.Icon("Knob", "knob");
             pad.GetComponent<ScrollRect>().content = knob.rectTransform;

@@ -38,11 +38,11 @@ public class DialogueTests
 
     static bool Free { get { return UIManager.Instance.IsVisible && Player.Instance.GetComponent<FPInput>().AllowGameplayInput; } }
 
-    static void Talk()
-    {
-        Find<NPC>().OnUse(Player.Instance);
-        Engine.Step(3);
-    }
+    static void Run(params string[] commands) { foreach (var c in commands) Commands.Run(c); }
+
+    static void Talk() { Run("walkto Trader", "face Trader", "tap Look"); }
+
+    static float[] Money() { return new[] { Player.Instance.Money, Find<NPC>().Money }; }
 
     [Fact]
     public void J46_TalkShowsStatementsAndRepliesAndEnds()
@@ -60,6 +60,28 @@ public class DialogueTests
         Assert.Empty(Texts("DialogueWindow").Except(new[] { "Trade" }));
         Assert.True(Free);
         Assert.Null(Find<NPC>().RuntimeStateMachine);
+    }
+
+    [Fact]
+    public void J47_TradeBuysAndSellsAtMarkupWithAForcedSaleThenLeaves()
+    {
+        Play();
+        Run("walkto Helmet(Clone)", "face Helmet(Clone)", "tap Look");
+        Talk();
+        Run("tap Trade", "tap BuyWindow/AllItems/Water(Clone)", "tap BuyItem", "tap Less", "tap Less", "tap Less", "tap Less", "tap Ok", "tap Buy");
+        Assert.Equal(new[] { 470f, 330f }, Money());
+        Run("tap SellWindow/AllItems/Helmet(Clone)", "tap SellItem", "tap Sell");
+        Assert.Equal("У торговца только 330.00 RU. Продать за эти деньги?", Texts("SellPopUp")[0]);
+        Run("tap SellAnyway");
+        Assert.Equal(new[] { 800f, 0f }, Money());
+        Assert.Contains("Helmet(Clone)", Find<UIManager>().transform.Find("BuyWindow/AllItems").Cast<Transform>().Select(t => t.name));
+        Run("tap LeaveShop");
+        Assert.False(UIManager.Instance.ShopActive);
+        Assert.True(Find<MainDialogueWindow>().IsVisible);
+        Assert.Contains(Find<NPC>().Items, i => i.PrefabName == "Helmet");
+        Assert.Contains(Inventory.Instance.GetIcons(), i => i.Item.PrefabName == "Water");
+        Run("tap Goodbye.");
+        Assert.True(Free);
     }
 
     static DialogueStateMachine OtherDialogue()
@@ -101,8 +123,12 @@ public class DialogueTests
         Play(dir);
         holder = Find<PlayerQuestsHolder>();
         Assert.Equal("Quest 0", holder.GetActiveQuest(0).Key.QuestId);
-        WorldMachine.StateMachine.InvokeEventGlobal("Added_Artefact");
-        Engine.Step(3);
+        var logs = new System.Collections.Generic.List<string>();
+        Application.LogCallback log = (text, stack, type) => logs.Add(text);
+        Application.logMessageReceived += log;
+        Run("walkto Artefact(Clone)", "face Artefact(Clone)", "tap Look");
+        Application.logMessageReceived -= log;
+        Assert.Contains("5000", logs);
         Assert.Equal(new[] { 0, 1 }, new[] { holder.ActiveQuestsCount, holder.CompletedQuestsCount });
         Assert.True(holder.HasCompletedQuest(Resources.Load<QuestStateMachine>(Level.ArtefactQuest)));
         EventManager.Instance.SaveGame();
@@ -119,10 +145,9 @@ public class DialogueTests
 
     static string Mine(params string[] commands)
     {
-        Find<Interactables.InteractableObject>().OnUse(Player.Instance);
-        Engine.Step(3);
+        Run("walkto Ore", "face Ore", "tap Look");
         Assert.False(Free);
-        foreach (var c in commands) Commands.Run(c);
+        Run(commands);
         return GameObject.Find("Ore/Result").GetComponent<Text>().text;
     }
 
@@ -130,7 +155,7 @@ public class DialogueTests
     public void J53_J54_MiningEndsBySuccessTimeoutOrCancelWithTheHudBack()
     {
         Play();
-        Assert.Equal("Ore mined", Mine("frames 70", "drag Knob 40 0", "frames 200"));
+        Assert.Equal("Ore mined", Mine("frames 70", "drag Knob 40 0", "frames 300"));
         Assert.True(Free);
         Assert.Equal("The vein crumbled", Mine("frames 400"));
         Assert.True(Free);

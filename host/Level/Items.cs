@@ -48,6 +48,10 @@ namespace GameHost
                 .Set("result", craft.Text("CraftResult", "")).Set("warningString", Bundle("Put the items into the bag first", "Сначала положите предметы в сумку"))
                 .Set("createdString", Bundle("{0}: {1} made", "{0}: сделано {1}"));
 
+            string[] shop = { "BuyWindow/AllItems", "BuyWindow/SelectedItems", "SellWindow/AllItems", "SellWindow/SelectedItems" };
+            var states = new[] { WearState.AllBuyItems, WearState.ItemsForBuy, WearState.AllSaleItems, WearState.ItemsForSale };
+            for (int i = 0; i < shop.Length; i++) hud.transform.Find(shop[i]).GetComponent<CellHolder>().Set("state", states[i]);
+
             var popUp = hud.transform.Find("ActionPopUp").gameObject;
             popUp.GetComponent<ActionPopUp>().Set("itemName", popUp.Text("ItemTitle", "")).Set("use", popUp.Button("Use", "Use")).Set("wear", popUp.Button("Wear", "Wear"))
                 .Set("takeOff", popUp.Button("TakeOff", "Take off")).Set("drop", popUp.Button("Drop", "Drop")).Set("take", popUp.Button("Take", "Take"))

@@ -21,6 +21,7 @@ namespace GameHost
             HudTopBar(hud, ui);
             HudViews(hud, ui);
             HudCheats(hud);
+            HudMenus(hud);
             HudItems(hud, ui, player);
         }
 

@@ -129,8 +129,6 @@ namespace GameHost
             place.Ui("RecipeList", typeof(RecipesPanel)).GetComponent<RecipesPanel>().Set("recipeItemPrefab", item);
         }
 
-        static partial void PalmtopRecipes(GameObject place);
-
         static Component Holder(string name, System.Type type, Vector3 position, int itemIndex)
         {
             var go = Build.Root(name, typeof(BoxCollider), typeof(SaveKey), type);

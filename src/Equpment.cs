@@ -116,6 +116,9 @@ public class Equpment : Singleton<Equpment>
         view.interactable = view.blocksRaycasts = enable;
     }
 
+    /// <summary>
+    /// Locked quick slots (while the HUD layout is edited) use nothing.
+    /// </summary>
     public void SetQuickSelectActive(EqupmentFrameQuickSelect.STATE state)
     {
         foreach (EqupmentFrame frame in frames)

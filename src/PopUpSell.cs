@@ -3,53 +3,54 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Offers the forced sale when the trader cannot pay the whole price: yes sells for all the
-/// trader's money, no keeps the items.
+/// Offered when the trader cannot pay the whole sale: sell everything for the money the trader
+/// has, yes or no.
 /// </summary>
 public class PopUpSell : BaseUIWindow
 {
     [SerializeField]
-    private Text message;
+    private Text question;
+    [SerializeField]
+    private Localization.LocalizedStringBundle questionFormat;
     [SerializeField]
     private Button yes;
     [SerializeField]
     private Button no;
 
-    private Action forceSell;
+    private Action sell;
 
-    protected override void Awake()
+    private void Start()
     {
-        base.Awake();
         yes.onClick.AddListener(OnYesClick);
         no.onClick.AddListener(Close);
     }
 
     private void OnEnable()
     {
-        EventManager.Instance.OnTryForceSell += Show;
+        EventManager.Instance.OnTryForceSell += Open;
     }
 
     private void OnDisable()
     {
-        EventManager.Instance.OnTryForceSell -= Show;
+        EventManager.Instance.OnTryForceSell -= Open;
     }
 
-    private void Show(Action callback, float money)
+    private void Open(Action callback, float money)
     {
-        forceSell = callback;
-        message.text = string.Format("У торговца только {0:N2} RU. Продать за эти деньги?", money);
+        sell = callback;
+        question.text = string.Format(questionFormat, money);
         SetActive(true);
     }
 
     private void OnYesClick()
     {
-        forceSell();
+        sell();
         Close();
     }
 
     public void Close()
     {
-        forceSell = null;
+        sell = null;
         SetActive(false);
     }
 }

@@ -71,11 +71,11 @@ public class DialogueTests
         Run("tap Trade", "tap BuyWindow/AllItems/Water(Clone)", "tap BuyItem", "tap Less", "tap Less", "tap Less", "tap Less", "tap Ok", "tap Buy");
         Assert.Equal(new[] { 470f, 330f }, Money());
         Run("tap SellWindow/AllItems/Helmet(Clone)", "tap SellItem", "tap Sell");
-        Assert.Equal("У торговца только 330.00 RU. Продать за эти деньги?", Texts("SellPopUp")[0]);
-        Run("tap SellAnyway");
+        Assert.Equal("The trader has only 330.00 RU. Sell everything for it?", Texts("SellPopUp")[0]);
+        Run("tap SellPopUp/Yes");
         Assert.Equal(new[] { 800f, 0f }, Money());
         Assert.Contains("Helmet(Clone)", Find<UIManager>().transform.Find("BuyWindow/AllItems").Cast<Transform>().Select(t => t.name));
-        Run("tap LeaveShop");
+        Run("tap CloseEquipment");
         Assert.False(UIManager.Instance.ShopActive);
         Assert.True(Find<MainDialogueWindow>().IsVisible);
         Assert.Contains(Find<NPC>().Items, i => i.PrefabName == "Helmet");
@@ -155,7 +155,7 @@ public class DialogueTests
     public void J53_J54_MiningEndsBySuccessTimeoutOrCancelWithTheHudBack()
     {
         Play();
-        Assert.Equal("Ore mined", Mine("frames 70", "drag Knob 40 0", "frames 300"));
+        Assert.Equal("Ore mined", Mine("frames 70", "pull Knob 40 0", "frames 300"));
         Assert.True(Free);
         Assert.Equal("The vein crumbled", Mine("frames 400"));
         Assert.True(Free);

@@ -1,5 +1,5 @@
 // The trader (stock, dialogue, shop), the quest it gives (a Resources asset) with its tagged gate, the dialogue window,
-// the palmtop quest log, the ore vein that starts the mining mini-game, and the InventoryListener.
+// the palmtop's quest log and the ore vein that starts the mining mini-game.
 using System.Collections.Generic;
 using System.Linq;
 using Interactables;
@@ -19,10 +19,6 @@ namespace GameHost
         static void Npcs(GameObject player)
         {
             if (player.GetComponent<PlayerQuestsHolder>() == null) player.AddComponent<PlayerQuestsHolder>();
-            var palmtop = player.GetComponentInChildren<PaltopButton>(true);
-            if (palmtop.Get<GameObject>("palmtopPrefab") == null) palmtop.Set("palmtopPrefab", Palmtop());
-            var sell = player.GetComponentInChildren<PopUpSell>(true).gameObject;
-            if (sell.transform.childCount == 0) Shop(sell, player.GetComponentInChildren<UIManager>(true));
             if (Resources.Load<QuestStateMachine>(ArtefactQuest) == null) Engine.RegisterResource(ArtefactQuest, Quest());
             if (Resources.Load<DialogueStateMachine>(TraderDialogue) == null) Engine.RegisterResource(TraderDialogue, Dialogue(Resources.Load<QuestStateMachine>(ArtefactQuest)));
 
@@ -47,19 +43,6 @@ namespace GameHost
             Engine.AddPersistentListener(ore.GetComponent<InteractableObject>().OnInteraction, game, "StartGame");
             foreach (var outcome in new[] { "onSuccess:Ore mined", "onFailure:The vein crumbled", "onCancel:Mining cancelled" })
                 Engine.AddPersistentListener(game.Get<UnityEngine.Events.UnityEvent>(outcome.Split(':')[0]), result, "text", outcome.Split(':')[1]);
-        }
-
-        // The shop windows' lists, the leave button, the forced-sale pop-up.
-        static void Shop(GameObject sell, UIManager ui)
-        {
-            foreach (var window in ui.GetComponentsInChildren<Window>(true))
-            {
-                bool buy = window.Get<Window.Type>("type") == Window.Type.Buy;
-                window.Get<CellHolder>("allItems").Set("state", buy ? WearState.AllBuyItems : WearState.AllSaleItems);
-                window.Get<CellHolder>("selectedItems").Set("state", buy ? WearState.ItemsForBuy : WearState.ItemsForSale);
-                if (!buy) Engine.AddPersistentListener(window.gameObject.Button("LeaveShop", "Leave").onClick, ui, "OnEqupmentExitClick");
-            }
-            sell.GetComponent<PopUpSell>().Set("message", sell.Text("SellMessage", "")).Set("yes", sell.Button("SellAnyway", "Yes")).Set("no", sell.Button("KeepItems", "No"));
         }
 
         // The main dialogue window: messages, reply variants, the trade button, and the prefab of a message with a picture.
@@ -161,13 +144,9 @@ namespace GameHost
             return m;
         }
 
-        // The palmtop: active and completed quests (a tap shows the description) and a close button.
-        static GameObject Palmtop()
+        // The palmtop's quest log: active and completed quests (a tap shows the description).
+        static partial void PalmtopQuestLog(GameObject place)
         {
-            var palmtop = Engine.CreatePrefab("PalmtopScreen");
-            palmtop.AddComponent<RectTransform>();
-            palmtop.AddComponent<Canvas>();
-            palmtop.AddComponent<CanvasGroup>();
             foreach (var type in new[] { QuestLogPanel.QuestLogType.Active, QuestLogPanel.QuestLogType.Completed })
             {
                 var quest = Engine.CreatePrefab(type + "Quest");
@@ -175,13 +154,10 @@ namespace GameHost
                 quest.AddComponent<Button>();
                 quest.AddComponent<LayoutElement>().preferredHeight = 30f;
                 quest.AddComponent<QuestPalmtopItem>().Set("questName", quest.Text("Name", ""));
-                palmtop.Ui(type + "Quests", typeof(VerticalLayoutGroup), typeof(QuestLogPanel)).GetComponent<QuestLogPanel>().Set("questItemPrefab", quest).Set("type", type);
+                place.Ui(type + "Quests", typeof(VerticalLayoutGroup), typeof(QuestLogPanel)).GetComponent<QuestLogPanel>().Set("questItemPrefab", quest).Set("type", type);
             }
-            PalmtopRecipes(palmtop.Ui("Recipes"));
-            var description = Hidden(palmtop, "QuestDescription", typeof(QuestDescriptionPanel));
+            var description = Hidden(place, "QuestDescription", typeof(QuestDescriptionPanel));
             description.GetComponent<QuestDescriptionPanel>().Set("questName", description.Text("QuestName", "")).Set("questDescription", description.Text("Description", ""));
-            Engine.AddPersistentListener(palmtop.Button("ClosePalmtop", "Close").onClick, palmtop.AddComponent<global::Palmtop>(), "Close");
-            return palmtop;
         }
 
         // The mining mini-game: time and progress bars, the spinning arrow, the knob on its pad (drag it), a cancel button.

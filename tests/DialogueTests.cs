@@ -51,11 +51,11 @@ public class DialogueTests
         Talk();
         Assert.False(Free);
         Assert.Equal(new[] { "Trader", "Hello, stalker. Trade or work?", "Any work for me?", "Goodbye.", "Trade" }, Texts("DialogueWindow"));
-        Commands.Run("tap Any work for me?");
+        Run("tap Any work for me?");
         Assert.Equal(new[] { "Trader", "Hello, stalker. Trade or work?", "Stalker", "Any work for me?" }, Texts("Messages").Take(4));
         Assert.Contains("artefact", Find<MainDialogueWindow>().GetComponentsInChildren<Image>().Where(i => i.sprite != null).Select(i => i.sprite.name));
         Assert.Equal(new[] { "I will bring it." }, Texts("Replies"));
-        Commands.Run("tap I will bring it.");
+        Run("tap I will bring it.");
         Assert.False(Find<MainDialogueWindow>().IsVisible);
         Assert.Empty(Texts("DialogueWindow").Except(new[] { "Trade" }));
         Assert.True(Free);
@@ -99,7 +99,8 @@ public class DialogueTests
         npc.Money = 123f;
         npc.Markup = 2f;
         npc.Dialogue = OtherDialogue();
-        EventManager.Instance.SaveGame();
+        ApplicationManager.Instance.SaveGame();
+        Engine.Step(5);
 
         Play(dir, () => OtherDialogue());
         npc = Find<NPC>();
@@ -112,13 +113,14 @@ public class DialogueTests
     {
         var dir = Play();
         Talk();
-        Commands.Run("tap Any work for me?");
-        Commands.Run("tap I will bring it.");
+        Run("tap Any work for me?");
+        Run("tap I will bring it.");
         Engine.Step(30);
         var holder = Find<PlayerQuestsHolder>();
         Assert.Equal(1, holder.ActiveQuestsCount);
         Assert.False(GameObject.Find("Gate"));
-        EventManager.Instance.SaveGame();
+        ApplicationManager.Instance.SaveGame();
+        Engine.Step(5);
 
         Play(dir);
         holder = Find<PlayerQuestsHolder>();
@@ -131,15 +133,16 @@ public class DialogueTests
         Assert.Contains("5000", logs);
         Assert.Equal(new[] { 0, 1 }, new[] { holder.ActiveQuestsCount, holder.CompletedQuestsCount });
         Assert.True(holder.HasCompletedQuest(Resources.Load<QuestStateMachine>(Level.ArtefactQuest)));
-        EventManager.Instance.SaveGame();
+        ApplicationManager.Instance.SaveGame();
+        Engine.Step(5);
 
         Play(dir);
-        Commands.Run("tap Palmtop");
+        Run("tap Palmtop");
         Assert.Equal(new[] { "Find the artefact" }, Texts("CompletedQuests"));
         Assert.Empty(Texts("ActiveQuests"));
-        Commands.Run("tap Find the artefact");
+        Run("tap Find the artefact");
         Assert.Equal(new[] { "Find the artefact", "Bring the trader the artefact from behind the gate." }, Texts("QuestDescription"));
-        Commands.Run("tap ClosePalmtop");
+        Run("tap ClosePalmtop");
         Assert.True(UIManager.Instance.IsVisible);
     }
 

@@ -22,6 +22,7 @@ namespace GameHost
             HudViews(hud, ui);
             HudCheats(hud);
             HudMenus(hud);
+            HudItems(hud, ui, player);
         }
 
         // A window hidden by its CanvasGroup until the game shows it.

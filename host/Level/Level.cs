@@ -9,7 +9,9 @@ namespace GameHost
             Core();
             var player = Player();
             Hud(player);
+            Npcs(player);
             World();
+            Items();
             Saving();
         }
     }

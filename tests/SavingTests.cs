@@ -30,7 +30,13 @@ public class SavingTests
     static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
     static string Toast() { return Find<Text>("Toast").text; }
     static int PickUps() { return UnityEngine.Object.FindObjectsOfType<PickUpItem>().Length; }
-    static void Use(string name) { GameObject.Find(name).GetComponent<InteractionObject>().OnUse(UnityEngine.Object.FindObjectOfType<Player>()); }
+    // Walks up to it, looks at it and uses it (the look button).
+    static void Use(string name)
+    {
+        Commands.Run("walkto " + name);
+        Commands.Run("face " + name);
+        Commands.Run("tap Look");
+    }
     static bool Muted() { return AudioManager.Instance.Get<bool>("mute"); }
 
     [Fact]
@@ -40,9 +46,9 @@ public class SavingTests
         var player = Open(dir);
         var ground = GameObject.Find("Ground");
         Assert.Equal(21, PickUps());
+        Commands.Run("walkto SaveTerminal");
         Commands.Run("key F10");
         Commands.Run("key Flashlight");
-        Commands.Run("move 0 -1 30");
         player.Set("money", 321f);
         float hp = 0f, energy = 0f, hunger = 0f, bleeding = 0f;
         var point = Vector3.zero;
@@ -52,7 +58,6 @@ public class SavingTests
             hunger = player.HungryHandler.HungryLevel.hungry; bleeding = player.BleedingHandler.BleedingLevel; point = player.transform.position;
         };
         Use("SaveTerminal");
-        Commands.Run("frames 5");
         Assert.Same(ground, GameObject.Find("Ground"));
         Assert.True(bleeding > 0f && hp < 100f);
         Commands.Run("move 1 0 30");
@@ -99,16 +104,18 @@ public class SavingTests
         int saved = 0;
         EventManager.Instance.OnGameSaved += () => saved++;
         Use("SaveTerminal");
-        Use("SaveTerminal");
-        Commands.Run("frames 5");
         Assert.Equal(1, saved);
         Assert.Equal("Game Saved", Toast());
         Assert.Equal(20, SQLite.Instance.GetPickUps(Scenes.Level1).Count);
         Assert.True(File.Exists(Path.Combine(dir, "autosave", "player.save")));
+        ApplicationManager.Instance.SaveGame();
+        ApplicationManager.Instance.SaveGame();
+        Commands.Run("frames 5");
+        Assert.Equal(2, saved);
 
         Find<Text>("Toast").text = "";
         Commands.Run("walkto CheckPoint");
-        Assert.Equal(2, saved);
+        Assert.Equal(3, saved);
         Assert.Equal("Game Saved", Toast());
         Assert.True(PlayerSaveManager.LoadSave<SpawnPoint>("playerLocation").playerPosition.z < -9f);
     }
@@ -169,7 +176,6 @@ public class SavingTests
         Assert.Equal(0.5f, crate.position.y, 1);
         crate.rotation = Quaternion.Euler(0f, 30f, 0f);
         Use("SaveTerminal");
-        Commands.Run("frames 5");
 
         Open(dir, "tap Resume");
         Assert.Null(GameObject.Find("HatchLid"));

@@ -9,10 +9,7 @@ namespace GameHost
         public static void Level2()
         {
             Box("Ground", new Vector3(0f, -0.5f, 0f), new Vector3(30f, 1f, 30f)).AddComponent<MeshRenderer>().material.mainTexture = Concrete;
-            // Its own SaveKey index in this scene.
-            var box = Box("Box", new Vector3(3f, 0.5f, 0f), Vector3.one);
-            box.AddComponent<SaveKey>().Set("itemIndex", 1);
-            box.AddComponent<Box>().Set("m_name", Bundle("Box", "Ящик"));
+            Holder("Box", typeof(Box), new Vector3(3f, 0.5f, 0f), 1).Set("m_name", Bundle("Box", "Ящик"));
             Door("DoorToLevel1", new Vector3(0f, 1f, -6f), false);
         }
     }

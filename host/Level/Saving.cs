@@ -28,7 +28,7 @@ namespace GameHost
 
             // A hatch 2 m up (a SaveKey index of its own: 1 box, 2 trader, 3 workbench) with a crate on it; the lever opens it.
             var hatch = Build.Root("Hatch", typeof(SaveKey), typeof(StateSaver));
-            hatch.transform.position = new Vector3(14f, 0f, 8f);
+            hatch.transform.position = new Vector3(8f, 0f, -16f);
             hatch.GetComponent<SaveKey>().Set("itemIndex", 10);
             var lid = hatch.Child("HatchLid", typeof(BoxCollider));
             lid.transform.localPosition = new Vector3(0f, 2f, 0f);
@@ -38,12 +38,12 @@ namespace GameHost
             var opened = new StateSaverLoadingEvent().Set("stateName", "open").Set("onStateLoaded", new UnityEvent());
             Open(opened.OnStateLoaded, lid, lamp);
             hatch.GetComponent<StateSaver>().Set("events", new List<StateSaverLoadingEvent> { opened });
-            var lever = Box("HatchLever", new Vector3(12f, 1f, 8f), new Vector3(0.2f, 1f, 0.2f)).AddComponent<InteractableObject>()
+            var lever = Box("HatchLever", new Vector3(6f, 1f, -16f), new Vector3(0.2f, 1f, 0.2f)).AddComponent<InteractableObject>()
                 .Set("objectName", Bundle("Hatch lever", "Рычаг люка"));
             Engine.AddPersistentListener(lever.OnInteraction, hatch.GetComponent<StateSaver>(), "AddState", "open");
             Open(lever.OnInteraction, lid, lamp);
 
-            var crate = Box("Crate", new Vector3(14f, 2.6f, 8f), Vector3.one);
+            var crate = Box("Crate", new Vector3(8f, 2.6f, -16f), Vector3.one);
             crate.AddComponent<Rigidbody>();
             crate.AddComponent<PositionSaver>().GetComponent<UniqueId>().Set("key", "Level1 crate").Set("id", 1);
         }

@@ -37,6 +37,7 @@ namespace GameHost
         {
             ItemsData.BuildDatabase(app);
             ItemsData.RegisterPrefabs();
+            Level.WeaponPrefabs();
         }
     }
 }

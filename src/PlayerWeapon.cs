@@ -1,6 +1,13 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 
+/// <summary>
+/// The weapons the player wears: their models under the camera, of which only the used one is active
+/// (the others wait in the hide state), switching, hiding and what the HUD shows of them.
+/// </summary>
 [Serializable]
 public class PlayerWeapon
 {
@@ -11,10 +18,12 @@ public class PlayerWeapon
     }
 
     private Player player;
+    private List<Weapon> weapons = new List<Weapon>();
+    private Dictionary<Weapon, Sprite> skins = new Dictionary<Weapon, Sprite>();
 
     public int WeaponCount
     {
-        get { throw new NotImplementedException(); }
+        get { return weapons.Count; }
     }
 
     public Weapon UsedWeapon { get; private set; }
@@ -30,71 +39,161 @@ public class PlayerWeapon
 
     public bool CanSetWeapon(int cellIndex)
     {
-        throw new NotImplementedException();
+        return !ChangeWeaponNow && !HideWeaponNow && cellIndex >= 0 && cellIndex < weapons.Count && weapons[cellIndex] != UsedWeapon;
     }
 
+    /// <summary>
+    /// Set: the weapon of that index; Next: the one value places further, round the list. The used
+    /// weapon is put away first unless it is hidden already.
+    /// </summary>
     public IEnumerator Change(UpdateType type, int value)
     {
-        throw new NotImplementedException();
+        if (UsedWeapon == null)
+            yield break;
+        int index = type == UpdateType.Set ? value : ((weapons.IndexOf(UsedWeapon) + value) % weapons.Count + weapons.Count) % weapons.Count;
+        if (weapons[index] == UsedWeapon)
+            yield break;
+
+        ChangeWeaponNow = true;
+        Singleton<UIManager>.Instance.HideAmmoCount();
+        if (!UsedWeapon.InHideState)
+        {
+            UsedWeapon.InHideState = true;
+            yield return UsedWeapon.PutAway();
+        }
+        Use(weapons[index]);
+        ChangeWeaponNow = false;
     }
 
     public IEnumerator Hide()
     {
-        throw new NotImplementedException();
+        HideWeaponNow = true;
+        UsedWeapon.InHideState = true;
+        Singleton<UIManager>.Instance.OnHideWeapon(true);
+        yield return UsedWeapon.PutAway();
+        HideWeaponNow = false;
     }
 
     public void Unhide()
     {
-        throw new NotImplementedException();
+        UsedWeapon.InHideState = false;
+        UsedWeapon.Retrive();
     }
 
+    /// <summary>
+    /// Takes the weapon out again, as after a death, which may have stopped a change or a hide halfway.
+    /// </summary>
     public void Retrive()
     {
-        throw new NotImplementedException();
+        ChangeWeaponNow = HideWeaponNow = false;
+        if (UsedWeapon != null)
+        {
+            Unhide();
+        }
     }
 
+    /// <summary>
+    /// A weapon worn when the equipment is loaded; it is taken in hand when none is.
+    /// </summary>
     public void CreateWeapon(IconItem icon)
     {
-        throw new NotImplementedException();
+        var item = (WeaponItem)icon.Item;
+        var weapon = ObjectManager.Instance.GetObject(item.ModelPath).GetComponent<Weapon>();
+        weapon.transform.SetParent(player.FPCamera.transform, false);
+        weapon.Initialize(item, player.FPPlayer, player.FPCamera);
+        weapon.InHideState = true;
+        weapon.gameObject.SetActive(false);
+        weapons.Add(weapon);
+        skins[weapon] = icon.Image.sprite;
+        if (UsedWeapon == null)
+        {
+            Use(weapon);
+        }
     }
 
     public void EquipWeapon(IconItem icon)
     {
-        throw new NotImplementedException();
+        CreateWeapon(icon);
+        weapons[weapons.Count - 1].OnEquip();
     }
 
     public void RemoveWeapon(IconItem icon)
     {
-        throw new NotImplementedException();
+        var weapon = Find(icon);
+        weapon.OnRemove();
+        Delete(weapon);
     }
 
     public void DropWeapon(IconItem icon)
     {
-        throw new NotImplementedException();
+        Delete(Find(icon));
     }
 
+    /// <summary>
+    /// Orders the weapons by the equipment slot their items are in (slot indexes of CanSetWeapon).
+    /// </summary>
     public void CreateWeaponIndex()
     {
-        throw new NotImplementedException();
+        weapons = weapons.OrderBy(w => w.WeaponItem.currentSlot).ToList();
     }
 
     public void FireWeapon(bool enable)
     {
-        throw new NotImplementedException();
+        UsedWeapon.Fire(enable);
     }
 
     public void Reload()
     {
-        throw new NotImplementedException();
+        UsedWeapon.Reload();
     }
 
     public void Zoom(bool enable)
     {
-        throw new NotImplementedException();
+        UsedWeapon.Zoom(enable);
     }
 
     public void Move(float speed)
     {
-        throw new NotImplementedException();
+        UsedWeapon.Move(speed);
+    }
+
+    private Weapon Find(IconItem icon)
+    {
+        return weapons.Find(w => w.WeaponItem == icon.Item);
+    }
+
+    private void Use(Weapon weapon)
+    {
+        if (UsedWeapon != null)
+        {
+            UsedWeapon.gameObject.SetActive(false);
+        }
+        UsedWeapon = weapon;
+        weapon.gameObject.SetActive(true);
+        Unhide();
+        Singleton<UIManager>.Instance.UpdateWeaponSkin(skins[weapon]);
+    }
+
+    /// <summary>
+    /// The used weapon gives way to the first one left, or the HUD shows none.
+    /// </summary>
+    private void Delete(Weapon weapon)
+    {
+        weapons.Remove(weapon);
+        skins.Remove(weapon);
+        weapon.WeaponItem.OnUnload = null;
+        UnityEngine.Object.Destroy(weapon.gameObject);
+        if (weapon != UsedWeapon)
+            return;
+        UsedWeapon = null;
+        if (weapons.Count > 0)
+        {
+            Use(weapons[0]);
+        }
+        else
+        {
+            Singleton<UIManager>.Instance.HideWeaponSkin();
+            EventManager.Instance.UpdateCrosshair(null);
+        }
     }
 }

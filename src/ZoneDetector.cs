@@ -2,6 +2,10 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 
+/// <summary>
+/// Measures the level of its damage type around it: zones of that type are colliders on zoneMask, and
+/// the nearest one within radius gives maxLevel at its centre, falling to 0 at radius.
+/// </summary>
 public class ZoneDetector : MonoBehaviour
 {
     [Serializable]
@@ -13,6 +17,14 @@ public class ZoneDetector : MonoBehaviour
     private DamageInfo.DamageType searchingType;
     [SerializeField]
     private LevelEvent onLevelChanged = new LevelEvent();
+    [SerializeField]
+    private LayerMask zoneMask;
+    [SerializeField]
+    private float radius = 10f;
+    [SerializeField]
+    private float maxLevel = 100f;
+
+    private float level;
 
     public DamageInfo.DamageType SearchingType
     {
@@ -22,5 +34,19 @@ public class ZoneDetector : MonoBehaviour
     public LevelEvent OnLevelChanged
     {
         get { return onLevelChanged; }
+    }
+
+    private void Update()
+    {
+        float current = 0f;
+        foreach (var zone in Physics.OverlapSphere(transform.position, radius, zoneMask, QueryTriggerInteraction.Collide))
+        {
+            current = Mathf.Max(current, maxLevel * (1f - Vector3.Distance(transform.position, zone.transform.position) / radius));
+        }
+        if (current != level)
+        {
+            level = current;
+            onLevelChanged.Invoke(level);
+        }
     }
 }

@@ -65,6 +65,7 @@ namespace GameHost
         {
             go.AddComponent<RectTransform>();
             go.AddComponent<Image>().sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+            go.GetComponent<Image>().sprite.name = go.name;
             go.AddComponent<IconItem>();
         }
 

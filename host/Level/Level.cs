@@ -10,6 +10,7 @@ namespace GameHost
             var player = Player();
             Hud(player);
             World();
+            Weapons(player);
         }
     }
 }

@@ -84,8 +84,10 @@ namespace UnityEngine.Audio
 {
     public class AudioMixer : Object
     {
-        public bool SetFloat(string name, float value) { return false; }
-        public bool GetFloat(string name, out float value) { value = 0f; return false; }
+        // Every name counts as an exposed parameter.
+        readonly Dictionary<string, float> m_Values = new Dictionary<string, float>();
+        public bool SetFloat(string name, float value) { m_Values[name] = value; return true; }
+        public bool GetFloat(string name, out float value) { return m_Values.TryGetValue(name, out value); }
     }
 
     public class AudioMixerGroup : Object

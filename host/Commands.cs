@@ -193,9 +193,10 @@ namespace GameHost
             foreach (var slider in UnityEngine.Object.FindObjectsOfType<Slider>())
                 if (Visible(slider.gameObject, false)) Console.WriteLine("  " + slider.name + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
             List("icons", UnityEngine.Object.FindObjectsOfType<Image>()
-                .Where(i => i.sprite != null && i.isActiveAndEnabled && i.color.a > 0f && Engine.GetAlpha(i) > 0f && Visible(i.gameObject, false)).Select(i => i.sprite.name + Tint(i.color)));
+                .Where(i => i.sprite != null && i.isActiveAndEnabled && i.color.a > 0f && Engine.GetAlpha(i) > 0f && Visible(i.gameObject, false)).Select(i => i.sprite.name + Tint(i.color) + (i.type == Image.Type.Filled && i.fillAmount < 1f ? " " + Mathf.RoundToInt(i.fillAmount * 100f) + "%" : "")));
             List("lights", UnityEngine.Object.FindObjectsOfType<Light>().Where(l => l.isActiveAndEnabled).Select(l => l.name));
-            List("hear", UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && !a.mute && a.volume > 0f && a.clip != null).Select(a => a.clip.name));
+            List("hear", UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && !a.mute && a.volume > 0f)
+                .SelectMany(a => Engine.GetOneShots(a).Concat(a.clip != null ? new[] { a.clip } : new AudioClip[0])).Select(c => c.name));
             List("effects", UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Where(p => p.isPlaying).Select(p => p.name));
             // Windows: pop-ups that say so, panels shown by their own CanvasGroup, and anything called a window.
             var windows = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()

@@ -75,9 +75,8 @@ namespace Weaponry
                 if (!hasBarier || hit.collider == collider)
                 {
                     var destroyable = collider.GetComponentInChildren<IDestroyable>();
-                    // With no barrier hit.distance is zero, so the curve is evaluated at its
-                    // start; with the default curves that gives 0 damage and 800 force.
-                    var damage = damageOverDistance.Evaluate(hit.distance);
+                    // The curves take the distance as a fraction of the radius.
+                    var damage = damageOverDistance.Evaluate(Vector3.Distance(position, transform.position) / damageRadius);
                     if (destroyable != null && !handledDestroyables.Contains(destroyable))
                     {
                         destroyable.GetDamage(damage, Vector3.zero);
@@ -101,7 +100,7 @@ namespace Weaponry
                         audioController.OnContusion();
                     }
 
-                    var force = forceOverDistance.Evaluate(hit.distance);
+                    var force = forceOverDistance.Evaluate(Vector3.Distance(position, transform.position) / damageRadius);
                     var rigidbody = collider.GetComponentInChildren<Rigidbody>();
                     // Kinematic bodies ignore forces, so they are skipped.
                     if (rigidbody != null && !rigidbody.isKinematic && !handledRigidBodies.Contains(rigidbody))

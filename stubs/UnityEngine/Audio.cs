@@ -34,6 +34,7 @@ namespace UnityEngine
         internal static readonly HashSet<AudioSource> s_Playing = new HashSet<AudioSource>();
         internal bool m_Playing, m_Paused;
         internal readonly List<float> m_OneShots = new List<float>();
+        internal readonly List<AudioClip> m_OneShotClips = new List<AudioClip>();
 
         // The clip plays for its length in real time (times pitch), unless it loops; so do one-shots.
         public bool isPlaying { get { return m_Playing || m_OneShots.Count > 0; } }
@@ -54,9 +55,10 @@ namespace UnityEngine
         {
             if ((object)clip == null || !isActiveAndEnabled) return;
             m_OneShots.Add(clip.length);
+            m_OneShotClips.Add(clip);
             s_Playing.Add(this);
         }
-        public void Stop() { m_Playing = false; m_Paused = false; time = 0f; m_OneShots.Clear(); }
+        public void Stop() { m_Playing = false; m_Paused = false; time = 0f; m_OneShots.Clear(); m_OneShotClips.Clear(); }
         public void Pause() { if (m_Playing) { m_Playing = false; m_Paused = true; } }
         public void UnPause() { if (m_Paused) { m_Playing = true; m_Paused = false; s_Playing.Add(this); } }
 
@@ -65,7 +67,7 @@ namespace UnityEngine
             foreach (var a in new List<AudioSource>(s_Playing))
             {
                 float step = dt * Mathf.Abs(a.pitch);
-                for (int i = a.m_OneShots.Count - 1; i >= 0; i--) if ((a.m_OneShots[i] -= step) <= 0f) a.m_OneShots.RemoveAt(i);
+                for (int i = a.m_OneShots.Count - 1; i >= 0; i--) if ((a.m_OneShots[i] -= step) <= 0f) { a.m_OneShots.RemoveAt(i); a.m_OneShotClips.RemoveAt(i); }
                 if (a.m_Playing)
                 {
                     float length = (object)a.clip == null ? 0f : a.clip.length;

@@ -178,6 +178,8 @@ namespace UnityEngine
 
         // The alpha that Graphic.CrossFadeAlpha has reached (Unity keeps it in the CanvasRenderer).
         public static float GetAlpha(UI.Graphic graphic) { return graphic.m_CrossFadeAlpha; }
+        // The clips an AudioSource is playing as one-shots.
+        public static AudioClip[] GetOneShots(AudioSource source) { return source.m_OneShotClips.ToArray(); }
 
         // Components of type T on active scene objects.
         internal static List<T> Live<T>() where T : Component

@@ -1,35 +1,30 @@
-using System.Collections;
 using UnityEngine;
 using UnityEngine.Audio;
 
 /// <summary>
-/// Deafens the player after a nearby explosion: the mixer's volume parameter drops to
-/// contusionVolume (dB) and comes back to 0 dB over recoveryTime.
+/// The player's hearing: a near explosion muffles the mix and rings in the ears for a while.
 /// </summary>
 public class AudioMixedController : MonoBehaviour
 {
     [SerializeField]
-    private AudioMixer mixer;
+    private AudioMixerSnapshot normal;
     [SerializeField]
-    private string volumeParameter = "Volume";
+    private AudioMixerSnapshot contusion;
     [SerializeField]
-    private float contusionVolume = -40f;
+    private AudioSource ringing;
     [SerializeField]
-    private float recoveryTime = 3f;
+    private float contusionTime = 3f;
 
     public void OnContusion()
     {
-        StopAllCoroutines();
-        StartCoroutine(Contusion());
+        contusion.TransitionTo(0.1f);
+        ringing.Play();
+        CancelInvoke("Recover");
+        Invoke("Recover", contusionTime);
     }
 
-    private IEnumerator Contusion()
+    private void Recover()
     {
-        for (float time = 0f; time < recoveryTime; time += Time.deltaTime)
-        {
-            mixer.SetFloat(volumeParameter, Mathf.Lerp(contusionVolume, 0f, time / recoveryTime));
-            yield return null;
-        }
-        mixer.SetFloat(volumeParameter, 0f);
+        normal.TransitionTo(1f);
     }
 }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using GameHost;
 using UnityEngine;
-using UnityEngine.Audio;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -258,9 +257,7 @@ public class WeaponsTests
         Assert.Contains("effects: Blast", Screen());
         Assert.InRange(Player.Instance.DamageHandler.CurrentHealth, 1f, 90f);
         Assert.True(crate.position.x > 13.5f);
-        float volume;
-        ((AudioMixer)Player.Instance.GetComponent<AudioMixedController>().Get<Object>("mixer")).GetFloat("Volume", out volume);
-        Assert.True(volume < -10f);
+        Assert.Contains("ringing", Screen());
 
         foreach (var detonator in new[] { "TripWire", "Wire" })
         {

@@ -1,7 +1,6 @@
 // Weapons: the weapon models (prefabs with their animator controllers), the detector, the player's and HUD's parts, the enemy,
 // the explosives with their detonators and a radiation zone.
 using UnityEngine;
-using UnityEngine.Audio;
 using UnityEngine.UI;
 using Weaponry;
 using static UnityEngine.AnimatorConditionMode;
@@ -113,7 +112,6 @@ namespace GameHost
             {
                 player.AddComponent<TargetMarker>().Set("targetShift", new Vector3(0f, 0.5f, 0f));
                 player.AddComponent<BulletTracer>();
-                player.AddComponent<AudioMixedController>().Set("mixer", new AudioMixer { name = "Mixer" });
                 var hud = player.GetComponentInChildren<UIManager>(true).gameObject;
                 var binoculars = hud.GetComponentInChildren<Binoculars>(true);
                 binoculars.Set("zoomText", binoculars.gameObject.Text("BinocularsZoom", "")).Set("zoomIn", hud.Button("BinocularsZoomIn", "+"))

@@ -86,10 +86,8 @@ namespace UnityEngine.Audio
 {
     public class AudioMixer : Object
     {
-        // Every name counts as an exposed parameter.
-        readonly Dictionary<string, float> m_Values = new Dictionary<string, float>();
-        public bool SetFloat(string name, float value) { m_Values[name] = value; return true; }
-        public bool GetFloat(string name, out float value) { return m_Values.TryGetValue(name, out value); }
+        public bool SetFloat(string name, float value) { return false; }
+        public bool GetFloat(string name, out float value) { value = 0f; return false; }
     }
 
     public class AudioMixerGroup : Object

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Measures the level of its damage type around it: zones of that type are colliders on zoneMask, and
-/// the nearest one within radius gives maxLevel at its centre, falling to 0 at radius.
+/// Measures the level of its damage type around it: zones of that type are colliders on the layer named
+/// after it (e.g. "Radiation"), and the nearest one within radius gives maxLevel at its centre, 0 at radius.
 /// </summary>
 public class ZoneDetector : MonoBehaviour
 {
@@ -17,8 +17,6 @@ public class ZoneDetector : MonoBehaviour
     private DamageInfo.DamageType searchingType;
     [SerializeField]
     private LevelEvent onLevelChanged = new LevelEvent();
-    [SerializeField]
-    private LayerMask zoneMask;
     [SerializeField]
     private float radius = 10f;
     [SerializeField]
@@ -39,7 +37,7 @@ public class ZoneDetector : MonoBehaviour
     private void Update()
     {
         float current = 0f;
-        foreach (var zone in Physics.OverlapSphere(transform.position, radius, zoneMask, QueryTriggerInteraction.Collide))
+        foreach (var zone in Physics.OverlapSphere(transform.position, radius, LayerMask.GetMask(searchingType.ToString()), QueryTriggerInteraction.Collide))
         {
             current = Mathf.Max(current, maxLevel * (1f - Vector3.Distance(transform.position, zone.transform.position) / radius));
         }

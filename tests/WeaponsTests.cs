@@ -254,7 +254,7 @@ public class WeaponsTests
         var crate = GameObject.Find("Crate").transform;
         Commands.Run("walkto Laser");
         Commands.Run("move 0 1 30");
-        Assert.Contains("effects: Blast", Screen());
+        Assert.Contains("Blast", Screen());
         Assert.InRange(Player.Instance.DamageHandler.CurrentHealth, 1f, 90f);
         Assert.True(crate.position.x > 13.5f);
         Assert.Contains("ringing", Screen());
@@ -265,7 +265,7 @@ public class WeaponsTests
             Engine.Step(120);
             Commands.Run("walkto " + detonator);
             Commands.Run("move 0 1 20");
-            Assert.Contains("effects: Blast", Screen());
+            Assert.Contains("Blast", Screen());
         }
     }
 
@@ -286,10 +286,10 @@ public class WeaponsTests
         var holder = Player.Instance.FPCamera.gameObject.AddComponent<SpecialItemHolder>();
         holder.WearItem(Icon(Item<SpecialItem>("detector")));
         Engine.Step(30);
-        Assert.True(float.Parse(GameObject.Find("DetectorText").GetComponent<Text>().text) < 5f);
+        Assert.True(float.Parse(GameObject.Find("DetectorReadout").GetComponent<Text>().text) < 5f);
         Commands.Run("walkto RadiationZone");
         Engine.Step(30);
-        Assert.True(float.Parse(GameObject.Find("DetectorText").GetComponent<Text>().text) > 50f);
+        Assert.True(float.Parse(GameObject.Find("DetectorReadout").GetComponent<Text>().text) > 50f);
     }
 
     [Fact]

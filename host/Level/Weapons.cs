@@ -1,4 +1,4 @@
-// Weapons: the weapon models (prefabs with their animator controllers), the detector, the player's and HUD's parts, the enemy,
+// Weapons: the weapon models (prefabs with their animator controllers), the player's and HUD's parts, the enemy,
 // the explosives with their detonators and a radiation zone.
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +11,7 @@ namespace GameHost
     {
         const int WeaponLayer = 8, RadiationLayer = 10;
 
-        // The models under the database's ModelPath values, and the detector under its PrefabPath.
+        // The models under the database's ModelPath values; the layers of weapons (and of the sniper's when scoped) and of radiation zones.
         public static void WeaponPrefabs()
         {
             Engine.SetLayerName(WeaponLayer, "Weapon");
@@ -25,10 +25,6 @@ namespace GameHost
             Model<Shotgun>("Shotgun", shell, 0.5f, 0.5f, false).Set("roundsCount", 6);
             Model<SniperRifle>("SniperRifle", shell, 1f, 2f, false).Sight(GunSight.TYPE.Sniper, "sniper scope", 3, -5f);
 
-            var detector = Engine.CreatePrefab("Detector");
-            detector.AddComponent<ZoneDetector>().Set("searchingType", DamageInfo.DamageType.Radiation).Set("zoneMask", (LayerMask)(1 << RadiationLayer));
-            detector.Ui("DetectorCanvas", typeof(Canvas), typeof(SpecialItemCanvas)).Text("DetectorText", "").gameObject.AddComponent<DetectorText>();
-            Engine.RegisterResource("Special/Detector", detector);
         }
 
         static T Model<T>(string name, GameObject shell, float fire, float reload, bool automatic) where T : Weapon
@@ -148,7 +144,7 @@ namespace GameHost
             go.transform.position = new Vector3(0f, 1f, 16f);
             go.GetComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
             go.GetComponent<Rigidbody>().mass = 80f;
-            go.GetComponent<SaveKey>().Set("itemIndex", 3);
+            go.GetComponent<SaveKey>().Set("itemIndex", 7);
             go.GetComponent<Box>().Set("m_name", Bundle("Bandit", "Бандит")).Set("m_icon", Sprite("bandit"))
                 .Set("m_openSound", Build.Clip("search body")).Set("m_closeSound", Build.Clip("leave body"));
             go.Child("EnemyView", typeof(SphereCollider), typeof(ViewField)).GetComponent<SphereCollider>().radius = 2f;

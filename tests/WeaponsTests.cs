@@ -17,49 +17,43 @@ public class WeaponsTests
         Engine.Reset();
         Localization.LocalizationManager.OnLanguageChanged.RemoveAllListeners();
         // Engine.Reset calls no OnDisable: the game's events would still call the objects of the last test.
-        foreach (var f in typeof(EventManager).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(EventManager.Instance, null);
+        foreach (var f in typeof(EventManager).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .Concat(typeof(Inventory).GetFields(BindingFlags.Static | BindingFlags.NonPublic)))
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(f.IsStatic ? null : EventManager.Instance, null);
         Program.Start(dir, Path.Combine(dir, "app"));
-        Commands.Run("tap NewGame");
-        Engine.Step(30);
+        Run("tap NewGame", "frames 30");
     }
 
-    static T Item<T>(string name) where T : BaseItem
+    static void Run(params string[] lines)
     {
-        return (T)SQLite.Instance.GetAllItems().First(i => i is T && i.Name.Contains(name));
+        foreach (var line in lines) Commands.Run(line);
     }
 
-    static IconItem Icon(BaseItem item, Transform parent = null)
+    // A catalogue item picked up, as a pick-up hands it to the inventory.
+    static T Give<T>(string name, int count = 1) where T : BaseItem
     {
-        var icon = ObjectManager.Instance.GetObject(item.IconPath).GetComponent<IconItem>();
-        icon.transform.SetParent(parent, false);
-        if (icon.Get<Text>("count") == null) icon.Set("count", icon.gameObject.Text("Count", ""));
-        icon.Initialize(item);
-        return icon;
+        var item = SQLite.Instance.GetAllItems().First(i => i is T && i.Name.Contains(name));
+        if (item is StackableItem) item = ((StackableItem)item).Copy(count);
+        EventManager.Instance.PickUp(item);
+        return (T)item;
     }
 
-    // The player wears the weapon, as the equipment announces it.
-    static WeaponItem Wear(string name)
+    // Worn from the inventory: its icon, then Wear in the pop-up.
+    static T Wear<T>(string name) where T : BaseItem
     {
-        var weapon = Item<WeaponItem>(name);
-        typeof(Player).GetMethod("Equpment_OnWearItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Player.Instance, new object[] { Icon(weapon) });
-        return weapon;
+        var item = Give<T>(name);
+        Run("tap Inventory", "tap Items/" + Path.GetFileNameWithoutExtension(item.IconPath) + "(Clone)", "tap Wear", "tap Inventory");
+        return item;
     }
 
-    // Rounds in the inventory.
-    static AmmoItem Carry(string name, int count)
-    {
-        var ammo = (AmmoItem)Item<AmmoItem>(name).Copy(count);
-        Icon(ammo, Inventory.Instance.transform);
-        return ammo;
-    }
+    static WeaponItem Wear(string name) { return Wear<WeaponItem>(name); }
 
+    // A weapon worn and loaded from the rounds given.
     static WeaponItem Armed(string weapon, string ammo, int count)
     {
         var item = Wear(weapon);
-        Carry(ammo, count);
-        Commands.Run("tap Reload");
-        Engine.Step(70);
+        Give<AmmoItem>(ammo, count);
+        Run("frames 10", "tap Reload", "frames 70");
         return item;
     }
 
@@ -141,9 +135,8 @@ public class WeaponsTests
     {
         NewGame();
         var shotgun = Wear("shotgun");
-        var shells = Carry("12x70", 3);
-        Engine.Step(20);
-        Commands.Run("tap Reload");
+        var shells = Give<AmmoItem>("12x70", 3);
+        Run("frames 10", "tap Reload");
         Assert.Equal(1, shotgun.Ammo.Count);
         Engine.Step(15);
         Assert.Equal(2, shotgun.Ammo.Count);
@@ -151,11 +144,8 @@ public class WeaponsTests
         Assert.Contains("Ammo: Ammo / 2/1", Screen());
 
         var rifle = Wear("AK-74");
-        var rounds = Carry("5.45", 20);
-        Commands.Run("tap NextWeapon");
-        Engine.Step(20);
-        Commands.Run("tap Reload");
-        Engine.Step(60);
+        var rounds = Give<AmmoItem>("5.45", 20);
+        Run("tap NextWeapon", "frames 10", "tap Reload", "frames 60");
         Assert.Equal(20, rifle.Ammo.Count);
         Assert.Equal(0, rounds.Count);
     }
@@ -221,14 +211,16 @@ public class WeaponsTests
     {
         NewGame();
         var pistol = Armed("Makarov", "9x18", 8);
-        var rounds = pistol.Unload();
-        Assert.Equal(8, rounds.Count);
+        Run("tap Inventory", "tap Weapon1/Pistol(Clone)", "tap Unload");
         Assert.Equal(0, pistol.Ammo.Count);
         Assert.Contains("Ammo: Ammo / 0/8", Screen());
+        Assert.Contains("Ammo9x18(Clone): 8", Screen());
+        Run("tap Inventory", "tap Reload", "frames 40");
+        Assert.Equal(8, pistol.Ammo.Count);
     }
 
     [Fact]
-    public void J44_TheEnemyDiesAndItsBodyCanBeLooked()
+    public void J44_TheEnemyDiesAndItsBodyIsLooted()
     {
         NewGame();
         Armed("SVD", "7.62", 10);
@@ -245,6 +237,10 @@ public class WeaponsTests
         Assert.True(enemy.GetComponent<Rigidbody>().isKinematic);
         Assert.True(enemy.GetComponentInChildren<ViewField>().Trigger.enabled);
         Assert.False(enemy.GetComponentInChildren<DamageField>().Active);
+        Run("walkto Enemy", "tap Look");
+        Assert.Contains("BoxName: Bandit", Screen());
+        Run("tap BagItems/Ammo545x39(Clone)", "tap Take");
+        Assert.Equal("20", GameObject.Find("Player/HUD/InventoryWindow/Items/Ammo545x39(Clone)/Count").GetComponent<Text>().text);
     }
 
     [Fact]
@@ -283,8 +279,8 @@ public class WeaponsTests
     public void J31_TheDetectorReadsTheZonesLevel()
     {
         NewGame();
-        var holder = Player.Instance.FPCamera.gameObject.AddComponent<SpecialItemHolder>();
-        holder.WearItem(Icon(Item<SpecialItem>("detector")));
+        Wear<ArmorItem>("suit");
+        Wear<SpecialItem>("detector");
         Engine.Step(30);
         Assert.True(float.Parse(GameObject.Find("DetectorReadout").GetComponent<Text>().text) < 5f);
         Commands.Run("walkto RadiationZone");

@@ -1,5 +1,7 @@
 // Weapons: the weapon models (prefabs with their animator controllers), the player's and HUD's parts, the enemy,
 // the explosives with their detonators and a radiation zone.
+using System.IO;
+using Mono.Data.Sqlite;
 using UnityEngine;
 using UnityEngine.UI;
 using Weaponry;
@@ -24,7 +26,23 @@ namespace GameHost
             Model<Pistol>("Pistol", shell, 0.25f, 1f, false);
             Model<Shotgun>("Shotgun", shell, 0.5f, 0.5f, false).Set("roundsCount", 6);
             Model<SniperRifle>("SniperRifle", shell, 1f, 2f, false).Sight(GunSight.TYPE.Sniper, "sniper scope", 3, -5f);
+            EnemyLoot("AmmoItem", 1, 20);
+            EnemyLoot("DrugItem", 2, 1);
 
+        }
+
+        // What the enemy's body holds (holder item 7 of Level1), in the shipped database: count of the catalogue item id, in a bag.
+        static void EnemyLoot(string type, int id, int count)
+        {
+            using (var connection = new SqliteConnection("URI=file:" + Path.Combine(Application.dataPath, "assets", "Data.db")))
+            using (var command = new SqliteCommand("CREATE TEMP TABLE Loot AS SELECT * FROM " + type + " WHERE Id = @Id; UPDATE Loot SET Id = NULL, Count = @Count, WearState = 3;"
+                + " INSERT INTO Saved" + type + " SELECT * FROM Loot; INSERT INTO HolderItem (SaveKey, ItemType, ItemId) VALUES (@Key, @Type, last_insert_rowid());", connection))
+            {
+                connection.Open();
+                command.Parameters.AddRange(new[] { new SqliteParameter("@Id", id), new SqliteParameter("@Count", count), new SqliteParameter("@Type", type),
+                    new SqliteParameter("@Key", "Scene Assets/Scenes/Level1.unity item 7") });
+                command.ExecuteNonQuery();
+            }
         }
 
         static T Model<T>(string name, GameObject shell, float fire, float reload, bool automatic) where T : Weapon
@@ -118,7 +136,7 @@ namespace GameHost
             Charge("LaserMine", new Vector3(12f, 0.5f, 0f)).Detonator<LaserDetonator>("Laser", new Vector3(10f, 1f, 2f))
                 .Set("hitMask", (LayerMask)~(1 << 2)).transform.rotation = Quaternion.LookRotation(Vector3.right);
             Build.Root("LaserPost", typeof(BoxCollider)).transform.position = new Vector3(16f, 1f, 2f);
-            var trip = Charge("TripMine", new Vector3(12f, 0.5f, -12f)).Detonator<TriggerDetonator>("TripWire", new Vector3(12f, 1f, -10f));
+            var trip = Charge("TripMine", new Vector3(22f, 0.5f, 0f)).Detonator<TriggerDetonator>("TripWire", new Vector3(22f, 1f, 2f));
             var tripWire = trip.gameObject.AddComponent<BoxCollider>();
             tripWire.isTrigger = true;
             tripWire.size = new Vector3(1f, 2f, 2f);

@@ -104,6 +104,7 @@ public class PlayerWeapon
         weapon.InHideState = true;
         weapon.gameObject.SetActive(false);
         weapons.Add(weapon);
+        CreateWeaponIndex();
         skins[weapon] = icon.Image.sprite;
         if (UsedWeapon == null)
         {
@@ -114,7 +115,7 @@ public class PlayerWeapon
     public void EquipWeapon(IconItem icon)
     {
         CreateWeapon(icon);
-        weapons[weapons.Count - 1].OnEquip();
+        Find(icon).OnEquip();
     }
 
     public void RemoveWeapon(IconItem icon)
@@ -130,7 +131,8 @@ public class PlayerWeapon
     }
 
     /// <summary>
-    /// Orders the weapons by the equipment slot their items are in (slot indexes of CanSetWeapon).
+    /// Orders the weapons by the equipment slots of their items, the order the cell indexes of
+    /// CanSetWeapon and Change count in.
     /// </summary>
     public void CreateWeaponIndex()
     {

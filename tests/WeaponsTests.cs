@@ -95,6 +95,10 @@ public class WeaponsTests
         Engine.Step(20);
         Assert.Same(pistol, Player.Instance.UsedWeapon);
         Assert.Contains("icons: walk, Pistol, Pistol crosshair", Screen());
+        Run("tap Inventory", "tap Weapon1/Pistol(Clone)", "tap TakeOff", "tap Weapon2/AssaultRifle(Clone)", "tap TakeOff", "tap Inventory");
+        Assert.Null(Player.Instance.UsedWeapon);
+        Assert.False(Image("Player/HUD/Weapon/WeaponSkin").enabled);
+        Assert.Null(GameObject.Find("Player/HUD/Weapon/Fire"));
     }
 
     [Fact]

@@ -13,7 +13,7 @@ namespace GameHost
     {
         const int WeaponLayer = 8, RadiationLayer = 10;
 
-        // The models under the database's ModelPath values; the layers of weapons (and of the sniper's when scoped) and of radiation zones.
+        // The models under the database's ModelPath values, the layers of weapons (hidden when scoped) and of radiation zones, the enemy's loot.
         public static void WeaponPrefabs()
         {
             Engine.SetLayerName(WeaponLayer, "Weapon");
@@ -28,7 +28,6 @@ namespace GameHost
             Model<SniperRifle>("SniperRifle", shell, 1f, 2f, false).Sight(GunSight.TYPE.Sniper, "sniper scope", 3, -5f);
             EnemyLoot("AmmoItem", 1, 20);
             EnemyLoot("DrugItem", 2, 1);
-
         }
 
         // What the enemy's body holds (holder item 7 of Level1), in the shipped database: count of the catalogue item id, in a bag.

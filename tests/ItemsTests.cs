@@ -15,8 +15,9 @@ public class ItemsTests
         Engine.Reset();
         // Engine.Reset calls no OnDisable: the game's static events would still call the old objects.
         Localization.LocalizationManager.OnLanguageChanged.RemoveAllListeners();
-        Forget(EventManager.Instance);
-        Forget(null, typeof(Inventory));
+        foreach (var hub in new object[] { EventManager.Instance, SceneLoadManager.Instance, typeof(Window), typeof(Inventory) })
+            foreach (var f in (hub as System.Type ?? hub.GetType()).GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (typeof(System.Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(f.IsStatic ? null : hub, null);
         Workbench.OnWorkbanchOpened.RemoveAllListeners();
         Workbench.OnWorkbanchClosed.RemoveAllListeners();
         Program.Start(dir, Path.Combine(dir, "app"));
@@ -24,12 +25,6 @@ public class ItemsTests
         Commands.Run("tap " + button);
         Engine.Step(60);
         return dir;
-    }
-
-    static void Forget(object target, System.Type type = null)
-    {
-        foreach (var f in (type ?? target.GetType()).GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            if (typeof(System.Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(target, null);
     }
 
     static void Run(params string[] lines)
@@ -227,6 +222,17 @@ public class ItemsTests
         Run("tap BagItems/Battery(Clone)", "tap Take", "tap Items/CannedMeat(Clone)", "tap Drop", "tap Craft");
         Assert.Equal("2", Icon("BagWindow/BagItems", "ScrapMetal").Count);
         Assert.Equal("Trash: 2 made", Text("BagWindow/CraftPanel/CraftResult"));
+    }
+
+    [Fact]
+    public void J35_RecipeBookInThePalmtop()
+    {
+        Play();
+        Run("tap Palmtop");
+        var recipes = Object.FindObjectsOfType<RecipeItem>().ToDictionary(r => r.transform.Find("RecipeName").GetComponent<Text>().text);
+        Assert.Equal(new[] { "Battery", "Rusks" }, recipes.Keys.OrderBy(n => n));
+        Assert.Equal(new[] { "CannedMeat", "Water" }, recipes["Rusks"].transform.Find("Ingredients").GetComponentsInChildren<Image>().Select(i => i.sprite.name));
+        Assert.Equal("100%", recipes["Rusks"].transform.Find("Results").GetComponentInChildren<RecipeItemIcon>().transform.Find("Probability/Percent").GetComponent<Text>().text);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 // Weapons: the weapon models (prefabs with their animator controllers), the player's and HUD's parts, the enemy,
 // the explosives with their detonators and a radiation zone.
 using System.IO;
+using System.Linq;
 using Mono.Data.Sqlite;
 using UnityEngine;
 using UnityEngine.UI;
@@ -119,6 +120,8 @@ namespace GameHost
             else fire.AddTransition(from, true);
         }
 
+        // The player as a detonators' target with its bullet tracer, the binoculars' zoom controls (made once, like the player);
+        // the enemy, the charges with their detonators, a crate to push and a radiation zone.
         static void Weapons(GameObject player)
         {
             if (player.GetComponent<TargetMarker>() == null)
@@ -127,9 +130,12 @@ namespace GameHost
                 player.AddComponent<BulletTracer>();
                 var hud = player.GetComponentInChildren<UIManager>(true).gameObject;
                 var binoculars = hud.GetComponentInChildren<Binoculars>(true);
-                binoculars.Set("zoomText", binoculars.gameObject.Text("BinocularsZoom", "")).Set("zoomIn", hud.Button("BinocularsZoomIn", "+"))
-                    .Set("zoomOut", hud.Button("BinocularsZoomOut", "-"));
+                Button zoomIn = hud.Button("BinocularsZoomIn", "+"), zoomOut = hud.Button("BinocularsZoomOut", "-");
+                binoculars.Set("zoomText", binoculars.gameObject.Text("BinocularsZoom", "")).Set("zoomIn", zoomIn).Set("zoomOut", zoomOut);
                 binoculars.gameObject.Icon("BinocularsFrame", "binoculars");
+                // The layout editor moves the zoom buttons too (after the others, so saved layouts keep their order).
+                var layout = hud.GetComponent<GameUI>();
+                layout.Set("gameButton", layout.Get<RectTransform[]>("gameButton").Concat(new[] { (RectTransform)zoomIn.transform, (RectTransform)zoomOut.transform }).ToArray());
             }
             EnemyTarget();
             Charge("LaserMine", new Vector3(12f, 0.5f, 0f)).Detonator<LaserDetonator>("Laser", new Vector3(10f, 1f, 2f))
@@ -141,8 +147,9 @@ namespace GameHost
             tripWire.size = new Vector3(1f, 2f, 2f);
             var wire = Charge("WireMine", new Vector3(12f, 0.5f, 12f)).Detonator<WireDetonator>("Wire", new Vector3(10f, 0.5f, 14f));
             wire.gameObject.AddComponent<Rigidbody>().isKinematic = true;
-            wire.Set("target", Build.Root("WireEnd").transform);
-            wire.Get<Transform>("target").position = new Vector3(14f, 0.5f, 14f);
+            var end = Build.Root("WireEnd").transform;
+            end.position = new Vector3(14f, 0.5f, 14f);
+            wire.Set("target", end);
             var crate = Build.Root("Crate", typeof(BoxCollider), typeof(Rigidbody));
             crate.transform.position = new Vector3(13f, 0.5f, -1f);
             crate.GetComponent<Rigidbody>().mass = 10f;

@@ -12,6 +12,7 @@ namespace GameHost
             Npcs(player);
             World();
             Items();
+            Weapons(player);
             Saving();
         }
     }

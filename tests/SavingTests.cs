@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -10,17 +9,11 @@ using Xunit;
 
 public class SavingTests
 {
-    // The program started afresh on the data folder `dir` (nothing kept in memory), then `start` in the main menu.
+    // The program started afresh on `dir` as PlayerTests opens it, nothing of the save kept in memory, then `start`.
     static Player Open(string dir, string start = "tap NewGame", int frames = 30)
     {
-        Engine.Reset();
-        Localization.LocalizationManager.OnLanguageChanged.RemoveAllListeners();
-        foreach (var hub in new object[] { EventManager.Instance, SceneLoadManager.Instance, typeof(Window), typeof(Inventory) })
-            foreach (var f in (hub as Type ?? hub.GetType()).GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(f.IsStatic ? null : hub, null);
+        typeof(PlayerTests).GetMethod("Open", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { dir, "" });
         typeof(PlayerSaveManager).GetField("save", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        Program.Start(dir, Path.Combine(dir, "app"));
-        Engine.Step(2);
         Commands.Run(start);
         Engine.Step(frames);
         return UnityEngine.Object.FindObjectOfType<Player>();
@@ -151,7 +144,7 @@ public class SavingTests
         Use("DoorToLevel1");
         Commands.Run("frames 20");
         Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
-        Assert.Equal(new Vector3(12f, 1f, 0f), player.transform.position);
+        Assert.Equal(new Vector3(-8f, 1f, -16f), player.transform.position);
         Assert.Equal(20, PickUps());
         Assert.Null(GameObject.Find("HatchLid"));
 
@@ -172,7 +165,7 @@ public class SavingTests
         Commands.Run("frames 60");
         Assert.Null(GameObject.Find("HatchLid"));
         Assert.NotNull(GameObject.Find("HatchLamp"));
-        var crate = GameObject.Find("Crate").transform;
+        var crate = GameObject.Find("HatchCrate").transform;
         Assert.Equal(0.5f, crate.position.y, 1);
         crate.rotation = Quaternion.Euler(0f, 30f, 0f);
         Use("SaveTerminal");
@@ -180,7 +173,7 @@ public class SavingTests
         Open(dir, "tap Resume");
         Assert.Null(GameObject.Find("HatchLid"));
         Assert.NotNull(GameObject.Find("HatchLamp"));
-        crate = GameObject.Find("Crate").transform;
+        crate = GameObject.Find("HatchCrate").transform;
         Assert.Equal(0.5f, crate.position.y, 1);
         Assert.Equal(30f, crate.eulerAngles.y, 1);
     }

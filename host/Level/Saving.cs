@@ -20,13 +20,13 @@ namespace GameHost
             // A 4 m square 12 m behind the start: walking in saves.
             Box("CheckPoint", new Vector3(0f, 1f, -12f), new Vector3(4f, 2f, 4f)).AddComponent<CheckPoint>();
 
-            Door("DoorToLevel2", new Vector3(14f, 1f, 0f), true);
+            Door("DoorToLevel2", new Vector3(-8f, 1f, -18f), true);
             var link = Door("Passage", new Vector3(-14f, 1f, -8f), true).Child("Link", typeof(BoxCollider), typeof(Link.Link));
             link.GetComponent<BoxCollider>().isTrigger = true;
             link.GetComponent<BoxCollider>().size = new Vector3(4f, 2f, 4f);
             link.GetComponent<Link.Link>().Set("text", Bundle("Go to Level 2?", "Перейти на уровень 2?")).Set("panel", LinkWindow);
 
-            // A hatch 2 m up (a SaveKey index of its own: 1 box, 2 trader, 3 workbench) with a crate on it; the lever opens it.
+            // A hatch 2 m up (a SaveKey index of its own: 1 box, 2 trader, 3 workbench, 7 enemy) with a crate on it; the lever opens it.
             var hatch = Build.Root("Hatch", typeof(SaveKey), typeof(StateSaver));
             hatch.transform.position = new Vector3(8f, 0f, -16f);
             hatch.GetComponent<SaveKey>().Set("itemIndex", 10);
@@ -43,9 +43,9 @@ namespace GameHost
             Engine.AddPersistentListener(lever.OnInteraction, hatch.GetComponent<StateSaver>(), "AddState", "open");
             Open(lever.OnInteraction, lid, lamp);
 
-            var crate = Box("Crate", new Vector3(8f, 2.6f, -16f), Vector3.one);
+            var crate = Box("HatchCrate", new Vector3(8f, 2.6f, -16f), Vector3.one);
             crate.AddComponent<Rigidbody>();
-            crate.AddComponent<PositionSaver>().GetComponent<UniqueId>().Set("key", "Level1 crate").Set("id", 1);
+            crate.AddComponent<PositionSaver>().GetComponent<UniqueId>().Set("key", "Level1 hatch crate").Set("id", 1);
         }
 
         static void Open(UnityEvent e, GameObject lid, GameObject lamp)
@@ -71,8 +71,8 @@ namespace GameHost
                 if (s_SpawnPoints) return s_SpawnPoints;
                 s_SpawnPoints = ScriptableObject.CreateInstance<SpawnPointData>();
                 var branch = new SpawnPointData.SpawnPointBranch(Scenes.Level1, Scenes.Level2);
-                branch.from.playerPosition = new Vector3(12f, 1f, 0f);
-                branch.from.playerRotation = Quaternion.Euler(0f, -90f, 0f);
+                branch.from.playerPosition = new Vector3(-8f, 1f, -16f);
+                branch.from.playerRotation = Quaternion.identity;
                 branch.to.playerPosition = new Vector3(0f, 1f, -3f);
                 branch.to.playerRotation = Quaternion.identity;
                 s_SpawnPoints.spawnPointList.Add(branch);

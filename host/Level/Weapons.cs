@@ -1,8 +1,6 @@
 // Weapons: the weapon models (prefabs with their animator controllers), the player's and HUD's parts, the enemy,
 // the explosives with their detonators and a radiation zone.
-using System.IO;
 using System.Linq;
-using Mono.Data.Sqlite;
 using UnityEngine;
 using UnityEngine.UI;
 using Weaponry;
@@ -14,7 +12,7 @@ namespace GameHost
     {
         const int WeaponLayer = 8, RadiationLayer = 10;
 
-        // The models under the database's ModelPath values, the layers of weapons (hidden when scoped) and of radiation zones, the enemy's loot.
+        // The models under the database's ModelPath values, the layers of weapons (hidden when scoped) and of radiation zones.
         public static void WeaponPrefabs()
         {
             Engine.SetLayerName(WeaponLayer, "Weapon");
@@ -27,22 +25,6 @@ namespace GameHost
             Model<Pistol>("Pistol", shell, 0.25f, 1f, false);
             Model<Shotgun>("Shotgun", shell, 0.5f, 0.5f, false).Set("roundsCount", 6);
             Model<SniperRifle>("SniperRifle", shell, 1f, 2f, false).Sight(GunSight.TYPE.Sniper, "sniper scope", 3, -5f);
-            EnemyLoot("AmmoItem", 1, 20);
-            EnemyLoot("DrugItem", 2, 1);
-        }
-
-        // What the enemy's body holds (holder item 7 of Level1), in the shipped database: count of the catalogue item id, in a bag.
-        static void EnemyLoot(string type, int id, int count)
-        {
-            using (var connection = new SqliteConnection("URI=file:" + Path.Combine(Application.dataPath, "assets", "Data.db")))
-            using (var command = new SqliteCommand("CREATE TEMP TABLE Loot AS SELECT * FROM " + type + " WHERE Id = @Id; UPDATE Loot SET Id = NULL, Count = @Count, WearState = 3;"
-                + " INSERT INTO Saved" + type + " SELECT * FROM Loot; INSERT INTO HolderItem (SaveKey, ItemType, ItemId) VALUES (@Key, @Type, last_insert_rowid());", connection))
-            {
-                connection.Open();
-                command.Parameters.AddRange(new[] { new SqliteParameter("@Id", id), new SqliteParameter("@Count", count), new SqliteParameter("@Type", type),
-                    new SqliteParameter("@Key", "Scene Assets/Scenes/Level1.unity item 7") });
-                command.ExecuteNonQuery();
-            }
         }
 
         static T Model<T>(string name, GameObject shell, float fire, float reload, bool automatic) where T : Weapon

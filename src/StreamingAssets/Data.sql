@@ -95,7 +95,8 @@ INSERT INTO SavedAmmoItem VALUES
 (9, '<En>5.45x39 rounds</En><Ru>Патроны 5,45x39</Ru>', '<En>Rounds for the assault rifle.</En><Ru>Патроны для автомата.</Ru>', 0.011, 2.0, 1, 1, 'Icons/Ammo545x39.prefab', 'PickUps/Ammo545x39.prefab', 30, 6, 0, 0),
 (10, '<En>12x70 shells</En><Ru>Патроны 12x70</Ru>', '<En>Buckshot shells for the shotgun.</En><Ru>Картечь для дробовика.</Ru>', 0.05, 3.0, 1, 1, 'Icons/Ammo12x70.prefab', 'PickUps/Ammo12x70.prefab', 10, 13, 0, 3),
 (11, '<En>9x18 rounds</En><Ru>Патроны 9x18</Ru>', '<En>Rounds for the pistol.</En><Ru>Патроны для пистолета.</Ru>', 0.01, 1.0, 1, 1, 'Icons/Ammo9x18.prefab', 'PickUps/Ammo9x18.prefab', 32, 2, 0, 4),
-(12, '<En>9x18 rounds</En><Ru>Патроны 9x18</Ru>', '<En>Rounds for the pistol.</En><Ru>Патроны для пистолета.</Ru>', 0.01, 1.0, 1, 1, 'Icons/Ammo9x18.prefab', 'PickUps/Ammo9x18.prefab', 0, 2, 0, 4);
+(12, '<En>9x18 rounds</En><Ru>Патроны 9x18</Ru>', '<En>Rounds for the pistol.</En><Ru>Патроны для пистолета.</Ru>', 0.01, 1.0, 1, 1, 'Icons/Ammo9x18.prefab', 'PickUps/Ammo9x18.prefab', 0, 2, 0, 4),
+(13, '<En>5.45x39 rounds</En><Ru>Патроны 5,45x39</Ru>', '<En>Rounds for the assault rifle.</En><Ru>Патроны для автомата.</Ru>', 0.011, 2.0, 1, 1, 'Icons/Ammo545x39.prefab', 'PickUps/Ammo545x39.prefab', 20, 6, 0, 3);
 
 INSERT INTO SavedArmorItem VALUES
 (1, '<En>Protective suit</En><Ru>Защитный костюм</Ru>', '<En>Keeps out radiation and chemicals; two slots for artefacts.</En><Ru>Защищает от радиации и химии; два слота для артефактов.</Ru>', 5.0, 2000.0, 2, 3, 'Icons/ProtectiveSuit.prefab', 'PickUps/ProtectiveSuit.prefab', 1, 30, '[{"Type":3,"Power":20},{"Type":0,"Power":10},{"Type":5,"Power":2}]', 4, 0),
@@ -105,7 +106,8 @@ INSERT INTO SavedDrugItem VALUES
 (1, '<En>Medkit</En><Ru>Аптечка</Ru>', '<En>Restores 50 health over 5 seconds.</En><Ru>Восстанавливает 50 здоровья за 5 секунд.</Ru>', 0.2, 150.0, 1, 1, 'Icons/Medkit.prefab', 'PickUps/Medkit.prefab', 2, '{hp=50:heal;t=5:time;} Heal(hp):t;', 64, 0, -1),
 (2, '<En>Bandage</En><Ru>Бинт</Ru>', '<En>Stops bleeding.</En><Ru>Останавливает кровотечение.</Ru>', 0.05, 50.0, 1, 1, 'Icons/Bandage.prefab', 'PickUps/Bandage.prefab', 3, '{bl=5:bleeding;t=2:time;} RemoveBleeding(bl):t;', 64, 0, -1),
 (3, '<En>Bandage</En><Ru>Бинт</Ru>', '<En>Stops bleeding.</En><Ru>Останавливает кровотечение.</Ru>', 0.05, 50.0, 1, 1, 'Icons/Bandage.prefab', 'PickUps/Bandage.prefab', 2, '{bl=5:bleeding;t=2:time;} RemoveBleeding(bl):t;', 64, 3, -1),
-(4, '<En>Medkit</En><Ru>Аптечка</Ru>', '<En>Restores 50 health over 5 seconds.</En><Ru>Восстанавливает 50 здоровья за 5 секунд.</Ru>', 0.2, 150.0, 1, 1, 'Icons/Medkit.prefab', 'PickUps/Medkit.prefab', 3, '{hp=50:heal;t=5:time;} Heal(hp):t;', 64, 4, -1);
+(4, '<En>Medkit</En><Ru>Аптечка</Ru>', '<En>Restores 50 health over 5 seconds.</En><Ru>Восстанавливает 50 здоровья за 5 секунд.</Ru>', 0.2, 150.0, 1, 1, 'Icons/Medkit.prefab', 'PickUps/Medkit.prefab', 3, '{hp=50:heal;t=5:time;} Heal(hp):t;', 64, 4, -1),
+(5, '<En>Bandage</En><Ru>Бинт</Ru>', '<En>Stops bleeding.</En><Ru>Останавливает кровотечение.</Ru>', 0.05, 50.0, 1, 1, 'Icons/Bandage.prefab', 'PickUps/Bandage.prefab', 1, '{bl=5:bleeding;t=2:time;} RemoveBleeding(bl):t;', 64, 3, -1);
 
 INSERT INTO SavedEdibleItem VALUES
 (1, '<En>Rusks</En><Ru>Сухари</Ru>', '<En>Dry bread; a little food.</En><Ru>Сухой хлеб; немного еды.</Ru>', 0.1, 10.0, 1, 1, 'Icons/Rusks.prefab', 'PickUps/Rusks.prefab', 1, '{cal=15:food;t=5:time;} AddCalories(cal):t;', 15.0, 64, 0, -1);
@@ -164,7 +166,7 @@ INSERT INTO PickUp (Scene, X, Y, Z, RX, RY, RZ, RW, ItemType, ItemId) VALUES
 ('Level2', 1.5, 0.5, 3.0, 0.0, 0.0, 0.0, 1.0, 'AquaItem', 2),
 ('Level2', -1.5, 0.5, 3.0, 0.0, 0.0, 0.0, 1.0, 'GarbageItem', 2);
 
--- The box (SaveKey item index 1) and the trader (index 2) of Level1.
+-- The box (SaveKey item index 1), the trader (index 2) and the enemy's body (index 7) of Level1.
 INSERT INTO HolderItem (SaveKey, ItemType, ItemId) VALUES
 ('Scene Assets/Scenes/Level1.unity item 1', 'AmmoItem', 10),
 ('Scene Assets/Scenes/Level1.unity item 1', 'FoodItem', 2),
@@ -174,4 +176,6 @@ INSERT INTO HolderItem (SaveKey, ItemType, ItemId) VALUES
 ('Scene Assets/Scenes/Level1.unity item 2', 'AquaItem', 3),
 ('Scene Assets/Scenes/Level1.unity item 2', 'AmmoItem', 11),
 ('Scene Assets/Scenes/Level1.unity item 2', 'WeaponItem', 5),
-('Scene Assets/Scenes/Level1.unity item 2', 'AntiradinItem', 2);
+('Scene Assets/Scenes/Level1.unity item 2', 'AntiradinItem', 2),
+('Scene Assets/Scenes/Level1.unity item 7', 'AmmoItem', 13),
+('Scene Assets/Scenes/Level1.unity item 7', 'DrugItem', 5);

@@ -256,7 +256,7 @@ namespace UnityEngine.UI
         public virtual float flexibleHeight { get; set; } = -1f;
     }
 
-    // runtime: TODO arrange children (nothing is laid out; sizes are what the code sets).
+    // Children are not arranged: sizes and positions are what the code sets.
     public abstract class LayoutGroup : UIBehaviour, ILayoutElement, ILayoutGroup
     {
         public RectOffset padding { get; set; } = new RectOffset();

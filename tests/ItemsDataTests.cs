@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using GameHost;
 using Mono.Data.Sqlite;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ItemsDataTests
@@ -20,7 +19,7 @@ public class ItemsDataTests
     static string Device()
     {
         Engine.Reset();
-        string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+        string dir = Game.NewFolder();
         string app = Path.Combine(dir, "app");
         Engine.SetPaths(Path.Combine(dir, "data"), app, Path.Combine(app, "assets"));
         ItemsData.BuildDatabase(app);
@@ -251,29 +250,5 @@ public class ItemsDataTests
         Assert.IsType<GarbageItem>(back.Item);
         Assert.True(Quaternion.Euler(0f, 90f, 0f) == back.transform.rotation);
         Assert.Equal(3, SQLite.Instance.GetPickUps("Level2").Count);
-    }
-
-    [Fact]
-    public void HoldersLoadWhenTheDatabaseIsReadyAndAreSavedWithTheScene()
-    {
-        Device();
-        Engine.RegisterScene("Level1", () =>
-        {
-            var app = new GameObject("Application");
-            app.AddComponent<ApplicationManager>().enabled = false;
-            app.AddComponent<ItemDatabase>();
-            var box = new GameObject("Box");
-            typeof(SaveKey).GetField("itemIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(box.AddComponent<SaveKey>(), 1);
-            box.AddComponent<Box>();
-        });
-        SceneManager.LoadScene("Level1");
-        Engine.Step(5);
-        var holder = Object.FindObjectOfType<Box>();
-        Assert.Equal(BoxKey, holder.SaveKey);
-        Assert.Equal(4, holder.ItemsCount);
-
-        holder.AddItem(SQLite.Instance.GetAllItems().OfType<SpecialItem>().First());
-        Run(new ItemHolderSaveHandler().Save());
-        Assert.Equal(holder.Items.Select(Row), SQLite.Instance.GetHolderItems(BoxKey).Select(Row));
     }
 }

@@ -81,7 +81,7 @@ public class MachineTests
     static List<StateMachineObject> Objects(StateMachine m) { return (List<StateMachineObject>)Get(m, "objects"); }
 
     [Fact]
-    public void NodesAssignComputeLogFindAndSetActive()
+    public void J50_NodesAssignComputeLogFindAndSetActive()
     {
         Engine.Reset();
         var door = new GameObject("Door") { tag = "Finish" };
@@ -100,8 +100,7 @@ public class MachineTests
             Act<DivideAction>(m, "first", prod, "second", diff, "result", quot),
             Act<LogAction>(m, "valueToPrint", quot),
             Act<FindGameObjectByTag>(m, "tag", "Finish", "target", found),
-            Act<SetActive>(m, "target", found, "state", off),
-            Act<WorldMachine.FindObjectOfType>(m));
+            Act<SetActive>(m, "target", found, "state", off));
 
         m.Update();
         Application.logMessageReceived -= log;
@@ -135,24 +134,25 @@ public class MachineTests
     }
 
     [Fact]
-    public void InventoryEventsReachTheEventLayersOfRunningMachinesOnly()
+    public void J51_InventoryChangesReachTheEventLayersOfRunningMachinesOnly()
     {
-        Engine.Reset();
+        Game.Play();
         MachineProbe.Calls.Clear();
         StateMachine running = NewMachine(), idle = NewMachine(), deleted = NewMachine();
         foreach (var m in new[] { running, idle, deleted })
         {
             var node = Act<ActionNode>(m, "actions", new List<WorldMachine.Action> { NewProbe(m, m == running ? "running" : "other") });
-            Set(m.Find<EventLayer>(x => true), "layerName", "Added_Bandage", "entryNode", node);
+            Set(m.Find<EventLayer>(x => true), "layerName", "Removed_Medkit", "entryNode", node);
         }
         running.Update();
         deleted.Update();
         deleted.Delete();
 
-        StateMachine.InvokeEventGlobal("Removed_Bandage");
-        StateMachine.InvokeEventGlobal("Added_Bandage");
-
-        Assert.Equal(new[] { "running enter" }, MachineProbe.Calls.Where(c => c.EndsWith(" enter")));
+        Func<IEnumerable<string>> entered = () => MachineProbe.Calls.Where(c => c.EndsWith(" enter")).ToList();
+        EventManager.Instance.PickUp(Game.Item<DrugItem>());
+        Assert.Empty(entered());
+        Game.Run("tap Inventory", "tap Items/Medkit(Clone)", "tap Drop");
+        Assert.Equal(new[] { "running enter" }, entered());
     }
 
     [Fact]

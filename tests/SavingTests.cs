@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GameHost;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -9,39 +8,27 @@ using Xunit;
 
 public class SavingTests
 {
-    // The program started afresh on `dir` as PlayerTests opens it, nothing of the save kept in memory, then `start`.
-    static Player Open(string dir, string start = "tap NewGame", int frames = 30)
-    {
-        typeof(PlayerTests).GetMethod("Open", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { dir, "" });
-        typeof(PlayerSaveManager).GetField("save", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        Commands.Run(start);
-        Engine.Step(frames);
-        return UnityEngine.Object.FindObjectOfType<Player>();
-    }
-
-    static string NewFolder() { return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName; }
-    static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
-    static string Toast() { return Find<Text>("Toast").text; }
     static int PickUps() { return UnityEngine.Object.FindObjectsOfType<PickUpItem>().Length; }
-    // Walks up to it, looks at it and uses it (the look button).
-    static void Use(string name)
-    {
-        Commands.Run("walkto " + name);
-        Commands.Run("face " + name);
-        Commands.Run("tap Look");
-    }
     static bool Muted() { return AudioManager.Instance.Get<bool>("mute"); }
+
+    // Walks towards the passage until its link asks (walkto would walk on, frozen, for its 20 s).
+    static void IntoThePassage()
+    {
+        Game.Run("face Passage", "move 0 1 0");
+        Game.Until(() => UnityEngine.Object.FindObjectOfType<Link.ModalWindow>() != null, 600);
+        Game.Run("move 0 0 0");
+    }
 
     [Fact]
     public void J2_ResumeLoadsTheSavedLevelAtTheSavedPointWithThePlayersState()
     {
-        var dir = NewFolder();
-        var player = Open(dir);
+        var dir = Game.Play();
+        var player = Player.Instance;
         var ground = GameObject.Find("Ground");
         Assert.Equal(21, PickUps());
-        Commands.Run("walkto SaveTerminal");
-        Commands.Run("key F10");
-        Commands.Run("key Flashlight");
+        Game.Run("walkto SaveTerminal");
+        Game.Run("key F10");
+        Game.Run("key Flashlight");
         player.Set("money", 321f);
         float hp = 0f, energy = 0f, hunger = 0f, bleeding = 0f;
         var point = Vector3.zero;
@@ -50,12 +37,12 @@ public class SavingTests
             hp = player.DamageHandler.CurrentHealth; energy = player.Get<EnergyHandler>("energyHandler").Energy;
             hunger = player.HungryHandler.HungryLevel.hungry; bleeding = player.BleedingHandler.BleedingLevel; point = player.transform.position;
         };
-        Use("SaveTerminal");
+        Game.Use("SaveTerminal");
         Assert.Same(ground, GameObject.Find("Ground"));
         Assert.True(bleeding > 0f && hp < 100f);
-        Commands.Run("move 1 0 30");
+        Game.Run("move 1 0 30");
 
-        Open(dir, "tap Resume", 0);
+        Game.Play(dir, "tap Resume", 0);
         bool muted = true;
         float progress = 0f;
         GameObject splash = null;
@@ -72,7 +59,7 @@ public class SavingTests
         Assert.True(progress >= 0.6f);
         player = UnityEngine.Object.FindObjectOfType<Player>();
         Assert.False(Muted());
-        Commands.Run("frames 30");
+        Game.Run("frames 30");
         Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<ApplicationManager>());
         Assert.False(SceneLoadManager.Instance.LevelLoading);
@@ -82,7 +69,7 @@ public class SavingTests
         Assert.InRange(player.DamageHandler.CurrentHealth, hp - 5f, hp);
         Assert.Equal(energy, player.Get<EnergyHandler>("energyHandler").Energy, 0);
         Assert.Equal(321f, player.Money);
-        Assert.Equal(FlashLight.STATE.On, Find<FlashLight>("Flashlight").State);
+        Assert.Equal(FlashLight.STATE.On, Game.Find<FlashLight>("Flashlight").State);
         Assert.InRange(player.HungryHandler.HungryLevel.hungry, hunger, hunger + 2f);
         Assert.True(player.BleedingHandler.BleedingLevel > 0f);
     }
@@ -90,68 +77,67 @@ public class SavingTests
     [Fact]
     public void J3_TerminalAndCheckPointSaveOnceAtATimeAndShowGameSaved()
     {
-        var dir = NewFolder();
-        Open(dir);
+        var dir = Game.Play();
         UnityEngine.Object.FindObjectOfType<PickUpItem>().OnUse(UnityEngine.Object.FindObjectOfType<Player>());
-        Commands.Run("frames 1");
+        Game.Run("frames 1");
         int saved = 0;
         EventManager.Instance.OnGameSaved += () => saved++;
-        Use("SaveTerminal");
+        Game.Use("SaveTerminal");
         Assert.Equal(1, saved);
-        Assert.Equal("Game Saved", Toast());
+        Assert.Equal("Game Saved", Game.Text("Toast"));
         Assert.Equal(20, SQLite.Instance.GetPickUps(Scenes.Level1).Count);
         Assert.True(File.Exists(Path.Combine(dir, "autosave", "player.save")));
         ApplicationManager.Instance.SaveGame();
         ApplicationManager.Instance.SaveGame();
-        Commands.Run("frames 5");
+        Game.Run("frames 5");
         Assert.Equal(2, saved);
 
-        Find<Text>("Toast").text = "";
-        Commands.Run("walkto CheckPoint");
+        Game.Find<Text>("Toast").text = "";
+        Game.Run("walkto CheckPoint");
         Assert.Equal(3, saved);
-        Assert.Equal("Game Saved", Toast());
+        Assert.Equal("Game Saved", Game.Text("Toast"));
         Assert.True(PlayerSaveManager.LoadSave<SpawnPoint>("playerLocation").playerPosition.z < -9f);
     }
 
     [Fact]
     public void J4_DoorAndLinkTakeThePlayerToLevel2AndBack()
     {
-        var dir = NewFolder();
-        var player = Open(dir);
+        var dir = Game.Play();
+        var player = Player.Instance;
         UnityEngine.Object.FindObjectOfType<PickUpItem>().OnUse(player);
-        Use("HatchLever");
-        Commands.Run("walkto Passage");
+        Game.Use("HatchLever");
+        IntoThePassage();
         Assert.Equal("Go to Level 2?", UnityEngine.Object.FindObjectOfType<Link.ModalWindow>().TextField.text);
         Assert.True(player.FPController.StateEnabled("Freeze"));
-        Commands.Run("tap No");
+        Game.Run("tap No");
         Assert.Null(UnityEngine.Object.FindObjectOfType<Link.ModalWindow>());
         Assert.False(player.FPController.StateEnabled("Freeze"));
-        Commands.Run("move 0 -1 30");
-        Commands.Run("walkto Passage");
-        Commands.Run("tap Yes");
-        Commands.Run("frames 20");
+        Game.Run("move 0 -1 30");
+        IntoThePassage();
+        Game.Run("tap Yes", "frames 20");
         Assert.Equal(Scenes.Level2, SceneManager.GetActiveScene().name);
         Assert.Equal(new Vector3(0f, 1f, -3f), player.transform.position);
         Assert.Equal(3, PickUps());
-        Assert.Equal("Game Saved", Toast());
+        Assert.Equal("Game Saved", Game.Text("Toast"));
         Assert.Equal(20, SQLite.Instance.GetPickUps(Scenes.Level1).Count);
         var box = UnityEngine.Object.FindObjectOfType<Box>();
         Assert.Equal("Scene Assets/Scenes/Level2.unity item 1", box.SaveKey);
         box.AddItem(SQLite.Instance.GetAllItems().First());
         UnityEngine.Object.FindObjectOfType<PickUpItem>().OnUse(player);
-        Commands.Run("frames 1");
+        Game.Run("frames 1");
 
-        Use("DoorToLevel1");
-        Commands.Run("frames 20");
+        Game.Use("DoorToLevel1");
+        Game.Run("frames 20");
         Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
         Assert.Equal(new Vector3(-8f, 1f, -16f), player.transform.position);
         Assert.Equal(20, PickUps());
         Assert.Null(GameObject.Find("HatchLid"));
 
-        player = Open(dir, "tap Resume");
+        Game.Play(dir, "tap Resume");
+        player = Player.Instance;
         Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
-        Use("DoorToLevel2");
-        Commands.Run("frames 20");
+        Game.Use("DoorToLevel2");
+        Game.Run("frames 20");
         Assert.Equal(2, PickUps());
         Assert.Equal(1, UnityEngine.Object.FindObjectOfType<Box>().ItemsCount);
     }
@@ -159,18 +145,17 @@ public class SavingTests
     [Fact]
     public void J7_TheHatchAndTheCrateAreRememberedAfterALoad()
     {
-        var dir = NewFolder();
-        Open(dir);
-        Use("HatchLever");
-        Commands.Run("frames 60");
+        var dir = Game.Play();
+        Game.Use("HatchLever");
+        Game.Run("frames 60");
         Assert.Null(GameObject.Find("HatchLid"));
         Assert.NotNull(GameObject.Find("HatchLamp"));
         var crate = GameObject.Find("HatchCrate").transform;
         Assert.Equal(0.5f, crate.position.y, 1);
         crate.rotation = Quaternion.Euler(0f, 30f, 0f);
-        Use("SaveTerminal");
+        Game.Use("SaveTerminal");
 
-        Open(dir, "tap Resume");
+        Game.Play(dir, "tap Resume");
         Assert.Null(GameObject.Find("HatchLid"));
         Assert.NotNull(GameObject.Find("HatchLamp"));
         crate = GameObject.Find("HatchCrate").transform;
@@ -182,8 +167,7 @@ public class SavingTests
     [Fact]
     public void SaveKeysOfEachLevelDiffer()
     {
-        var dir = NewFolder();
-        Open(dir);
+        var dir = Game.Play();
         foreach (var scene in new[] { Scenes.Level1, Scenes.Level2 })
         {
             Engine.LoadScene(scene);

@@ -5,7 +5,7 @@ using Xunit;
 public class ScriptExecutorTests
 {
     [Fact]
-    public void DrugScriptsHealOverTimeWaitIncludeAndSurviveSaving()
+    public void J52_DrugScriptsHealOverTimeWaitIncludeAndSurviveSaving()
     {
         Engine.Reset();
         var player = new GameObject("Player");

@@ -1,81 +1,77 @@
 using System.IO;
 using GameHost;
+using Localization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 public class StartTests
 {
-    static string NewFolder() { return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName; }
-
-    // The host's main menu, as the program opens it, on the data folder `dir`.
-    static string Open(string dir = null, int shaderLevel = 50)
-    {
-        dir = dir ?? NewFolder();
-        Engine.Reset();
-        // Engine.Reset calls no OnDisable: the game's static event would still call the old texts.
-        Localization.LocalizationManager.OnLanguageChanged.RemoveAllListeners();
-        Engine.SetShaderLevel(shaderLevel);
-        Program.Start(dir, Path.Combine(dir, "app"));
-        Engine.Step(2);
-        return dir;
-    }
-
-    static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
-
     [Fact]
     public void J1_MainMenuStartsResumesAndQuits()
     {
-        var dir = Open();
+        var dir = Game.Start();
         var kept = Directory.CreateDirectory(Path.Combine(dir, "autosave")).FullName + "/kept";
         File.WriteAllText(kept, "");
-        Commands.Run("tap Resume");
+        Game.Run("tap Resume");
         Engine.Step(30);
         Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
         Assert.True(File.Exists(kept));
 
-        Open(dir);
+        Game.Start(dir);
         Directory.CreateDirectory(Path.Combine(dir, "Data"));
-        Commands.Run("tap NewGame");
+        Game.Run("tap NewGame");
         Assert.False(File.Exists(kept));
         Assert.False(Directory.Exists(Path.Combine(dir, "Data")));
         Assert.NotNull(GameObject.Find("Loading"));
         Engine.Step(30);
         Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
 
-        Open(dir);
-        Assert.False(Commands.Run("tap Quit"));
+        Game.Start(dir);
+        Assert.False(Game.Run("tap Quit"));
     }
 
     [Fact]
     public void J10_LanguageSwitchChangesTextsAndIsKept()
     {
-        var dir = Open();
-        Assert.Equal("Main menu", Text("Title"));
-        Commands.Run("tap Russian");
-        Assert.Equal("Главное меню", Text("Title"));
-        Open(dir);
-        Assert.Equal("Главное меню", Text("Title"));
-        Commands.Run("tap English");
-        Assert.Equal("Main menu", Text("Title"));
+        var dir = Game.Start();
+        Assert.Equal("Main menu", Game.Text("Title"));
+        Game.Run("tap Russian");
+        Assert.Equal("Главное меню", Game.Text("Title"));
+        Game.Start(dir);
+        Assert.Equal("Главное меню", Game.Text("Title"));
+        Game.Run("tap English");
+        Assert.Equal("Main menu", Game.Text("Title"));
+    }
+
+    [Fact]
+    public void GetLocalizedPicksTheLanguagePart()
+    {
+        Engine.Reset();
+        Engine.SetPaths(Game.NewFolder(), "", "");
+        const string text = "<En>Bandage</En><Ru>Бинт</Ru>";
+        Assert.Equal("Bandage", LocalizationManager.GetLocalized(text, SystemLanguage.English));
+        Assert.Equal("Бинт", LocalizationManager.GetLocalized(text, SystemLanguage.Russian));
+        Assert.Equal("Bandage", LocalizationManager.GetLocalized(text, SystemLanguage.German));
+        Assert.Equal("Bandage", LocalizationManager.GetLocalized("<en>Bandage"));
+        Assert.Equal("No localization", LocalizationManager.GetLocalized("<Ru>Бинт</Ru>", SystemLanguage.English));
     }
 
     [Fact]
     public void J11_GraphicsSettingsAreKeptAndFollowed()
     {
-        var dir = Open();
+        var dir = Game.Start();
         Assert.Equal(1024, Screen.width);
         Assert.Equal(30, Application.targetFrameRate);
         Assert.NotNull(GameObject.Find("Effects"));
         Assert.NotNull(GameObject.Find("HighDetail"));
-        Commands.Run("tap GraphicsLow");
-        Commands.Run("tap QualityHigh");
+        Game.Run("tap GraphicsLow");
+        Game.Run("tap QualityHigh");
         Assert.NotNull(GameObject.Find("LowDetail"));
         Assert.Null(GameObject.Find("HighDetail"));
         Assert.Equal(5, QualitySettings.GetQualityLevel());
 
-        Open(dir, 20);
+        Game.Start(dir, () => Engine.SetShaderLevel(20));
         Assert.Equal(5, QualitySettings.GetQualityLevel());
         Assert.NotNull(GameObject.Find("LowDetail"));
         Assert.Null(GameObject.Find("HighDetail"));
@@ -85,8 +81,8 @@ public class StartTests
     [Fact]
     public void J12_ButtonOpensTheUrl()
     {
-        Open();
-        Commands.Run("tap Site");
+        Game.Start();
+        Game.Run("tap Site");
         Engine.Step(10);
         Assert.Equal("https://example.com/", Engine.LastOpenedURL);
     }

@@ -80,7 +80,7 @@ public class AudioManager : Singleton<AudioManager>
 
     private AudioClip GetClip(string key)
     {
-        Sound sound = sounds.Find(x => x != null && x.key == key);
+        Sound sound = sounds.Find(x => x.key == key);
         return sound == null ? null : sound.clip;
     }
 

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The settings page of the options screen: look and zoom sensitivity, kept in the settings that
-/// Player.Load reads. The quit, language and graphics buttons sit on the page beside them.
+/// Player.Load reads.
 /// </summary>
 public class OptionsWindow : BaseUIWindow
 {

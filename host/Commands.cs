@@ -29,9 +29,9 @@ namespace GameHost
             {
                 switch (command)
                 {
-                    case "tap": Pointer(rest, true, false); Engine.Frame(); Pointer(rest, false, true); break;
-                    case "hold": Pointer(rest, true, false); break;
-                    case "release": Pointer(rest, false, true); break;
+                    case "tap": var target = Find(rest, true); Pointer(target, true, false); Engine.Frame(); Pointer(target, false, true); break;
+                    case "hold": Pointer(Find(rest, true), true, false); break;
+                    case "release": Pointer(Find(rest, true), false, true); break;
                     case "pull": Pull(string.Join(" ", a.Take(a.Length - 2)), new Vector2(F(a[a.Length - 2]), F(a[a.Length - 1]))); break;
                     case "key": Key(rest, true); Engine.Frame(); Key(rest, false); break;
                     case "move": Move(F(a[0]), F(a[1]), int.Parse(a[2])); break;
@@ -84,9 +84,8 @@ namespace GameHost
 
         static string Path(GameObject go) { return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name; }
 
-        static void Pointer(string name, bool down, bool up)
+        static void Pointer(GameObject go, bool down, bool up)
         {
-            var go = Find(name, true);
             if (go == null) return;
             var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = go, eligibleForClick = true };
             if (down) ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
@@ -133,7 +132,7 @@ namespace GameHost
         }
 
         // A drag on the look pad for one frame: the look axes that turn the view by yaw and pitch (up) degrees.
-        static void Drag(FPCamera camera, float yaw, float pitch)
+        static void Look(FPCamera camera, float yaw, float pitch)
         {
             var sensitivity = camera.GetComponentInParent<FPInput>().MouseLookSensitivity;
             Engine.SetAxis("Mouse X", yaw / sensitivity.x);
@@ -144,9 +143,9 @@ namespace GameHost
         {
             var camera = PlayerCamera();
             if (camera == null) return;
-            Drag(camera, yaw, pitch);
+            Look(camera, yaw, pitch);
             Engine.Frame();
-            Drag(camera, 0f, 0f);
+            Look(camera, 0f, 0f);
         }
 
         // Sets the drag that turns the view towards the target.
@@ -154,7 +153,7 @@ namespace GameHost
         {
             var d = target - camera.transform.position;
             float pitch = Mathf.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * Mathf.Rad2Deg, x = camera.transform.localEulerAngles.x;
-            Drag(camera, Mathf.DeltaAngle(camera.transform.eulerAngles.y, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg), pitch + (x > 180f ? x - 360f : x));
+            Look(camera, Mathf.DeltaAngle(camera.transform.eulerAngles.y, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg), pitch + (x > 180f ? x - 360f : x));
         }
 
         static void Face(string name)
@@ -164,7 +163,7 @@ namespace GameHost
             if (camera == null || target == null) return;
             Aim(camera, target.transform.position);
             Engine.Frame();
-            Drag(camera, 0f, 0f);
+            Look(camera, 0f, 0f);
         }
 
         // Turns towards the object and walks until within 1.5 m of it (at most 20 s).
@@ -180,7 +179,7 @@ namespace GameHost
                 Aim(camera, target.transform.position);
                 Move(0f, 1f, 1);
             }
-            Drag(camera, 0f, 0f);
+            Look(camera, 0f, 0f);
         }
 
         // A finger put on the object and moved to the screen point (pixels), in four frames.

@@ -15,9 +15,9 @@ namespace GameHost
             canvas.Text("Title", "Main menu").Localized("Main menu", "Главное меню");
 
             var menu = canvas.Ui("Menu", typeof(MainMenuController)).GetComponent<MainMenuController>();
-            Click(canvas.Button("NewGame", "New Game"), menu, "OnNewGameClick", Scenes.Level1).Localized("New Game", "Новая игра");
-            Click(canvas.Button("Resume", "Resume"), menu, "OnResumeGameClick", Scenes.Level1).Localized("Resume", "Продолжить");
-            Click(canvas.Button("Quit", "Quit"), menu, "Quit", null).Localized("Quit", "Выход");
+            Click(canvas.Button("NewGame", "New Game", "Новая игра"), menu, "OnNewGameClick", Scenes.Level1);
+            Click(canvas.Button("Resume", "Resume", "Продолжить"), menu, "OnResumeGameClick", Scenes.Level1);
+            Click(canvas.Button("Quit", "Quit", "Выход"), menu, "Quit", null);
 
             var loading = canvas.Text("Loading", "Loading...").Localized("Loading...", "Загрузка...").gameObject;
             var bar = loading.Ui("LoadingBar", typeof(Slider)).GetComponent<Slider>();
@@ -61,12 +61,11 @@ namespace GameHost
             return graphics;
         }
 
-        // The button's onClick as the inspector sets it; returns its label.
-        static Text Click(Button button, Object target, string method, object argument)
+        // The button's onClick as the inspector sets it.
+        static void Click(Button button, Object target, string method, object argument)
         {
             if (argument == null) Engine.AddPersistentListener(button.onClick, target, method);
             else Engine.AddPersistentListener(button.onClick, target, method, argument);
-            return button.GetComponentInChildren<Text>(true);
         }
     }
 }

@@ -32,12 +32,12 @@ namespace GameHost
             Engine.Frame();
         }
 
-        // What the package holds: <app>/assets is read as jar:file://<app>!/assets/... and as streamingAssetsPath.
+        // What the package holds: <app>/assets (Data.db, read as jar:file://<app>!/assets/...) and what the game loads by path.
         static void PrepareApp(string app)
         {
             ItemsData.BuildDatabase(app);
             ItemsData.RegisterPrefabs();
-            Level.WeaponPrefabs();
+            Level.Assets();
         }
     }
 }

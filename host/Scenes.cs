@@ -11,9 +11,9 @@ namespace GameHost
 
         public static void Register()
         {
-            Engine.RegisterScene(MainMenu, () => Build.Scene(GameHost.MainMenu.Build));
-            Engine.RegisterScene(Level1, () => Build.Scene(Level.Level1));
-            Engine.RegisterScene(Level2, () => Build.Scene(Level.Level2));
+            Engine.RegisterScene(MainMenu, GameHost.MainMenu.Build);
+            Engine.RegisterScene(Level1, Level.Level1);
+            Engine.RegisterScene(Level2, Level.Level2);
         }
     }
 }

@@ -1,5 +1,4 @@
 // The persistent object: ApplicationManager, ItemDatabase and AudioManager with its sound table.
-using UnityEngine;
 
 namespace GameHost
 {
@@ -14,10 +13,8 @@ namespace GameHost
             "DrugItem", "FoodItem", "AquaItem", "EnergyItem", "BatteryItem", "AntiradinItem",
         };
 
-        // Made once: it lives on across loads (DontDestroyOnLoad), as if it came from the first level opened.
         static void Core()
         {
-            if (Object.FindObjectOfType<ApplicationManager>() != null) return;
             var app = Build.Root("Application", typeof(ApplicationManager), typeof(ItemDatabase));
             var table = new System.Collections.Generic.List<AudioManager.Sound>();
             foreach (var key in Sounds) table.Add(new AudioManager.Sound { key = key, clip = Build.Clip(key) });

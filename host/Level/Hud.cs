@@ -11,9 +11,8 @@ namespace GameHost
     {
         static void Hud(GameObject player)
         {
-            if (player.GetComponentInChildren<UIManager>(true) != null) return;
             var hud = player.Ui("HUD", typeof(Canvas), typeof(CanvasGroup), typeof(UIManager), typeof(GameUI));
-            var ui = hud.GetComponent<UIManager>().Set("m_player", player.GetComponent<Player>()).Set("usedString", Bundle("Used: ", "Использовано: "));
+            var ui = hud.GetComponent<UIManager>().Set("m_player", player.GetComponent<Player>()).Set("usedString", Build.Bundle("Used: ", "Использовано: "));
             HudWindows(hud, ui);
             HudStats(hud, ui, player);
             HudControls(hud, ui);
@@ -38,21 +37,14 @@ namespace GameHost
         static Image Icon(this GameObject parent, string name, string sprite = null)
         {
             var image = parent.Ui(name, typeof(Image)).GetComponent<Image>();
-            image.sprite = Sprite(sprite);
+            if (sprite != null) image.sprite = Build.Sprite(sprite);
             return image;
         }
 
-        static Sprite Sprite(string name)
+        // A bar that the game fills.
+        static Image Bar(this GameObject parent, string name, string sprite = null)
         {
-            if (name == null) return null;
-            var sprite = UnityEngine.Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), Vector2.zero);
-            sprite.name = name;
-            return sprite;
-        }
-
-        static Image Bar(this GameObject parent, string name)
-        {
-            var image = parent.Icon(name);
+            var image = parent.Icon(name, sprite);
             image.type = Image.Type.Filled;
             image.fillAmount = 1f;
             return image;
@@ -124,10 +116,10 @@ namespace GameHost
             var jump = hud.Trigger("Jump");
             ui.Get<object>("jumpTrigger").Set("eventTrigger", jump).Set("targetGraphic", jump.GetComponent<Image>());
             var run = hud.Button("Run", "Run");
-            ui.Get<object>("moveStateButton").Set("button", run).Set("icon", run.gameObject.Icon("Icon")).Set("moveSkin", Sprite("walk")).Set("runSkin", Sprite("run"));
+            ui.Get<object>("moveStateButton").Set("button", run).Set("icon", run.gameObject.Icon("Icon")).Set("moveSkin", Build.Sprite("walk")).Set("runSkin", Build.Sprite("run"));
             var inventory = hud.Button("Inventory", "Inventory");
-            ui.Get<object>("inventoryButton").Set("button", inventory).Set("skin", inventory.gameObject.Icon("Skin")).Set("startSkin", Sprite("bag"))
-                .Set("overLoadSkin", Sprite("bag overloaded")).Set("stuckSkin", Sprite("bag stuck"));
+            ui.Get<object>("inventoryButton").Set("button", inventory).Set("skin", inventory.gameObject.Icon("Skin")).Set("startSkin", Build.Sprite("bag"))
+                .Set("overLoadSkin", Build.Sprite("bag overloaded")).Set("stuckSkin", Build.Sprite("bag stuck"));
             ui.Set("flashlight", hud.Button("Flashlight", "Flashlight")).Set("binocularsButton", hud.Button("Binoculars", "Binoculars"));
 
             var help = hud.Ui("Help", typeof(Image), typeof(UIControl));

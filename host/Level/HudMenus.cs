@@ -26,7 +26,7 @@ namespace GameHost
 
             var sell = hud.transform.Find("SellPopUp").gameObject;
             sell.GetComponent<PopUpSell>().Set("question", sell.Text("Question", "")).Set("yes", sell.Button("Yes", "Yes")).Set("no", sell.Button("No", "No"))
-                .Set("questionFormat", Bundle("The trader has only {0:N2} RU. Sell everything for it?", "У торговца только {0:N2} RU. Продать всё за эти деньги?"));
+                .Set("questionFormat", Build.Bundle("The trader has only {0:N2} RU. Sell everything for it?", "У торговца только {0:N2} RU. Продать всё за эти деньги?"));
 
             hud.transform.Find("Palmtop").GetComponent<PaltopButton>().Set("palmtopPrefab", Palmtop());
         }
@@ -40,22 +40,15 @@ namespace GameHost
             return slider;
         }
 
-        // The palmtop prefab, with the places of the quest log and the recipe book (other areas fill them).
+        // The palmtop prefab with the quest log and the recipe book.
         static GameObject Palmtop()
         {
-            var palmtop = Engine.CreatePrefab("Palmtop");
-            palmtop.AddComponent<RectTransform>();
-            palmtop.AddComponent<CanvasGroup>();
+            var palmtop = Build.UiPrefab("Palmtop", typeof(CanvasGroup));
             palmtop.Text("Title", "Palmtop").Localized("Palmtop", "Наладонник");
-            var questLog = palmtop.Ui("QuestLog");
-            var recipes = palmtop.Ui("Recipes");
-            PalmtopQuestLog(questLog);
-            PalmtopRecipes(recipes);
+            PalmtopQuestLog(palmtop.Ui("QuestLog"));
+            PalmtopRecipes(palmtop.Ui("Recipes"));
             Engine.AddPersistentListener(palmtop.Button("ClosePalmtop", "Close").onClick, palmtop.AddComponent<Palmtop>(), "Close");
             return palmtop;
         }
-
-        static partial void PalmtopQuestLog(GameObject place);
-        static partial void PalmtopRecipes(GameObject place);
     }
 }

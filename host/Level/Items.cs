@@ -3,7 +3,6 @@
 // inventory listener.
 using System.Collections.Generic;
 using System.Linq;
-using Localization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -14,13 +13,12 @@ namespace GameHost
         static void HudItems(GameObject hud, UIManager ui, GameObject player)
         {
             player.GetComponent<Player>().Set("itemMask", (LayerMask)1).Set("dropItemLayerMask", (LayerMask)1);
-            if (player.GetComponentInChildren<ScriptExecutor>() == null) player.Child("Scripts", typeof(ScriptExecutor));
+            player.Child("Scripts", typeof(ScriptExecutor));
             var special = player.Child("SpecialItems", typeof(SpecialItemHolder), typeof(SpecialItemHolder));
-            RegisterSpecialItems();
 
             var inventory = hud.transform.Find("InventoryWindow").gameObject;
             inventory.GetComponent<Inventory>().Set("holder", Cells(inventory, "Items", WearState.Inventory)).Set("weightText", inventory.Text("Weight", ""))
-                .Set("weightString", Bundle("Weight: {0:0.##} kg", "Вес: {0:0.##} кг"));
+                .Set("weightString", Build.Bundle("Weight: {0:0.##} kg", "Вес: {0:0.##} кг"));
             Exit(inventory, ui, "CloseInventory");
 
             var equipment = hud.transform.Find("EquipmentWindow").gameObject;
@@ -31,7 +29,7 @@ namespace GameHost
             };
             var slots = equipment.Ui("ArmorSlots");
             for (int i = 1; i <= 2; i++) frames.Add(Frame(slots, "ArmorSlot" + i, WearTypes.ArmorSlot));
-            slots.AddComponent<ArmorSlotsManager>().Set("unlockedItemSprite", Sprite("slot open")).Set("lockedItemSprite", Sprite("slot locked"));
+            slots.AddComponent<ArmorSlotsManager>().Set("unlockedItemSprite", Build.Sprite("slot open")).Set("lockedItemSprite", Build.Sprite("slot locked"));
             var quick = hud.Ui("QuickSlots");
             for (int i = 1; i <= 4; i++) frames.Add(Frame(quick, "Quick" + i, WearTypes.QuickSelect, i, true));
             var features = equipment.Ui("Protection");
@@ -45,8 +43,8 @@ namespace GameHost
             Exit(bag, ui, "CloseBag");
             var craft = bag.Ui("CraftPanel", typeof(CanvasGroup), typeof(CraftPanel));
             craft.GetComponent<CraftPanel>().Set("holder", bagItems).Set("craft", craft.Button("Craft", "Craft")).Set("assemble", craft.Button("Assemble", "Assemble"))
-                .Set("result", craft.Text("CraftResult", "")).Set("warningString", Bundle("Put the items into the bag first", "Сначала положите предметы в сумку"))
-                .Set("createdString", Bundle("{0}: {1} made", "{0}: сделано {1}"));
+                .Set("result", craft.Text("CraftResult", "")).Set("warningString", Build.Bundle("Put the items into the bag first", "Сначала положите предметы в сумку"))
+                .Set("createdString", Build.Bundle("{0}: {1} made", "{0}: сделано {1}"));
 
             string[] shop = { "BuyWindow/AllItems", "BuyWindow/SelectedItems", "SellWindow/AllItems", "SellWindow/SelectedItems" };
             var states = new[] { WearState.AllBuyItems, WearState.ItemsForBuy, WearState.AllSaleItems, WearState.ItemsForSale };
@@ -62,10 +60,10 @@ namespace GameHost
             howMany.GetComponent<PopUpHowMany>().Set("countText", howMany.Text("HowMany", "")).Set("less", howMany.Button("Less", "-"))
                 .Set("more", howMany.Button("More", "+")).Set("ok", howMany.Button("Ok", "OK")).Set("cancel", howMany.Button("Cancel", "Cancel"));
 
-            var lines = ItemProperties.Description.Id.Names.Select(n => new ItemProperties.LineDescription { text = Bundle(n, n), sprite = Sprite(n) }).ToArray();
+            var lines = ItemProperties.Description.Id.Names.Select(n => new ItemProperties.LineDescription { text = Build.Bundle(n, n), sprite = Build.Sprite(n) }).ToArray();
             var properties = hud.GetComponentInChildren<ItemProperties>(true);
-            properties.Set("moneyString", Bundle("Price: {0:0} RU", "Цена: {0:0} RU")).Set("questItemString", Bundle("Quest item", "Квестовый предмет"))
-                .Set("weightString", Bundle("Weight: {0:0.##} kg", "Вес: {0:0.##} кг")).Set("customDescriptions", new List<ItemProperties.CustomLineDescription>())
+            properties.Set("moneyString", Build.Bundle("Price: {0:0} RU", "Цена: {0:0} RU")).Set("questItemString", Build.Bundle("Quest item", "Квестовый предмет"))
+                .Set("weightString", Build.Bundle("Weight: {0:0.##} kg", "Вес: {0:0.##} кг")).Set("customDescriptions", new List<ItemProperties.CustomLineDescription>())
                 .Get<object>("lineDescription").Set("description", lines);
         }
 
@@ -87,7 +85,7 @@ namespace GameHost
         }
 
         // What a worn special item puts on the player: the detector with its readout, the artefact's effects.
-        static void RegisterSpecialItems()
+        static void SpecialItemPrefabs()
         {
             var detector = Engine.CreatePrefab("Detector");
             detector.AddComponent<ZoneDetector>().Set("searchingType", DamageInfo.DamageType.Radiation);
@@ -101,12 +99,12 @@ namespace GameHost
 
         static void Items()
         {
-            Holder("Box", typeof(Box), new Vector3(3f, 0.5f, -3f), 1).Set("m_name", Bundle("Box", "Ящик")).Set("m_photo", Sprite("box photo"))
+            Holder("Box", typeof(Box), new Vector3(3f, 0.5f, -3f), 1).Set("m_name", Build.Bundle("Box", "Ящик")).Set("m_photo", Build.Sprite("box photo"))
                 .Set("m_openSound", Build.Clip("box open")).Set("m_closeSound", Build.Clip("box close"));
 
             var book = Recipes();
             var failures = ScriptableObject.CreateInstance<RecipeGroup>().Set("recipes", new List<Recipe> { MakeRecipe("Trash", Recipe.RecipeType.Single, Result("ScrapMetal", 1f)) });
-            Holder("Workbench", typeof(Workbench), new Vector3(-3f, 0.5f, -3f), 3).Set("m_name", Bundle("Workbench", "Верстак")).Set("m_photo", Sprite("workbench photo"))
+            Holder("Workbench", typeof(Workbench), new Vector3(-3f, 0.5f, -3f), 3).Set("m_name", Build.Bundle("Workbench", "Верстак")).Set("m_photo", Build.Sprite("workbench photo"))
                 .Set("recipeGroups", new List<RecipeGroup> { ScriptableObject.CreateInstance<RecipeGroup>().Set("recipes", book) })
                 .Set("failureGroups", new List<RecipeGroup> { failures });
             Build.Root("RecipeBook", typeof(RecipesHolder)).GetComponent<RecipesHolder>().Set("recipes", book);
@@ -114,15 +112,13 @@ namespace GameHost
         }
 
         // The recipe book in the palmtop's place for it: RecipesPanel lists what the level's RecipesHolder holds.
-        static partial void PalmtopRecipes(GameObject place)
+        static void PalmtopRecipes(GameObject place)
         {
-            var icon = Engine.CreatePrefab("RecipeIcon");
-            icon.AddComponent<RectTransform>();
+            var icon = Build.UiPrefab("RecipeIcon");
             var probability = icon.Ui("Probability");
             icon.AddComponent<RecipeItemIcon>().Set("image", icon.AddComponent<Image>()).Set("probabilityPanel", probability.transform)
                 .Set("probabilityText", probability.Text("Percent", "")).Set("countText", icon.Text("Count", ""));
-            var item = Engine.CreatePrefab("RecipeItem");
-            item.AddComponent<RectTransform>();
+            var item = Build.UiPrefab("RecipeItem");
             item.AddComponent<RecipeItem>().Set("recipeItemText", item.Text("RecipeName", "")).Set("iconPrefab", icon)
                 .Set("recipeIngredientsPanel", item.Ui("Ingredients", typeof(HorizontalLayoutGroup)).transform)
                 .Set("recipeResultsPanel", item.Ui("Results", typeof(HorizontalLayoutGroup)).transform);
@@ -131,8 +127,7 @@ namespace GameHost
 
         static Component Holder(string name, System.Type type, Vector3 position, int itemIndex)
         {
-            var go = Build.Root(name, typeof(BoxCollider), typeof(SaveKey), type);
-            go.transform.position = position;
+            var go = Build.Root(name, position, typeof(BoxCollider), typeof(SaveKey), type);
             go.GetComponent<SaveKey>().Set("itemIndex", itemIndex);
             return go.GetComponent(type);
         }

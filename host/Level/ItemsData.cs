@@ -64,8 +64,7 @@ namespace GameHost
         static void Icon(GameObject go)
         {
             go.AddComponent<RectTransform>();
-            go.AddComponent<Image>().sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-            go.GetComponent<Image>().sprite.name = go.name;
+            go.AddComponent<Image>().sprite = Build.Sprite(go.name);
             go.AddComponent<IconItem>().Set("count", go.Text("Count", ""));
         }
 

@@ -8,8 +8,8 @@ namespace GameHost
     {
         public static void Level2()
         {
-            Box("Ground", new Vector3(0f, -0.5f, 0f), new Vector3(30f, 1f, 30f)).AddComponent<MeshRenderer>().material.mainTexture = Concrete;
-            Holder("Box", typeof(Box), new Vector3(3f, 0.5f, 0f), 1).Set("m_name", Bundle("Box", "Ящик"));
+            Ground(30f);
+            Holder("Box", typeof(Box), new Vector3(3f, 0.5f, 0f), 1).Set("m_name", Build.Bundle("Box", "Ящик"));
             Door("DoorToLevel1", new Vector3(0f, 1f, -6f), false);
         }
     }

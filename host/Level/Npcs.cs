@@ -16,30 +16,30 @@ namespace GameHost
     {
         public const string TraderDialogue = "Dialogues/Trader", ArtefactQuest = "Quests/Artefact";
 
-        static void Npcs(GameObject player)
+        static void DialogueAssets()
         {
-            if (player.GetComponent<PlayerQuestsHolder>() == null) player.AddComponent<PlayerQuestsHolder>();
-            if (Resources.Load<QuestStateMachine>(ArtefactQuest) == null) Engine.RegisterResource(ArtefactQuest, Quest());
-            if (Resources.Load<DialogueStateMachine>(TraderDialogue) == null) Engine.RegisterResource(TraderDialogue, Dialogue(Resources.Load<QuestStateMachine>(ArtefactQuest)));
+            var quest = Quest();
+            Engine.RegisterResource(ArtefactQuest, quest);
+            Engine.RegisterResource(TraderDialogue, Dialogue(quest));
+        }
 
+        static void Npcs()
+        {
             var ui = Build.Root("Dialogues", typeof(RectTransform), typeof(Canvas), typeof(DialogueWindowsManager));
             DialogueWindow(ui);
 
-            var trader = Build.Root("Trader", typeof(SaveKey), typeof(CapsuleCollider), typeof(NPC));
-            trader.transform.position = new Vector3(-4f, 1f, 10f);
+            var trader = Build.Root("Trader", new Vector3(-4f, 1f, 10f), typeof(SaveKey), typeof(CapsuleCollider), typeof(NPC));
             trader.GetComponent<SaveKey>().Set("itemIndex", 2);
             trader.GetComponent<NPC>().Set("NPCId", "Trader").Set("dialogue", Resources.Load<DialogueStateMachine>(TraderDialogue))
-                .Set("m_name", Bundle("Trader", "Торговец")).Set("m_icon", Sprite("trader")).Set("m_photo", Sprite("trader photo")).Set("money", 300f).Set("markup", 1.5f);
+                .Set("m_name", Build.Bundle("Trader", "Торговец")).Set("m_icon", Build.Sprite("trader")).Set("m_photo", Build.Sprite("trader photo")).Set("money", 300f).Set("markup", 1.5f);
 
-            var gate = Build.Root("Gate", typeof(BoxCollider), typeof(Light), typeof(QuestSystem.Tag));
-            gate.transform.position = new Vector3(10f, 1f, 6f);
+            var gate = Build.Root("Gate", new Vector3(10f, 1f, 6f), typeof(BoxCollider), typeof(Light), typeof(QuestSystem.Tag));
             gate.GetComponent<QuestSystem.Tag>().Set("objectTag", "Gate");
 
-            var ore = Build.Root("Ore", typeof(BoxCollider), typeof(InteractableObject), typeof(MiniGameController));
-            ore.transform.position = new Vector3(4f, 0.5f, 10f);
+            var ore = Build.Root("Ore", new Vector3(4f, 0.5f, 10f), typeof(BoxCollider), typeof(InteractableObject), typeof(MiniGameController));
             var result = ore.Text("Result", "");
             var game = ore.GetComponent<MiniGameController>().Set("miniGamePrefab", MineGame());
-            ore.GetComponent<InteractableObject>().Set("objectName", Bundle("Ore vein", "Рудная жила")).Set("sprite", Sprite("ore"));
+            ore.GetComponent<InteractableObject>().Set("objectName", Build.Bundle("Ore vein", "Рудная жила")).Set("sprite", Build.Sprite("ore"));
             Engine.AddPersistentListener(ore.GetComponent<InteractableObject>().OnInteraction, game, "StartGame");
             foreach (var outcome in new[] { "onSuccess:Ore mined", "onFailure:The vein crumbled", "onCancel:Mining cancelled" })
                 Engine.AddPersistentListener(game.Get<UnityEngine.Events.UnityEvent>(outcome.Split(':')[0]), result, "text", outcome.Split(':')[1]);
@@ -48,10 +48,7 @@ namespace GameHost
         // The main dialogue window: messages, reply variants, the trade button, and the prefab of a message with a picture.
         static void DialogueWindow(GameObject ui)
         {
-            var item = Engine.CreatePrefab("ImageMessage");
-            item.AddComponent<RectTransform>();
-            item.AddComponent<VerticalLayoutGroup>();
-            item.AddComponent<LayoutElement>();
+            var item = Build.UiPrefab("ImageMessage", typeof(VerticalLayoutGroup), typeof(LayoutElement));
             item.AddComponent<DialogueStatementSizeProvider>().Height = 80f;
             item.Ui("Text", typeof(Text)).tag = "Text";
             item.Ui("Image", typeof(Image)).tag = "Image";
@@ -113,7 +110,7 @@ namespace GameHost
             texts.AddLanguage(SystemLanguage.Russian);
             var greeting = Says(m, null, Say(texts, "Hello, stalker. Trade or work?", "Привет, сталкер. Торговля или работа?"));
             var job = Say(texts, "The artefact lies past the gate. I opened it; bring the artefact back.", "Артефакт за воротами. Я их открыл; принеси артефакт.",
-                texts.CreateSubObject<ImageAndTextDialogueStatement>().Set("sprite", Sprite("artefact")));
+                texts.CreateSubObject<ImageAndTextDialogueStatement>().Set("sprite", Build.Sprite("artefact")));
             var work = Says(m, Act<StartQuest>(m, "quest", quest), job);
             var bye = Says(m, Act<FinishDialogue>(m), Say(texts, "Good hunting.", "Удачной охоты."));
             Replies(m, greeting, Say(texts, "Any work for me?", "Есть работа?"), work, Say(texts, "Goodbye.", "Пока."), bye);
@@ -127,7 +124,7 @@ namespace GameHost
         {
             var m = ScriptableObject.CreateInstance<QuestStateMachine>();
             m.name = "Artefact";
-            m.Set("questName", Bundle("Find the artefact", "Найти артефакт")).Set("questDescription", Bundle("Bring the trader the artefact from behind the gate.", "Принести торговцу артефакт из-за ворот."));
+            m.Set("questName", Build.Bundle("Find the artefact", "Найти артефакт")).Set("questDescription", Build.Bundle("Bring the trader the artefact from behind the gate.", "Принести торговцу артефакт из-за ворот."));
             var vars = m.Find<VariablesGroup>(x => true);
             var gate = vars.CreateSubObject<GameObjectVariable>();
             var find = Act<FindObjectWithQuestTag>(m, "target", gate);
@@ -145,13 +142,11 @@ namespace GameHost
         }
 
         // The palmtop's quest log: active and completed quests (a tap shows the description).
-        static partial void PalmtopQuestLog(GameObject place)
+        static void PalmtopQuestLog(GameObject place)
         {
             foreach (var type in new[] { QuestLogPanel.QuestLogType.Active, QuestLogPanel.QuestLogType.Completed })
             {
-                var quest = Engine.CreatePrefab(type + "Quest");
-                quest.AddComponent<RectTransform>();
-                quest.AddComponent<Button>();
+                var quest = Build.UiPrefab(type + "Quest", typeof(Button));
                 quest.AddComponent<LayoutElement>().preferredHeight = 30f;
                 quest.AddComponent<QuestPalmtopItem>().Set("questName", quest.Text("Name", ""));
                 place.Ui(type + "Quests", typeof(VerticalLayoutGroup), typeof(QuestLogPanel)).GetComponent<QuestLogPanel>().Set("questItemPrefab", quest).Set("type", type);
@@ -163,9 +158,7 @@ namespace GameHost
         // The mining mini-game: time and progress bars, the spinning arrow, the knob on its pad (drag it), a cancel button.
         static GameObject MineGame()
         {
-            var game = Engine.CreatePrefab("MineMiniGame");
-            game.AddComponent<RectTransform>();
-            game.AddComponent<Canvas>();
+            var game = Build.UiPrefab("MineMiniGame", typeof(Canvas));
             var time = game.Ui("Time", typeof(Slider)).GetComponent<Slider>();
             time.maxValue = 10f;
             time.value = 10f;

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using ColorTransition;
-using Localization;
+using QuestSystem;
 using UnityEngine;
 using UnityEngine.Audio;
 
@@ -13,17 +13,14 @@ namespace GameHost
         // The ground's texture, which the footstep table knows as concrete.
         static readonly Texture Concrete = new Texture2D(1, 1) { name = "concrete" };
 
-        // Made once: the Player keeps itself (DontDestroyOnLoad) with its HUD, as if it came from the first level opened.
-        static GameObject Player()
+        // The rig with its HUD, the quest log's holder and the weapons' parts.
+        static void Player()
         {
-            var existing = Object.FindObjectOfType<Player>();
-            if (existing != null) return existing.gameObject;
-            var go = Build.Root("Player", typeof(FPPlayerEventHandler), typeof(FPInputMobile), typeof(FPController), typeof(FPPlayerDamageHandler),
+            var go = Build.Root("Player", new Vector3(0f, 1f, 0f), typeof(FPPlayerEventHandler), typeof(FPInputMobile), typeof(FPController), typeof(FPPlayerDamageHandler),
                 typeof(Player), typeof(HungryHandler), typeof(BleedingHandler), typeof(RadiationHandler), typeof(ToxicityHandler),
-                typeof(FootStepManager), typeof(DamageSelf));
+                typeof(FootStepManager), typeof(DamageSelf), typeof(PlayerQuestsHolder));
             go.tag = "Player";
             go.layer = 30;
-            go.transform.position = new Vector3(0f, 1f, 0f);
             go.GetComponent<AudioSource>().playOnAwake = false;
             go.GetComponent<DamageSelf>().Set("damage", 25f);
 
@@ -33,24 +30,20 @@ namespace GameHost
             var light = camera.Child("Flashlight", typeof(Light), typeof(FlashLight));
             light.GetComponent<Light>().intensity = 1.5f;
             light.GetComponent<Light>().enabled = false;
-            light.GetComponent<FlashLight>().Set("helpMsg", Bundle("The battery is flat: use a battery", "Батарейка села: используйте батарейку"));
+            light.GetComponent<FlashLight>().Set("helpMsg", Build.Bundle("The battery is flat: use a battery", "Батарейка села: используйте батарейку"));
 
             var player = go.GetComponent<Player>();
-            player.Set("playerName", Bundle("Stalker", "Сталкер")).Set("money", 500f).Set("flashLight", light.GetComponent<FlashLight>());
+            player.Set("playerName", Build.Bundle("Stalker", "Сталкер")).Set("money", 500f).Set("flashLight", light.GetComponent<FlashLight>());
             player.Get<EnergyHandler>("energyHandler").Set("reduceEnergySpeed", 10f).Set("growthEnergySpeed", 5f);
 
             var hungry = go.GetComponent<HungryHandler>();
             hungry.HungryLevel.Set("hungrySpeed", 1f).Set("yellowStateDamage", new DamageData { damage = 1f, delay = 2f }).Set("redStateDamage", new DamageData { damage = 3f, delay = 1f });
             hungry.ThirstyLevel.Set("hungrySpeed", 2f).Set("yellowStateDamage", new DamageData { damage = 1f, delay = 2f }).Set("redStateDamage", new DamageData { damage = 3f, delay = 1f });
 
-            var ringing = camera.Child("Ears", typeof(AudioSource), typeof(AudioMixedController)).GetComponent<AudioSource>();
-            ringing.playOnAwake = false;
-            ringing.clip = AudioClip.Create("ringing", 3f);
-            ringing.GetComponent<AudioMixedController>().Set("ringing", ringing).Set("normal", new AudioMixerSnapshot { name = "Normal" }).Set("contusion", new AudioMixerSnapshot { name = "Contusion" });
+            var ringing = camera.Sound("Ears", Build.Clip("ringing", 3f));
+            ringing.gameObject.AddComponent<AudioMixedController>().Set("ringing", ringing).Set("normal", new AudioMixerSnapshot { name = "Normal" }).Set("contusion", new AudioMixerSnapshot { name = "Contusion" });
 
-            var bleedingSound = go.Child("BleedingSound", typeof(AudioSource)).GetComponent<AudioSource>();
-            bleedingSound.playOnAwake = false;
-            bleedingSound.clip = Build.Clip("heartbeat");
+            var bleedingSound = go.Sound("BleedingSound", Build.Clip("heartbeat"));
             var bleedingData = new List<BleedingHandler.BleedingData>();
             foreach (var type in new[] { DamageInfo.DamageType.Unknown, DamageInfo.DamageType.Bullet, DamageInfo.DamageType.Explosion, DamageInfo.DamageType.Physical })
                 bleedingData.Add(new BleedingHandler.BleedingData { type = type, bleedingChanceOverDamage = AnimationCurve.Linear(0f, 0f, 20f, 1f) });
@@ -65,14 +58,10 @@ namespace GameHost
                 new FootStepManager.SurfaceType { SurfaceName = "Concrete", Sounds = Clips("concrete step 1", "concrete step 2"), Textures = new List<Texture> { Concrete } },
                 new FootStepManager.SurfaceType { SurfaceName = "Metal", Sounds = Clips("metal step 1", "metal step 2") },
             };
-            return go;
+            Hud(go);
+            PlayerWeapons(go);
         }
 
         static List<AudioClip> Clips(params string[] names) { return names.Select(n => Build.Clip(n)).ToList(); }
-
-        static LocalizedStringBundle Bundle(string en, string ru)
-        {
-            return new LocalizedStringBundle(new LocalizedString(en, SystemLanguage.English), new LocalizedString(ru, SystemLanguage.Russian));
-        }
     }
 }

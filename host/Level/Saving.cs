@@ -10,12 +10,11 @@ namespace GameHost
     public static partial class Level
     {
         static SpawnPointData s_SpawnPoints;
-        static Link.ModalWindow s_LinkWindow;
 
         static void Saving()
         {
             Box("SaveTerminal", new Vector3(-5f, 1f, -7f), new Vector3(0.6f, 2f, 0.4f)).AddComponent<SaveButton>()
-                .Set("m_name", Bundle("Save terminal", "Терминал сохранения"));
+                .Set("m_name", Build.Bundle("Save terminal", "Терминал сохранения"));
 
             // A 4 m square 12 m behind the start: walking in saves.
             Box("CheckPoint", new Vector3(0f, 1f, -12f), new Vector3(4f, 2f, 4f)).AddComponent<CheckPoint>();
@@ -24,11 +23,10 @@ namespace GameHost
             var link = Door("Passage", new Vector3(-14f, 1f, -8f), true).Child("Link", typeof(BoxCollider), typeof(Link.Link));
             link.GetComponent<BoxCollider>().isTrigger = true;
             link.GetComponent<BoxCollider>().size = new Vector3(4f, 2f, 4f);
-            link.GetComponent<Link.Link>().Set("text", Bundle("Go to Level 2?", "Перейти на уровень 2?")).Set("panel", LinkWindow);
+            link.GetComponent<Link.Link>().Set("text", Build.Bundle("Go to Level 2?", "Перейти на уровень 2?")).Set("panel", LinkWindow());
 
             // A hatch 2 m up (a SaveKey index of its own: 1 box, 2 trader, 3 workbench, 7 enemy) with a crate on it; the lever opens it.
-            var hatch = Build.Root("Hatch", typeof(SaveKey), typeof(StateSaver));
-            hatch.transform.position = new Vector3(8f, 0f, -16f);
+            var hatch = Build.Root("Hatch", new Vector3(8f, 0f, -16f), typeof(SaveKey), typeof(StateSaver));
             hatch.GetComponent<SaveKey>().Set("itemIndex", 10);
             var lid = hatch.Child("HatchLid", typeof(BoxCollider));
             lid.transform.localPosition = new Vector3(0f, 2f, 0f);
@@ -39,7 +37,7 @@ namespace GameHost
             Open(opened.OnStateLoaded, lid, lamp);
             hatch.GetComponent<StateSaver>().Set("events", new List<StateSaverLoadingEvent> { opened });
             var lever = Box("HatchLever", new Vector3(6f, 1f, -16f), new Vector3(0.2f, 1f, 0.2f)).AddComponent<InteractableObject>()
-                .Set("objectName", Bundle("Hatch lever", "Рычаг люка"));
+                .Set("objectName", Build.Bundle("Hatch lever", "Рычаг люка"));
             Engine.AddPersistentListener(lever.OnInteraction, hatch.GetComponent<StateSaver>(), "AddState", "open");
             Open(lever.OnInteraction, lid, lamp);
 
@@ -58,7 +56,7 @@ namespace GameHost
         static GameObject Door(string name, Vector3 position, bool forward)
         {
             var door = Box(name, position, new Vector3(1.5f, 2f, 0.2f));
-            door.AddComponent<Teleport>().Set("m_name", Bundle(forward ? "Door to Level 2" : "Door to Level 1", forward ? "Дверь на уровень 2" : "Дверь на уровень 1"))
+            door.AddComponent<Teleport>().Set("m_name", Build.Bundle(forward ? "Door to Level 2" : "Door to Level 1", forward ? "Дверь на уровень 2" : "Дверь на уровень 1"))
                 .Set("spawnPointData", SpawnPoints).Set("moveForward", forward).Set("spawnPointHash", SpawnPoints.spawnPointList[0].GetHashCode());
             return door;
         }
@@ -81,20 +79,11 @@ namespace GameHost
         }
 
         // The link's yes/no window prefab.
-        static Link.ModalWindow LinkWindow
+        static Link.ModalWindow LinkWindow()
         {
-            get
-            {
-                if (s_LinkWindow) return s_LinkWindow;
-                var window = Engine.CreatePrefab("LinkWindow");
-                window.AddComponent<RectTransform>();
-                window.AddComponent<Canvas>();
-                s_LinkWindow = window.AddComponent<Link.ModalWindow>().Set("textField", window.Text("Question", ""))
-                    .Set("yesButton", window.Button("Yes", "Yes")).Set("noButton", window.Button("No", "No"));
-                s_LinkWindow.YesButton.GetComponentInChildren<UnityEngine.UI.Text>().Localized("Yes", "Да");
-                s_LinkWindow.NoButton.GetComponentInChildren<UnityEngine.UI.Text>().Localized("No", "Нет");
-                return s_LinkWindow;
-            }
+            var window = Build.UiPrefab("LinkWindow", typeof(Canvas));
+            return window.AddComponent<Link.ModalWindow>().Set("textField", window.Text("Question", ""))
+                .Set("yesButton", window.Button("Yes", "Yes", "Да")).Set("noButton", window.Button("No", "No", "Нет"));
         }
     }
 }

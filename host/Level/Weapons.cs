@@ -13,7 +13,7 @@ namespace GameHost
         const int WeaponLayer = 8, RadiationLayer = 10;
 
         // The models under the database's ModelPath values, the layers of weapons (hidden when scoped) and of radiation zones.
-        public static void WeaponPrefabs()
+        static void WeaponPrefabs()
         {
             Engine.SetLayerName(WeaponLayer, "Weapon");
             Engine.SetLayerName(9, "CameraHide");
@@ -38,7 +38,7 @@ namespace GameHost
             foreach (var clip in new[] { "fire", "reload", "empty", "retrieve", "putaway", "reloadDone" })
                 if (audio.GetType().GetField(clip) != null) audio.Set(clip, Build.Clip(name + " " + clip));
             weapon.Set("flash", go.Child("MuzzleFlash", typeof(Light), typeof(MuzzleFlash)).GetComponent<MuzzleFlash>())
-                .Set("crosshairView", new CrosshairSetup { sprite = Sprite(name + " crosshair") });
+                .Set("crosshairView", new CrosshairSetup { sprite = Build.Sprite(name + " crosshair") });
             weapon.Get<AmmoShell>("ammoShell").Set("prefab", shell).Set("ejectSpawnPoint", go.Child("ShellPort").transform);
             Engine.RegisterResource("Weapons/" + name, go);
             return weapon;
@@ -47,7 +47,7 @@ namespace GameHost
         static void Sight(this Weapon weapon, GunSight.TYPE type, string view, int steps, float offset)
         {
             var sight = weapon.GetComponent<GunSight>() ?? weapon.gameObject.AddComponent<GunSight>();
-            sight.Set("type", type).Set("scopeView", Sprite(view)).Set("zoomStepCount", steps).Set("fovOffset", offset);
+            sight.Set("type", type).Set("scopeView", Build.Sprite(view)).Set("zoomStepCount", steps).Set("fovOffset", offset);
         }
 
         // The controller asset: clip lengths in seconds, the fire states played at the FireRate speed, reload state by state
@@ -102,43 +102,39 @@ namespace GameHost
             else fire.AddTransition(from, true);
         }
 
-        // The player as a detonators' target with its bullet tracer, the binoculars' zoom controls (made once, like the player);
-        // the enemy, the charges with their detonators, a crate to push and a radiation zone.
-        static void Weapons(GameObject player)
+        // The player as a detonators' target with its bullet tracer; the binoculars' zoom controls.
+        static void PlayerWeapons(GameObject player)
         {
-            if (player.GetComponent<TargetMarker>() == null)
-            {
-                player.AddComponent<TargetMarker>().Set("targetShift", new Vector3(0f, 0.5f, 0f));
-                player.AddComponent<BulletTracer>();
-                var hud = player.GetComponentInChildren<UIManager>(true).gameObject;
-                var binoculars = hud.GetComponentInChildren<Binoculars>(true);
-                Button zoomIn = hud.Button("BinocularsZoomIn", "+"), zoomOut = hud.Button("BinocularsZoomOut", "-");
-                binoculars.Set("zoomText", binoculars.gameObject.Text("BinocularsZoom", "")).Set("zoomIn", zoomIn).Set("zoomOut", zoomOut);
-                binoculars.gameObject.Icon("BinocularsFrame", "binoculars");
-                // The layout editor moves the zoom buttons too (after the others, so saved layouts keep their order).
-                var layout = hud.GetComponent<GameUI>();
-                layout.Set("gameButton", layout.Get<RectTransform[]>("gameButton").Concat(new[] { (RectTransform)zoomIn.transform, (RectTransform)zoomOut.transform }).ToArray());
-            }
+            player.AddComponent<TargetMarker>().Set("targetShift", new Vector3(0f, 0.5f, 0f));
+            player.AddComponent<BulletTracer>();
+            var hud = player.GetComponentInChildren<UIManager>(true).gameObject;
+            var binoculars = hud.GetComponentInChildren<Binoculars>(true);
+            Button zoomIn = hud.Button("BinocularsZoomIn", "+"), zoomOut = hud.Button("BinocularsZoomOut", "-");
+            binoculars.Set("zoomText", binoculars.gameObject.Text("BinocularsZoom", "")).Set("zoomIn", zoomIn).Set("zoomOut", zoomOut);
+            binoculars.gameObject.Icon("BinocularsFrame", "binoculars");
+            // The layout editor moves the zoom buttons too (after the others, so saved layouts keep their order).
+            var layout = hud.GetComponent<GameUI>();
+            layout.Set("gameButton", layout.Get<RectTransform[]>("gameButton").Concat(new[] { (RectTransform)zoomIn.transform, (RectTransform)zoomOut.transform }).ToArray());
+        }
+
+        // The enemy, the charges with their detonators, a crate to push and a radiation zone.
+        static void Weapons()
+        {
             EnemyTarget();
             Charge("LaserMine", new Vector3(12f, 0.5f, 0f)).Detonator<LaserDetonator>("Laser", new Vector3(10f, 1f, 2f))
                 .Set("hitMask", (LayerMask)~(1 << 2)).transform.rotation = Quaternion.LookRotation(Vector3.right);
-            Build.Root("LaserPost", typeof(BoxCollider)).transform.position = new Vector3(16f, 1f, 2f);
+            Build.Root("LaserPost", new Vector3(16f, 1f, 2f), typeof(BoxCollider));
             var trip = Charge("TripMine", new Vector3(22f, 0.5f, 0f)).Detonator<TriggerDetonator>("TripWire", new Vector3(22f, 1f, 2f));
             var tripWire = trip.gameObject.AddComponent<BoxCollider>();
             tripWire.isTrigger = true;
             tripWire.size = new Vector3(1f, 2f, 2f);
             var wire = Charge("WireMine", new Vector3(12f, 0.5f, 12f)).Detonator<WireDetonator>("Wire", new Vector3(10f, 0.5f, 14f));
             wire.gameObject.AddComponent<Rigidbody>().isKinematic = true;
-            var end = Build.Root("WireEnd").transform;
-            end.position = new Vector3(14f, 0.5f, 14f);
-            wire.Set("target", end);
-            var crate = Build.Root("Crate", typeof(BoxCollider), typeof(Rigidbody));
-            crate.transform.position = new Vector3(13f, 0.5f, -1f);
-            crate.GetComponent<Rigidbody>().mass = 10f;
+            wire.Set("target", Build.Root("WireEnd", new Vector3(14f, 0.5f, 14f)).transform);
+            Build.Root("Crate", new Vector3(13f, 0.5f, -1f), typeof(BoxCollider), typeof(Rigidbody)).GetComponent<Rigidbody>().mass = 10f;
 
-            var zone = Build.Root("RadiationZone", typeof(SphereCollider));
+            var zone = Build.Root("RadiationZone", new Vector3(-12f, 0.5f, 12f), typeof(SphereCollider));
             zone.layer = RadiationLayer;
-            zone.transform.position = new Vector3(-12f, 0.5f, 12f);
             zone.GetComponent<SphereCollider>().radius = 3f;
             zone.GetComponent<SphereCollider>().isTrigger = true;
         }
@@ -146,26 +142,21 @@ namespace GameHost
         // The target: it bleeds, dies, and its body (a box) can then be looked at and looted.
         static void EnemyTarget()
         {
-            var go = Build.Root("Enemy", typeof(BoxCollider), typeof(Rigidbody), typeof(MeshRenderer), typeof(SaveKey), typeof(Enemy));
-            go.transform.position = new Vector3(0f, 1f, 16f);
+            var go = Build.Root("Enemy", new Vector3(0f, 1f, 16f), typeof(BoxCollider), typeof(Rigidbody), typeof(MeshRenderer), typeof(SaveKey), typeof(Enemy));
             go.GetComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
             go.GetComponent<Rigidbody>().mass = 80f;
             go.GetComponent<SaveKey>().Set("itemIndex", 7);
-            go.GetComponent<Box>().Set("m_name", Bundle("Bandit", "Бандит")).Set("m_icon", Sprite("bandit"))
+            go.GetComponent<Box>().Set("m_name", Build.Bundle("Bandit", "Бандит")).Set("m_icon", Build.Sprite("bandit"))
                 .Set("m_openSound", Build.Clip("search body")).Set("m_closeSound", Build.Clip("leave body"));
             go.Child("EnemyView", typeof(SphereCollider), typeof(ViewField)).GetComponent<SphereCollider>().radius = 2f;
             go.Child("EnemyDamage", typeof(SphereCollider), typeof(DamageField)).GetComponent<SphereCollider>().radius = 1.2f;
-            var health = go.Ui("EnemyHealth", typeof(Canvas)).Icon("Health", "enemy health");
-            health.type = Image.Type.Filled;
-            health.fillAmount = 1f;
-            go.GetComponent<Enemy>().Set("hpView", health);
+            go.GetComponent<Enemy>().Set("hpView", go.Ui("EnemyHealth", typeof(Canvas)).Bar("Health", "enemy health"));
         }
 
         // A charge that explodes when its detonator (a separate object, wired to it) goes off.
         static Explosive Charge(string name, Vector3 position)
         {
-            var go = Build.Root(name, typeof(Explosive));
-            go.transform.position = position;
+            var go = Build.Root(name, position, typeof(Explosive));
             var blast = go.Child("Blast", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
             var explosive = go.GetComponent<Explosive>().Set("damageRadius", 5f).Set("explosionMask", (LayerMask)1)
                 .Set("damageOverDistance", AnimationCurve.Linear(0f, 60f, 1f, 5f)).Set("forceOverDistance", AnimationCurve.Linear(0f, 100f, 1f, 10f));
@@ -175,9 +166,7 @@ namespace GameHost
 
         static T Detonator<T>(this Explosive explosive, string name, Vector3 position) where T : MonoBehaviour
         {
-            var go = Build.Root(name, typeof(T));
-            go.transform.position = position;
-            var detonator = go.GetComponent<T>();
+            var detonator = Build.Root(name, position, typeof(T)).GetComponent<T>();
             Engine.AddPersistentListener(detonator.Get<UnityEngine.Events.UnityEvent>("onTrigger"), explosive, "Explode");
             return detonator;
         }

@@ -8,8 +8,7 @@ namespace GameHost
     {
         static void World()
         {
-            var ground = Box("Ground", new Vector3(0f, -0.5f, 0f), new Vector3(60f, 1f, 60f));
-            ground.AddComponent<MeshRenderer>().material.mainTexture = Concrete;
+            Ground(60f);
             // A metal floor, 4 m square, 6 m ahead of the start: its steps sound of metal.
             Box("MetalFloor", new Vector3(0f, -0.45f, 8f), new Vector3(4f, 1f, 4f)).AddComponent<SurfaceIdentifier>().Id = 1;
 
@@ -24,23 +23,22 @@ namespace GameHost
             var swamp = Box("Swamp", new Vector3(8f, 1.6f, -8f), new Vector3(6f, 3f, 6f));
             swamp.GetComponent<BoxCollider>().isTrigger = true;
             swamp.AddComponent<EnviromentSound>().Set("minDelay", 1f).Set("maxDelay", 2f);
-            foreach (var sound in new[] { "frogs", "wind" })
-            {
-                var source = swamp.Child(sound, typeof(AudioSource)).GetComponent<AudioSource>();
-                source.playOnAwake = false;
-                source.clip = AudioClip.Create(sound, 2f);
-            }
+            foreach (var sound in new[] { "frogs", "wind" }) swamp.Sound(sound, Build.Clip(sound, 2f));
 
-            var fan = Build.Root("Fan", typeof(MeshRenderer), typeof(fanRotate));
-            fan.transform.position = new Vector3(-4f, 3f, 10f);
+            var fan = Build.Root("Fan", new Vector3(-4f, 3f, 10f), typeof(MeshRenderer), typeof(fanRotate));
             fan.GetComponent<fanRotate>().rotationSpeed = new Vector3(0f, 0f, 180f);
             Effects(fan.transform);
         }
 
+        // The level's concrete ground, its top at height 0.
+        static void Ground(float size)
+        {
+            Box("Ground", new Vector3(0f, -0.5f, 0f), new Vector3(size, 1f, size)).AddComponent<MeshRenderer>().material.mainTexture = Concrete;
+        }
+
         static GameObject Box(string name, Vector3 position, Vector3 size)
         {
-            var go = Build.Root(name, typeof(BoxCollider));
-            go.transform.position = position;
+            var go = Build.Root(name, position, typeof(BoxCollider));
             go.GetComponent<BoxCollider>().size = size;
             return go;
         }
@@ -51,7 +49,7 @@ namespace GameHost
             var radio = Box("Radio", new Vector3(4f, 1f, 2f), new Vector3(0.4f, 0.3f, 0.2f));
             var player = radio.AddComponent<SoundPlayer>();
             player.Set("randomOrder", false).Set("switchSound", Build.Clip("click"))
-                .Set("playlist", new List<AudioClip> { AudioClip.Create("track 1", 3f), AudioClip.Create("track 2", 3f), AudioClip.Create("track 3", 3f) });
+                .Set("playlist", new List<AudioClip> { Build.Clip("track 1", 3f), Build.Clip("track 2", 3f), Build.Clip("track 3", 3f) });
             player.Source.playOnAwake = false;
             var panel = radio.Ui("Panel", typeof(Canvas));
             foreach (var action in new[] { "Play", "Pause", "Stop", "Next", "Previous" })
@@ -61,16 +59,11 @@ namespace GameHost
         // Particle helpers around the fan: sparks that fly off and stop, smoke turned at random, a camera circling the fan.
         static void Effects(Transform fan)
         {
-            var sparks = Build.Root("Sparks", typeof(CFX_AutoStopLoopedEffect), typeof(CFX_Demo_Translate));
-            sparks.transform.position = fan.position;
+            var sparks = Build.Root("Sparks", fan.position, typeof(CFX_AutoStopLoopedEffect), typeof(CFX_Demo_Translate));
             sparks.GetComponent<ParticleSystem>().Play();
             sparks.GetComponent<CFX_Demo_Translate>().speed = 1f;
-            var smoke = Build.Root("Smoke", typeof(ParticleSystem), typeof(CFX_Demo_RandomDir));
-            smoke.transform.position = fan.position + Vector3.down * 3f;
-            smoke.GetComponent<ParticleSystem>().Play();
-            var view = Build.Root("ViewCamera", typeof(CFX_Demo_RotateCamera));
-            view.transform.position = fan.position + new Vector3(0f, 2f, -6f);
-            view.GetComponent<CFX_Demo_RotateCamera>().rotationCenter = fan;
+            Build.Root("Smoke", fan.position + Vector3.down * 3f, typeof(ParticleSystem), typeof(CFX_Demo_RandomDir)).GetComponent<ParticleSystem>().Play();
+            Build.Root("ViewCamera", fan.position + new Vector3(0f, 2f, -6f), typeof(CFX_Demo_RotateCamera)).GetComponent<CFX_Demo_RotateCamera>().rotationCenter = fan;
         }
     }
 }

@@ -7,15 +7,10 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        public int fullPathHash { get; internal set; }
         public int shortNameHash { get; internal set; }
         public int tagHash { get; internal set; }
         public float length { get; internal set; }
         public float normalizedTime { get; internal set; }
-        public float speed { get; internal set; }
-        public bool loop { get; internal set; }
-        public bool IsName(string name) { int h = Animator.StringToHash(name); return h == shortNameHash || h == fullPathHash; }
-        public bool IsTag(string tag) { return Animator.StringToHash(tag) == tagHash; }
     }
 
     public enum AnimatorConditionMode { If = 1, IfNot = 2, Greater = 3, Less = 4, Equals = 6, NotEqual = 7 }
@@ -106,40 +101,25 @@ namespace UnityEngine
         internal readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
         internal readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
         internal readonly HashSet<int> m_Triggers = new HashSet<int>();
-        AnimatorState m_State, m_Play;
+        AnimatorState m_State;
         float m_Time;
 
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
         public void SetFloat(int id, float value) { m_Floats[id] = value; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { float v; return m_Floats.TryGetValue(id, out v) ? v : 0f; }
-        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
-        public void SetInteger(int id, int value) { m_Ints[id] = value; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
         public int GetInteger(int id) { int v; return m_Ints.TryGetValue(id, out v) ? v : 0; }
-        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
         public void SetBool(int id, bool value) { m_Bools[id] = value; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { bool v; return m_Bools.TryGetValue(id, out v) && v; }
-        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public void SetTrigger(int id) { m_Triggers.Add(id); }
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
-        public void ResetTrigger(int id) { m_Triggers.Remove(id); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return m_State == null ? new AnimatorStateInfo { speed = 1f } : Info(m_State, m_Time);
+            return m_State == null ? new AnimatorStateInfo() : Info(m_State, m_Time);
         }
 
-        // Takes effect at the next update.
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            if (runtimeAnimatorController != null) m_Play = runtimeAnimatorController.states.FirstOrDefault(s => s.name == stateName);
-        }
         public void Rebind() { m_State = null; m_Time = 0f; }
 
         internal override void EngineDisable()
@@ -158,8 +138,8 @@ namespace UnityEngine
         {
             return new AnimatorStateInfo
             {
-                fullPathHash = StringToHash("Base Layer." + s.name), shortNameHash = StringToHash(s.name), tagHash = StringToHash(s.tag ?? ""),
-                length = StateSpeed(s) != 0f ? s.length / Mathf.Abs(StateSpeed(s)) : s.length, normalizedTime = s.length > 0f ? time / s.length : time + 1f, speed = StateSpeed(s), loop = s.loop,
+                shortNameHash = StringToHash(s.name), tagHash = StringToHash(s.tag ?? ""),
+                length = StateSpeed(s) != 0f ? s.length / Mathf.Abs(StateSpeed(s)) : s.length, normalizedTime = s.length > 0f ? time / s.length : time + 1f,
             };
         }
 
@@ -167,12 +147,9 @@ namespace UnityEngine
         {
             var c = runtimeAnimatorController;
             if (c == null || c.defaultState == null) return;
-            if (m_State == null || m_Play != null)
+            if (m_State == null)
             {
-                var next = m_Play ?? c.defaultState;
-                m_Play = null;
-                if (m_State != null) Exit();
-                Enter(next);
+                Enter(c.defaultState);
                 return;
             }
             float before = Info(m_State, m_Time).normalizedTime;

@@ -1,10 +1,7 @@
 // Stand-in for Unity's UnityEngine.Application, Screen, QualitySettings and SystemInfo (values set by the host).
-using System;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-
     public enum SystemLanguage
     {
         Afrikaans = 0, Arabic = 1, Basque = 2, Belarusian = 3, Bulgarian = 4, Catalan = 5, Chinese = 6, Czech = 7, Danish = 8, Dutch = 9,
@@ -23,16 +20,9 @@ namespace UnityEngine
         public static string persistentDataPath { get; internal set; } = "";
         public static string dataPath { get; internal set; } = "";
         public static string streamingAssetsPath { get; internal set; } = "";
-        public static string temporaryCachePath { get { return persistentDataPath; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
-        public static string version { get { return "1.0"; } }
-        public static string productName { get { return "Game"; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         public static event LogCallback logMessageReceived;
         internal static void Log(string condition, string stackTrace, LogType type) { var h = logMessageReceived; if (h != null) h(condition, stackTrace, type); }
@@ -52,24 +42,15 @@ namespace UnityEngine
         public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen = 0, FullScreenWindow = 1, MaximizedWindow = 2, Windowed = 3 }
-
     public static class Screen
     {
         public static int width { get; internal set; } = 1280;
         public static int height { get; internal set; } = 720;
-        public static float dpi { get { return 320f; } }
         public static bool fullScreen { get; set; } = true;
-        public static int sleepTimeout { get; set; }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToPortrait { get; set; } = true;
-        public static bool autorotateToPortraitUpsideDown { get; set; } = true;
-        public static bool autorotateToLandscapeLeft { get; set; } = true;
-        public static bool autorotateToLandscapeRight { get; set; } = true;
         public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-        public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
 
-        public static void SetResolution(int width, int height, bool fullscreen) { SetResolution(width, height, fullscreen, 0); }
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
         {
             Screen.width = width;
@@ -84,20 +65,13 @@ namespace UnityEngine
 
         public static string[] names { get { return new[] { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" }; } }
         public static int GetQualityLevel() { return s_Level; }
-        public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_Level = Mathf.Clamp(index, 0, names.Length - 1); }
         public static int vSyncCount { get; set; } = 1;
-        public static int antiAliasing { get; set; }
-        public static float shadowDistance { get; set; } = 40f;
         internal static void Reset() { s_Level = 2; vSyncCount = 1; }
     }
 
     public static class SystemInfo
     {
         public static int graphicsShaderLevel { get; internal set; } = 50;
-        public static string deviceModel { get { return "Stand-in"; } }
-        public static string deviceUniqueIdentifier { get { return "00000000"; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static int systemMemorySize { get { return 4096; } }
     }
 }

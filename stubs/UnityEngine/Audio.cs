@@ -1,4 +1,4 @@
-// Stand-in for Unity's audio types (AudioSource play state, AudioClip, and the UnityEngine.Audio mixer types).
+// Stand-in for Unity's audio types (AudioSource play state, AudioClip, and the UnityEngine.Audio mixer snapshot).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,16 +6,11 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         public float length { get; private set; }
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
+            return new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
         }
-        // A clip of that many seconds (44.1 kHz mono), for the host.
-        public static AudioClip Create(string name, float lengthSeconds) { return Create(name, (int)(lengthSeconds * 44100f), 1, 44100, false); }
     }
 
     public class AudioSource : Behaviour
@@ -28,11 +23,8 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
         public float time { get; set; }
-        public float minDistance { get; set; } = 1f;
-        public float maxDistance { get; set; } = 500f;
-        public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
         internal static readonly HashSet<AudioSource> s_Playing = new HashSet<AudioSource>();
-        internal bool m_Playing, m_Paused;
+        internal bool m_Playing;
         internal readonly List<float> m_OneShots = new List<float>();
         internal readonly List<AudioClip> m_OneShotClips = new List<AudioClip>();
 
@@ -45,11 +37,9 @@ namespace UnityEngine
         public void Play()
         {
             if ((object)clip == null || !isActiveAndEnabled) return;
-            time = 0f; m_Playing = true; m_Paused = false;
+            time = 0f; m_Playing = true;
             s_Playing.Add(this);
         }
-        public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float delay) { Play(); }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
@@ -58,9 +48,8 @@ namespace UnityEngine
             m_OneShotClips.Add(clip);
             s_Playing.Add(this);
         }
-        public void Stop() { m_Playing = false; m_Paused = false; time = 0f; m_OneShots.Clear(); m_OneShotClips.Clear(); }
-        public void Pause() { if (m_Playing) { m_Playing = false; m_Paused = true; } }
-        public void UnPause() { if (m_Paused) { m_Playing = true; m_Paused = false; s_Playing.Add(this); } }
+        public void Stop() { m_Playing = false; time = 0f; m_OneShots.Clear(); m_OneShotClips.Clear(); }
+        public void Pause() { m_Playing = false; }
 
         internal static void Advance(float dt)
         {
@@ -77,24 +66,11 @@ namespace UnityEngine
                 if (!Object.IsAlive(a) || !a.isPlaying) s_Playing.Remove(a);
             }
         }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
     }
 }
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixer : Object
-    {
-        public bool SetFloat(string name, float value) { return false; }
-        public bool GetFloat(string name, out float value) { value = 0f; return false; }
-    }
-
-    public class AudioMixerGroup : Object
-    {
-        public AudioMixer audioMixer { get; set; }
-    }
-
     public class AudioMixerSnapshot : Object
     {
         public void TransitionTo(float timeToReach) { }

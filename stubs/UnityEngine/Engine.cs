@@ -3,14 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
     public static class Engine
     {
-        internal static readonly List<string> s_SceneNames = new List<string>();
         internal static readonly Dictionary<string, Action> s_SceneBuilders = new Dictionary<string, Action>();
         static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
         static readonly List<SceneLoad> s_Loads = new List<SceneLoad>();
@@ -40,7 +38,6 @@ namespace UnityEngine
             PlayerLoop.Reset();
             AudioSource.s_Playing.Clear();
             s_DestroyQueue.Clear();
-            s_SceneNames.Clear();
             s_SceneBuilders.Clear();
             s_Loads.Clear();
             FrameTime = 1f / 30f;
@@ -73,11 +70,7 @@ namespace UnityEngine
         public static void SetLayerName(int layer, string name) { LayerMask.s_Names[layer] = name; }
 
         // A scene: its name (as the game loads it) and the code that builds its objects.
-        public static void RegisterScene(string name, Action build)
-        {
-            if (!s_SceneBuilders.ContainsKey(name)) s_SceneNames.Add(name);
-            s_SceneBuilders[name] = build;
-        }
+        public static void RegisterScene(string name, Action build) { s_SceneBuilders[name] = build; }
 
         // An asset that Resources.Load/LoadAll find under its path (no extension, '/' separated); a GameObject becomes a prefab.
         public static void RegisterResource(string path, Object asset)
@@ -116,11 +109,9 @@ namespace UnityEngine
 
         // Input as the device would give it; held keys and buttons stay down until released.
         public static void SetKey(string name, bool down) { if (down) Input.s_Keys.Add(Input.NormalizeKey(name)); else Input.s_Keys.Remove(Input.NormalizeKey(name)); }
-        public static void SetKey(KeyCode key, bool down) { SetKey(Input.KeyName(key), down); }
         public static void SetButton(string name, bool down) { if (down) Input.s_Buttons.Add(name); else Input.s_Buttons.Remove(name); }
         public static void SetAxis(string name, float value) { Input.s_Axes[name] = value; }
         public static void SetTouches(params Touch[] touches) { Input.s_Touches = touches ?? new Touch[0]; }
-        public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
 
         // Runs frames: Start of new scripts, FixedUpdate steps (physics, triggers), Update, Invoke, coroutines,
         // animators, LateUpdate, audio, destroys, WaitForEndOfFrame; a pending scene load goes first.
@@ -150,30 +141,6 @@ namespace UnityEngine
             try { build(); }
             finally { PlayerLoop.s_Defer--; }
             PlayerLoop.SyncAll();
-        }
-
-        // A tap as the touch screen gives it: pointer down, up and click on the object (each goes up the
-        // hierarchy to the first handler). Nothing when the object is inactive or its Selectable not interactable.
-        public static bool Click(GameObject go)
-        {
-            if (!Pointable(go)) return false;
-            bool down = Pointer(go, ExecuteEvents.pointerDownHandler), up = Pointer(go, ExecuteEvents.pointerUpHandler);
-            return Pointer(go, ExecuteEvents.pointerClickHandler) | down | up;
-        }
-        public static bool PointerDown(GameObject go) { return Pointable(go) && Pointer(go, ExecuteEvents.pointerDownHandler); }
-        public static bool PointerUp(GameObject go) { return Pointable(go) && Pointer(go, ExecuteEvents.pointerUpHandler); }
-
-        static bool Pointable(GameObject go)
-        {
-            if (!Object.IsAlive(go) || !go.activeInHierarchy) return false;
-            var s = go.GetComponent<UI.Selectable>();
-            return (object)s == null || s.IsInteractable();
-        }
-
-        static bool Pointer<T>(GameObject go, ExecuteEvents.EventFunction<T> f) where T : IEventSystemHandler
-        {
-            var data = new PointerEventData(EventSystem.current) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, rawPointerPress = go, pointerEnter = go, clickCount = 1, clickTime = Time.unscaledTime, eligibleForClick = true };
-            return (object)ExecuteEvents.ExecuteHierarchy(go, data, f) != null;
         }
 
         // Where a UI object is on the screen, in pixels.
@@ -255,8 +222,6 @@ namespace UnityEngine
             go.m_Destroyed = true;
         }
 
-        internal static string SceneName(int buildIndex) { return buildIndex >= 0 && buildIndex < s_SceneNames.Count ? s_SceneNames[buildIndex] : null; }
-
         // LoadScene takes effect at the start of the next frame; LoadSceneAsync's progress climbs to 0.9 over
         // three frames, and the scene is built on the next (while allowSceneActivation).
         internal static AsyncOperation RequestSceneLoad(string name, LoadSceneMode mode, bool async)
@@ -289,21 +254,14 @@ namespace UnityEngine
             {
                 foreach (var go in GameObject.s_All.ToArray())
                     if (Object.IsAlive(go) && (object)go.transform.parent == null && go.m_Scene != SceneManager.DontDestroyOnLoadScene) DestroyNow(go);
-                foreach (var handle in SceneManager.s_Scenes.Keys.Where(h => h > 0).ToList())
-                {
-                    PlayerLoop.Guard(() => SceneManager.RaiseUnloaded(new Scene(handle)));
-                    SceneManager.s_Scenes.Remove(handle);
-                }
+                foreach (var handle in SceneManager.s_Scenes.Keys.Where(h => h > 0).ToList()) SceneManager.s_Scenes.Remove(handle);
             }
             var scene = SceneManager.NewScene(load.name);
             SceneManager.s_Active = scene;
-            Time.levelLoadTime = Time.time;
             Build(() => s_SceneBuilders[load.name]());
             if (load.mode == LoadSceneMode.Additive) SceneManager.s_Active = old;
             load.op.progress = 1f;
-            PlayerLoop.Guard(() => load.op.isDone = true);
-            if (load.mode == LoadSceneMode.Single) PlayerLoop.Guard(() => SceneManager.RaiseActiveChanged(old, scene));
-            PlayerLoop.Guard(() => SceneManager.RaiseLoaded(scene, load.mode));
+            load.op.isDone = true;
         }
     }
 }

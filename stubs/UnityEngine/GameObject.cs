@@ -34,13 +34,9 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_Transform; } }
-        public GameObject gameObject { get { return this; } }
-        public Scene scene { get { return transform.root.gameObject.m_Scene; } }
 
         public string tag { get { return m_Tag; } set { m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value; } }
-        public bool CompareTag(string tag) { return m_Tag == tag; }
         public int layer { get { return m_Layer; } set { m_Layer = value; } }
-        public bool isStatic { get; set; }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
@@ -71,7 +67,7 @@ namespace UnityEngine
             if (componentType == typeof(Transform) || (componentType == typeof(RectTransform) && m_Transform is RectTransform))
                 return null;
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                foreach (var req in new[] { rc.m_Type0, rc.m_Type1 })
                     if (req != null && (object)GetComponent(req) == null) AddComponent(req);
             var c = CreateComponent(componentType);
             var b = c as Behaviour;
@@ -85,12 +81,9 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return Live.FirstOrDefault(type.IsInstanceOfType); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(string type) { return Live.FirstOrDefault(c => c.GetType().Name == type); }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
 
         public Component[] GetComponents(Type type) { return Live.Where(type.IsInstanceOfType).ToArray(); }
         public T[] GetComponents<T>() { return Live.OfType<T>().ToArray(); }
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(Live.OfType<T>()); }
 
         IEnumerable<GameObject> Descendants(bool includeInactive)
         {
@@ -107,7 +100,6 @@ namespace UnityEngine
                 if (includeInactive || t.gameObject.activeInHierarchy) yield return t.gameObject;
         }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             return Descendants(includeInactive).Select(go => go.GetComponent(type)).FirstOrDefault(c => (object)c != null);
@@ -115,17 +107,11 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            return Descendants(includeInactive).SelectMany(go => go.GetComponents(type)).ToArray();
-        }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return Descendants(includeInactive).SelectMany(go => go.GetComponents<T>()).ToArray(); }
         public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
 
-        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
             return Ancestors(includeInactive).Select(go => go.GetComponent(type)).FirstOrDefault(c => (object)c != null);
@@ -136,7 +122,6 @@ namespace UnityEngine
         public T[] GetComponentsInParent<T>(bool includeInactive) { return Ancestors(includeInactive).SelectMany(go => go.GetComponents<T>()).ToArray(); }
 
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return s_All.Where(go => IsAlive(go) && go.m_Tag == tag && go.activeInHierarchy).ToArray();

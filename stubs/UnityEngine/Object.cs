@@ -5,9 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
     public class Object
     {
         static int s_NextInstanceID;
@@ -21,8 +18,6 @@ namespace UnityEngine
             get { var c = this as Component; return (object)c != null ? c.gameObject.name : m_Name; }
             set { var c = this as Component; if ((object)c != null) c.gameObject.name = value; else m_Name = value ?? ""; }
         }
-
-        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() { return m_InstanceID; }
 
@@ -43,8 +38,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (IsAlive(obj)) Engine.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -53,25 +46,15 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, Vector3.zero, Quaternion.identity, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity, instantiateInWorldSpace); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, null, true, position, rotation, true); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Instantiate(original, parent, true, position, rotation, true); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         // Scene objects on active GameObjects (enabled or not), in creation order; then live ScriptableObjects.
-        public static Object[] FindObjectsOfType(Type type) { return FindAll(type, false).ToArray(); }
-        public static Object[] FindObjectsOfType(Type type, bool includeInactive) { return FindAll(type, includeInactive).ToArray(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindAll(typeof(T), false).Cast<T>().ToArray(); }
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object { return FindAll(typeof(T), includeInactive).Cast<T>().ToArray(); }
-        public static Object FindObjectOfType(Type type) { return FindAll(type, false).FirstOrDefault(); }
-        public static Object FindObjectOfType(Type type, bool includeInactive) { return FindAll(type, includeInactive).FirstOrDefault(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindAll(typeof(T), false).FirstOrDefault(); }
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object { return (T)FindAll(typeof(T), includeInactive).FirstOrDefault(); }
 
         static IEnumerable<Object> FindAll(Type type, bool includeInactive)
         {
@@ -101,11 +84,6 @@ namespace UnityEngine
             PlayerLoop.Send(so, "Awake");
             PlayerLoop.Send(so, "OnEnable");
             return so;
-        }
-        public static ScriptableObject CreateInstance(string className)
-        {
-            var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null);
-            return type == null ? null : CreateInstance(type);
         }
         public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
     }

@@ -27,7 +27,6 @@ namespace UnityEngine
         public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 
         public static int NameToLayer(string layerName) { return System.Array.IndexOf(s_Names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? s_Names[layer] ?? "" : ""; }
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;
@@ -48,7 +47,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
 
@@ -99,27 +97,9 @@ namespace UnityEngine
         {
             return First(Cast(origin, direction, 0f, maxDistance, layerMask, queryTriggerInteraction), out hitInfo);
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance, layerMask, queryTriggerInteraction);
-        }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
-        }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            RaycastHit hit;
-            return Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask, queryTriggerInteraction);
-        }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Cast(ray.origin, ray.direction, 0f, maxDistance, layerMask, queryTriggerInteraction).ToArray();
-        }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask, queryTriggerInteraction);
         }
 
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
@@ -130,18 +110,11 @@ namespace UnityEngine
         {
             return SphereCast(ray.origin, radius, ray.direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
         }
-        public static bool SphereCast(Ray ray, float radius, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            RaycastHit hit;
-            return SphereCast(ray.origin, radius, ray.direction, out hit, maxDistance, layerMask, queryTriggerInteraction);
-        }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             return Engine.Live<Collider>().Where(c => Accepts(c, layerMask, queryTriggerInteraction) && c.GetShape().Distance(position) <= radius).ToArray();
         }
-
-        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true) { }
 
         // One physics step: bodies move, then trigger enter/stay/exit for each overlapping pair with a trigger in it
         // (both objects, and the objects of their rigidbodies, get the message; disabled or gone colliders drop out silently).
@@ -365,7 +338,6 @@ namespace UnityEngine
         public float height { get; set; } = 2f;
         public float radius { get; set; } = 0.5f;
         public Vector3 center { get; set; }
-        public float slopeLimit { get; set; } = 45f;
         public float stepOffset { get; set; } = 0.3f;
         internal override Shape GetShape() { return Shape.Capsule(transform, center, radius, height, 1); }
 
@@ -391,12 +363,9 @@ namespace UnityEngine
             velocity = dt > 0f ? (transform.position - start) / dt : Vector3.zero;
             return flags;
         }
-        public bool SimpleMove(Vector3 speed) { Move((new Vector3(speed.x, 0f, speed.z) + Physics.gravity) * Time.deltaTime); return isGrounded; }
 
         static bool First(List<RaycastHit> hits, out RaycastHit hit) { hit = hits.Count > 0 ? hits[0] : default(RaycastHit); return hits.Count > 0; }
     }
-
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
     // Holds velocity and the forces added since the last physics step.
     public class Rigidbody : Component
@@ -414,9 +383,6 @@ namespace UnityEngine
         public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public RigidbodyConstraints constraints { get; set; }
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode)
@@ -430,9 +396,6 @@ namespace UnityEngine
                 default: m_Force += force; break;
             }
         }
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
-        public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
         {
             AddForce(force, mode);
@@ -446,14 +409,6 @@ namespace UnityEngine
         }
         public void AddRelativeTorque(Vector3 torque) { AddRelativeTorque(torque, ForceMode.Force); }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.TransformDirection(torque), mode); }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
-        {
-            var d = transform.position - explosionPosition;
-            if (d.magnitude > explosionRadius) return;
-            AddForce(d.normalized * explosionForce * (1f - d.magnitude / explosionRadius), mode);
-        }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
         public bool IsSleeping() { return m_Sleeping; }
 
         // One step unless kinematic or asleep: gravity, forces, drag, motion; it rests on the colliders below it
@@ -469,13 +424,6 @@ namespace UnityEngine
             var w = angularVelocity + torque / mass * dt;
             v *= 1f / (1f + drag * dt);
             w *= 1f / (1f + angularDrag * dt);
-            var c = constraints;
-            if ((c & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
-            if ((c & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
-            if ((c & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
-            if ((c & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0f;
-            if ((c & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0f;
-            if ((c & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0f;
             var move = v * dt;
             float drop;
             if (move.y <= 0f && Ground(-move.y, out drop))
@@ -507,7 +455,5 @@ namespace UnityEngine
             drop = hits[0].distance - lift;
             return true;
         }
-        public void Sleep() { m_Sleeping = true; velocity = angularVelocity = Vector3.zero; }
-        public void WakeUp() { m_Sleeping = false; }
     }
 }

@@ -16,13 +16,11 @@ namespace UnityEngine
         class Store
         {
             public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
-            public Dictionary<string, string> strings = new Dictionary<string, string>();
         }
 
         static Store s_Store;
 
-        internal static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
         static Store Data
         {
@@ -36,34 +34,15 @@ namespace UnityEngine
 
         internal static void Unload() { s_Store = null; }
 
-        static void Set<T>(Dictionary<string, T> d, string key, T value)
+        public static void SetInt(string key, int value)
         {
-            Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key);
-            d[key] = value;
-            Save();
-        }
-
-        static T Get<T>(Dictionary<string, T> d, string key, T defaultValue) { T v; return d.TryGetValue(key, out v) ? v : defaultValue; }
-
-        public static void SetInt(string key, int value) { Set(Data.ints, key, value); }
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { return Get(Data.ints, key, defaultValue); }
-        public static void SetFloat(string key, float value) { Set(Data.floats, key, value); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Get(Data.floats, key, defaultValue); }
-        public static void SetString(string key, string value) { Set(Data.strings, key, value); }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { return Get(Data.strings, key, defaultValue); }
-        public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); Save(); }
-        public static void DeleteAll() { s_Store = new Store(); Save(); }
-
-        public static void Save()
-        {
-            if (s_Store == null || string.IsNullOrEmpty(Application.persistentDataPath)) return;
+            Data.ints[key] = value;
+            if (string.IsNullOrEmpty(Application.persistentDataPath)) return;
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(s_Store));
         }
+
+        public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
     }
 
     // Unity's rules: public and [SerializeField] fields of serializable types; object references are left out.
@@ -148,33 +127,21 @@ namespace UnityEngine
                 .Select(p => p.Value).Where(o => Object.IsAlive(o) && type.IsInstanceOfType(o));
         }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type systemTypeInstance)
         {
             Object o;
             return s_Assets.TryGetValue(path.Trim('/'), out o) && systemTypeInstance.IsInstanceOfType(o) ? o : null;
         }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object[] LoadAll(string path) { return Under(path, typeof(Object)).ToArray(); }
         public static Object[] LoadAll(string path, Type systemTypeInstance) { return Under(path, systemTypeInstance).ToArray(); }
         public static T[] LoadAll<T>(string path) where T : Object { return Under(path, typeof(T)).Cast<T>().ToArray(); }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
     }
 
     public class AsyncOperation : YieldInstruction
     {
-        bool m_IsDone;
-
-        public bool isDone
-        {
-            get { return m_IsDone; }
-            internal set { bool was = m_IsDone; m_IsDone = value; if (value && !was && completed != null) completed(this); }
-        }
+        public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
     }
 
     // Reads file:// URLs, and jar:file://DIR!/PATH as the file DIR/PATH, at once.
@@ -182,7 +149,6 @@ namespace UnityEngine
     {
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 string path;
@@ -205,12 +171,9 @@ namespace UnityEngine
             bytes = bytes ?? new byte[0];
         }
 
-        public string url { get; }
         public byte[] bytes { get; }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public string error { get; }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public override bool keepWaiting { get { return !isDone; } }
         public void Dispose() { }
     }
@@ -219,9 +182,7 @@ namespace UnityEngine
     {
         readonly byte[] m_Bytes;
 
-        public TextAsset() : this("") { }
         public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
-        public TextAsset(byte[] bytes) { m_Bytes = bytes ?? new byte[0]; }
 
         public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
         public byte[] bytes { get { return m_Bytes; } }

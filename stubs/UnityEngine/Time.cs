@@ -11,15 +11,9 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get { return (float)s_Unscaled; } }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedTime { get { return (float)s_FixedTime; } }
-        public static float fixedUnscaledTime { get { return (float)s_FixedTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; internal set; }
-        internal static float levelLoadTime { get; set; }
 
         public static float timeScale
         {
@@ -39,7 +33,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_Time = s_Unscaled = s_FixedTime = 0;
-            deltaTime = unscaledDeltaTime = s_FrameDelta = levelLoadTime = 0f;
+            deltaTime = unscaledDeltaTime = s_FrameDelta = 0f;
             fixedDeltaTime = 0.02f;
             s_TimeScale = 1f;
             frameCount = 0;

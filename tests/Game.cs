@@ -68,7 +68,7 @@ static class Game
     public static void Pass(float seconds, float step = 0.5f)
     {
         Engine.FrameTime = Time.fixedDeltaTime = step;
-        Engine.Step(Mathf.CeilToInt(seconds / step - 1e-4f));
+        Engine.Step((int)Math.Ceiling(seconds / step - 1e-4f));
         Engine.FrameTime = 1f / 30f;
         Time.fixedDeltaTime = 0.02f;
     }

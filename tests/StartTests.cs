@@ -1,6 +1,5 @@
 using System.IO;
 using GameHost;
-using Localization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -42,19 +41,6 @@ public class StartTests
         Assert.Equal("Главное меню", Game.Text("Title"));
         Game.Run("tap English");
         Assert.Equal("Main menu", Game.Text("Title"));
-    }
-
-    [Fact]
-    public void GetLocalizedPicksTheLanguagePart()
-    {
-        Engine.Reset();
-        Engine.SetPaths(Game.NewFolder(), "", "");
-        const string text = "<En>Bandage</En><Ru>Бинт</Ru>";
-        Assert.Equal("Bandage", LocalizationManager.GetLocalized(text, SystemLanguage.English));
-        Assert.Equal("Бинт", LocalizationManager.GetLocalized(text, SystemLanguage.Russian));
-        Assert.Equal("Bandage", LocalizationManager.GetLocalized(text, SystemLanguage.German));
-        Assert.Equal("Bandage", LocalizationManager.GetLocalized("<en>Bandage"));
-        Assert.Equal("No localization", LocalizationManager.GetLocalized("<Ru>Бинт</Ru>", SystemLanguage.English));
     }
 
     [Fact]

@@ -39,7 +39,11 @@ namespace GameHost
                 if (audio.GetType().GetField(clip) != null) audio.Set(clip, Build.Clip(name + " " + clip));
             weapon.Set("flash", go.Child("MuzzleFlash", typeof(Light), typeof(MuzzleFlash)).GetComponent<MuzzleFlash>())
                 .Set("crosshairView", new CrosshairSetup { sprite = Build.Sprite(name + " crosshair") });
-            weapon.Get<AmmoShell>("ammoShell").Set("prefab", shell).Set("ejectSpawnPoint", go.Child("ShellPort").transform);
+            // The port beside the gun, clear of the player's body, throwing the shells to the right.
+            var port = go.Child("ShellPort").transform;
+            port.localPosition = new Vector3(0.3f, -0.2f, 0.5f);
+            port.localRotation = Quaternion.LookRotation(Vector3.right);
+            weapon.Get<AmmoShell>("ammoShell").Set("prefab", shell).Set("ejectSpawnPoint", port).Set("ejectPower", 1.5f);
             Engine.RegisterResource("Weapons/" + name, go);
             return weapon;
         }

@@ -101,6 +101,8 @@ namespace GameHost
         {
             Holder("Box", typeof(Box), new Vector3(3f, 0.5f, -3f), 1).Set("m_name", Build.Bundle("Box", "Ящик")).Set("m_photo", Build.Sprite("box photo"))
                 .Set("m_openSound", Build.Clip("box open")).Set("m_closeSound", Build.Clip("box close"));
+            // 8000 rounds (88 kg) for the carry-weight limits.
+            Holder("AmmoCrate", typeof(Box), new Vector3(4f, 0.5f, -24f), 11).Set("m_name", Build.Bundle("Ammo crate", "Ящик патронов"));
 
             var book = Recipes();
             var failures = ScriptableObject.CreateInstance<RecipeGroup>().Set("recipes", new List<Recipe> { MakeRecipe("Trash", Recipe.RecipeType.Single, Result("ScrapMetal", 1f)) });

@@ -96,7 +96,9 @@ INSERT INTO SavedAmmoItem VALUES
 (10, '<En>12x70 shells</En><Ru>Патроны 12x70</Ru>', '<En>Buckshot shells for the shotgun.</En><Ru>Картечь для дробовика.</Ru>', 0.05, 3.0, 1, 1, 'Icons/Ammo12x70.prefab', 'PickUps/Ammo12x70.prefab', 10, 13, 0, 3),
 (11, '<En>9x18 rounds</En><Ru>Патроны 9x18</Ru>', '<En>Rounds for the pistol.</En><Ru>Патроны для пистолета.</Ru>', 0.01, 1.0, 1, 1, 'Icons/Ammo9x18.prefab', 'PickUps/Ammo9x18.prefab', 32, 2, 0, 4),
 (12, '<En>9x18 rounds</En><Ru>Патроны 9x18</Ru>', '<En>Rounds for the pistol.</En><Ru>Патроны для пистолета.</Ru>', 0.01, 1.0, 1, 1, 'Icons/Ammo9x18.prefab', 'PickUps/Ammo9x18.prefab', 0, 2, 0, 4),
-(13, '<En>5.45x39 rounds</En><Ru>Патроны 5,45x39</Ru>', '<En>Rounds for the assault rifle.</En><Ru>Патроны для автомата.</Ru>', 0.011, 2.0, 1, 1, 'Icons/Ammo545x39.prefab', 'PickUps/Ammo545x39.prefab', 20, 6, 0, 3);
+(13, '<En>5.45x39 rounds</En><Ru>Патроны 5,45x39</Ru>', '<En>Rounds for the assault rifle.</En><Ru>Патроны для автомата.</Ru>', 0.011, 2.0, 1, 1, 'Icons/Ammo545x39.prefab', 'PickUps/Ammo545x39.prefab', 20, 6, 0, 3),
+(14, '<En>5.45x39 rounds</En><Ru>Патроны 5,45x39</Ru>', '<En>Rounds for the assault rifle.</En><Ru>Патроны для автомата.</Ru>', 0.011, 2.0, 1, 1, 'Icons/Ammo545x39.prefab', 'PickUps/Ammo545x39.prefab', 7000, 6, 0, 3),
+(15, '<En>5.45x39 rounds</En><Ru>Патроны 5,45x39</Ru>', '<En>Rounds for the assault rifle.</En><Ru>Патроны для автомата.</Ru>', 0.011, 2.0, 1, 1, 'Icons/Ammo545x39.prefab', 'PickUps/Ammo545x39.prefab', 1000, 6, 0, 3);
 
 INSERT INTO SavedArmorItem VALUES
 (1, '<En>Protective suit</En><Ru>Защитный костюм</Ru>', '<En>Keeps out radiation and chemicals; two slots for artefacts.</En><Ru>Защищает от радиации и химии; два слота для артефактов.</Ru>', 5.0, 2000.0, 2, 3, 'Icons/ProtectiveSuit.prefab', 'PickUps/ProtectiveSuit.prefab', 1, 30, '[{"Type":3,"Power":20},{"Type":0,"Power":10},{"Type":5,"Power":2}]', 4, 0),
@@ -166,7 +168,7 @@ INSERT INTO PickUp (Scene, X, Y, Z, RX, RY, RZ, RW, ItemType, ItemId) VALUES
 ('Level2', 1.5, 0.5, 3.0, 0.0, 0.0, 0.0, 1.0, 'AquaItem', 2),
 ('Level2', -1.5, 0.5, 3.0, 0.0, 0.0, 0.0, 1.0, 'GarbageItem', 2);
 
--- The box (SaveKey item index 1), the trader (index 2) and the enemy's body (index 7) of Level1.
+-- The box (SaveKey item index 1), the trader (index 2), the enemy's body (index 7) and the ammo crate (index 11) of Level1.
 INSERT INTO HolderItem (SaveKey, ItemType, ItemId) VALUES
 ('Scene Assets/Scenes/Level1.unity item 1', 'AmmoItem', 10),
 ('Scene Assets/Scenes/Level1.unity item 1', 'FoodItem', 2),
@@ -178,4 +180,6 @@ INSERT INTO HolderItem (SaveKey, ItemType, ItemId) VALUES
 ('Scene Assets/Scenes/Level1.unity item 2', 'WeaponItem', 5),
 ('Scene Assets/Scenes/Level1.unity item 2', 'AntiradinItem', 2),
 ('Scene Assets/Scenes/Level1.unity item 7', 'AmmoItem', 13),
-('Scene Assets/Scenes/Level1.unity item 7', 'DrugItem', 5);
+('Scene Assets/Scenes/Level1.unity item 7', 'DrugItem', 5),
+('Scene Assets/Scenes/Level1.unity item 11', 'AmmoItem', 14),
+('Scene Assets/Scenes/Level1.unity item 11', 'AmmoItem', 15);

@@ -71,11 +71,11 @@ namespace GameHost
             return true;
         }
 
-        // The active object of that name (or path end), shown ones first; else a shown text that reads so (a reply).
+        // The active object of that name (or path end), shown ones first (a touch: UI ones only); else a shown text that reads so (a reply).
         static GameObject Find(string name, bool touch)
         {
             var objects = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).ToList();
-            var all = objects.Where(go => go.name == name || Path(go).EndsWith("/" + name)).ToList();
+            var all = objects.Where(go => (go.name == name || Path(go).EndsWith("/" + name)) && (!touch || go.transform is RectTransform)).ToList();
             var found = all.FirstOrDefault(go => Visible(go, touch)) ?? (touch ? null : all.FirstOrDefault())
                 ?? objects.FirstOrDefault(go => go.GetComponent<Text>() != null && go.GetComponent<Text>().text == name && Visible(go, touch));
             if (found == null) Console.WriteLine("No " + (touch ? "visible " : "") + "object " + name);

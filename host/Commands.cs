@@ -13,7 +13,7 @@ namespace GameHost
     public static class Commands
     {
         const int FramesAfter = 10;
-        const string Usage = "Commands: tap NAME, hold NAME, release NAME, key NAME, move X Y N (N 0: held), turn YAW PITCH, face NAME, walkto NAME, type NAME TEXT, drag NAME X Y, pull NAME X Y, frames N, screen, quit";
+        const string Usage = "Commands: tap NAME, hold NAME, release NAME, key NAME, move X Y N (N 0: held), turn YAW PITCH, face NAME, walkto NAME, type NAME TEXT, drag NAME X Y, pull NAME X Y, wheel N, frames N, screen, quit";
 
         // Runs one line; false when the program ends (quit, or the game quit).
         public static bool Run(string line)
@@ -39,6 +39,7 @@ namespace GameHost
                     case "face": Face(rest); break;
                     case "walkto": WalkTo(rest); break;
                     case "type": Type(a[0], rest.Substring(a[0].Length).Trim()); break;
+                    case "wheel": Engine.SetAxis("Mouse ScrollWheel", F(a[0])); Engine.Frame(); Engine.SetAxis("Mouse ScrollWheel", 0f); break;
                     case "drag": Drag(a[0], new Vector2(F(a[1]), F(a[2]))); break;
                     case "frames": Engine.Step(int.Parse(a[0])); return !Engine.QuitRequested;
                     case "screen": Screen(); return true;

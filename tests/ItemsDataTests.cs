@@ -165,8 +165,8 @@ public class ItemsDataTests
         using (var connection = new SqliteConnection(ItemDatabase.Instance.ConnectionString))
         {
             connection.Open();
-            // The pick-ups (24) and their weapons' ammo (4), the trader's 5 and its pistol's ammo, the enemy's 2, the ammo crate's 2, the box's weapon saved without ammo.
-            Assert.Equal(24 + 4 + 5 + 1 + 2 + 2 + 1, Classes.Sum(c => (long)new SqliteCommand("SELECT count(*) FROM Saved" + c, connection).ExecuteScalar()));
+            // The pick-ups (24) and their weapons' ammo (4), the trader's 7 and its pistol's ammo, the enemy's 2, the ammo crate's 2, the box's weapon saved without ammo.
+            Assert.Equal(24 + 4 + 7 + 1 + 2 + 2 + 1, Classes.Sum(c => (long)new SqliteCommand("SELECT count(*) FROM Saved" + c, connection).ExecuteScalar()));
         }
     }
 

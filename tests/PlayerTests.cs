@@ -151,12 +151,13 @@ public class PlayerTests
         Assert.True(player.DamageHandler.CurrentHealth < 100f);
         Use(new AntiradinItem("Antirad", "", 0.1f, 10f, new ItemSize(1, 1), "", "", 1, 30f, WearTypes.None, WearState.Inventory));
         Assert.Equal(radiation - 30f, player.RadiationHandler.Level, 3);
-        player.ToxicityHandler.AddToxicity(50f);
+        Use(Game.Item<FoodItem>("Mushrooms"));
         var health = player.DamageHandler.CurrentHealth;
-        Game.Run("frames 30");
+        Game.Run("frames 150");
         Assert.True(player.DamageHandler.CurrentHealth < health);
         player.RadiationHandler.Deradiate(100f);
-        player.ToxicityHandler.Detoxicate(100f);
+        Use(Game.Item<DrugItem>("charcoal"));
+        Game.Run("frames 150");
         health = player.DamageHandler.CurrentHealth;
         Game.Run("frames 30");
         Assert.Equal(health, player.DamageHandler.CurrentHealth);

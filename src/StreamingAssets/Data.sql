@@ -49,13 +49,15 @@ INSERT INTO ArmorItem VALUES
 
 INSERT INTO DrugItem VALUES
 (1, '<En>Medkit</En><Ru>Аптечка</Ru>', '<En>Restores 50 health over 5 seconds.</En><Ru>Восстанавливает 50 здоровья за 5 секунд.</Ru>', 0.2, 150.0, 1, 1, 'Icons/Medkit.prefab', 'PickUps/Medkit.prefab', 1, '{hp=50:heal;t=5:time;} Heal(hp):t;', 64, 0, -1),
-(2, '<En>Bandage</En><Ru>Бинт</Ru>', '<En>Stops bleeding.</En><Ru>Останавливает кровотечение.</Ru>', 0.05, 50.0, 1, 1, 'Icons/Bandage.prefab', 'PickUps/Bandage.prefab', 1, '{bl=5:bleeding;t=2:time;} RemoveBleeding(bl):t;', 64, 0, -1);
+(2, '<En>Bandage</En><Ru>Бинт</Ru>', '<En>Stops bleeding.</En><Ru>Останавливает кровотечение.</Ru>', 0.05, 50.0, 1, 1, 'Icons/Bandage.prefab', 'PickUps/Bandage.prefab', 1, '{bl=5:bleeding;t=2:time;} RemoveBleeding(bl):t;', 64, 0, -1),
+(3, '<En>Activated charcoal</En><Ru>Активированный уголь</Ru>', '<En>Removes poison from the body.</En><Ru>Выводит яд из организма.</Ru>', 0.05, 60.0, 1, 1, 'Icons/Charcoal.prefab', 'PickUps/Charcoal.prefab', 1, '{tx=40:toxicity;t=5:time;} Detoxicate(tx):t;', 64, 0, -1);
 
 INSERT INTO EdibleItem VALUES
 (1, '<En>Rusks</En><Ru>Сухари</Ru>', '<En>Dry bread; a little food.</En><Ru>Сухой хлеб; немного еды.</Ru>', 0.1, 10.0, 1, 1, 'Icons/Rusks.prefab', 'PickUps/Rusks.prefab', 1, '{cal=15:food;t=5:time;} AddCalories(cal):t;', 15.0, 64, 0, -1);
 
 INSERT INTO FoodItem VALUES
-(1, '<En>Canned meat</En><Ru>Тушёнка</Ru>', '<En>A can of meat.</En><Ru>Банка мясных консервов.</Ru>', 0.35, 40.0, 1, 1, 'Icons/CannedMeat.prefab', 'PickUps/CannedMeat.prefab', 1, '{hp=5:heal;t=5:time;} Heal(hp):t;', 40.0, 64, 0, -1);
+(1, '<En>Canned meat</En><Ru>Тушёнка</Ru>', '<En>A can of meat.</En><Ru>Банка мясных консервов.</Ru>', 0.35, 40.0, 1, 1, 'Icons/CannedMeat.prefab', 'PickUps/CannedMeat.prefab', 1, '{hp=5:heal;t=5:time;} Heal(hp):t;', 40.0, 64, 0, -1),
+(2, '<En>Mushrooms</En><Ru>Грибы</Ru>', '<En>Filling, but poisonous.</En><Ru>Сытные, но ядовитые.</Ru>', 0.2, 15.0, 1, 1, 'Icons/Mushrooms.prefab', 'PickUps/Mushrooms.prefab', 1, '{cal=10:food;tx=40:toxicity;t=5:time;} AddCalories(cal):t; Toxicate(tx):t;', 10.0, 64, 0, -1);
 
 INSERT INTO AquaItem VALUES
 (1, '<En>Bottle of water</En><Ru>Бутылка воды</Ru>', '<En>Clean drinking water.</En><Ru>Чистая питьевая вода.</Ru>', 0.5, 20.0, 1, 2, 'Icons/Water.prefab', 'PickUps/Water.prefab', 1, '{}', 50.0, 64, 0, -1);
@@ -109,14 +111,16 @@ INSERT INTO SavedDrugItem VALUES
 (2, '<En>Bandage</En><Ru>Бинт</Ru>', '<En>Stops bleeding.</En><Ru>Останавливает кровотечение.</Ru>', 0.05, 50.0, 1, 1, 'Icons/Bandage.prefab', 'PickUps/Bandage.prefab', 3, '{bl=5:bleeding;t=2:time;} RemoveBleeding(bl):t;', 64, 0, -1),
 (3, '<En>Bandage</En><Ru>Бинт</Ru>', '<En>Stops bleeding.</En><Ru>Останавливает кровотечение.</Ru>', 0.05, 50.0, 1, 1, 'Icons/Bandage.prefab', 'PickUps/Bandage.prefab', 2, '{bl=5:bleeding;t=2:time;} RemoveBleeding(bl):t;', 64, 3, -1),
 (4, '<En>Medkit</En><Ru>Аптечка</Ru>', '<En>Restores 50 health over 5 seconds.</En><Ru>Восстанавливает 50 здоровья за 5 секунд.</Ru>', 0.2, 150.0, 1, 1, 'Icons/Medkit.prefab', 'PickUps/Medkit.prefab', 3, '{hp=50:heal;t=5:time;} Heal(hp):t;', 64, 4, -1),
-(5, '<En>Bandage</En><Ru>Бинт</Ru>', '<En>Stops bleeding.</En><Ru>Останавливает кровотечение.</Ru>', 0.05, 50.0, 1, 1, 'Icons/Bandage.prefab', 'PickUps/Bandage.prefab', 1, '{bl=5:bleeding;t=2:time;} RemoveBleeding(bl):t;', 64, 3, -1);
+(5, '<En>Bandage</En><Ru>Бинт</Ru>', '<En>Stops bleeding.</En><Ru>Останавливает кровотечение.</Ru>', 0.05, 50.0, 1, 1, 'Icons/Bandage.prefab', 'PickUps/Bandage.prefab', 1, '{bl=5:bleeding;t=2:time;} RemoveBleeding(bl):t;', 64, 3, -1),
+(6, '<En>Activated charcoal</En><Ru>Активированный уголь</Ru>', '<En>Removes poison from the body.</En><Ru>Выводит яд из организма.</Ru>', 0.05, 60.0, 1, 1, 'Icons/Charcoal.prefab', 'PickUps/Charcoal.prefab', 3, '{tx=40:toxicity;t=5:time;} Detoxicate(tx):t;', 64, 4, -1);
 
 INSERT INTO SavedEdibleItem VALUES
 (1, '<En>Rusks</En><Ru>Сухари</Ru>', '<En>Dry bread; a little food.</En><Ru>Сухой хлеб; немного еды.</Ru>', 0.1, 10.0, 1, 1, 'Icons/Rusks.prefab', 'PickUps/Rusks.prefab', 1, '{cal=15:food;t=5:time;} AddCalories(cal):t;', 15.0, 64, 0, -1);
 
 INSERT INTO SavedFoodItem VALUES
 (1, '<En>Canned meat</En><Ru>Тушёнка</Ru>', '<En>A can of meat.</En><Ru>Банка мясных консервов.</Ru>', 0.35, 40.0, 1, 1, 'Icons/CannedMeat.prefab', 'PickUps/CannedMeat.prefab', 2, '{hp=5:heal;t=5:time;} Heal(hp):t;', 40.0, 64, 0, -1),
-(2, '<En>Canned meat</En><Ru>Тушёнка</Ru>', '<En>A can of meat.</En><Ru>Банка мясных консервов.</Ru>', 0.35, 40.0, 1, 1, 'Icons/CannedMeat.prefab', 'PickUps/CannedMeat.prefab', 2, '{hp=5:heal;t=5:time;} Heal(hp):t;', 40.0, 64, 3, -1);
+(2, '<En>Canned meat</En><Ru>Тушёнка</Ru>', '<En>A can of meat.</En><Ru>Банка мясных консервов.</Ru>', 0.35, 40.0, 1, 1, 'Icons/CannedMeat.prefab', 'PickUps/CannedMeat.prefab', 2, '{hp=5:heal;t=5:time;} Heal(hp):t;', 40.0, 64, 3, -1),
+(3, '<En>Mushrooms</En><Ru>Грибы</Ru>', '<En>Filling, but poisonous.</En><Ru>Сытные, но ядовитые.</Ru>', 0.2, 15.0, 1, 1, 'Icons/Mushrooms.prefab', 'PickUps/Mushrooms.prefab', 3, '{cal=10:food;tx=40:toxicity;t=5:time;} AddCalories(cal):t; Toxicate(tx):t;', 10.0, 64, 4, -1);
 
 INSERT INTO SavedAquaItem VALUES
 (1, '<En>Bottle of water</En><Ru>Бутылка воды</Ru>', '<En>Clean drinking water.</En><Ru>Чистая питьевая вода.</Ru>', 0.5, 20.0, 1, 2, 'Icons/Water.prefab', 'PickUps/Water.prefab', 2, '{}', 50.0, 64, 0, -1),
@@ -179,6 +183,8 @@ INSERT INTO HolderItem (SaveKey, ItemType, ItemId) VALUES
 ('Scene Assets/Scenes/Level1.unity item 2', 'AmmoItem', 11),
 ('Scene Assets/Scenes/Level1.unity item 2', 'WeaponItem', 5),
 ('Scene Assets/Scenes/Level1.unity item 2', 'AntiradinItem', 2),
+('Scene Assets/Scenes/Level1.unity item 2', 'FoodItem', 3),
+('Scene Assets/Scenes/Level1.unity item 2', 'DrugItem', 6),
 ('Scene Assets/Scenes/Level1.unity item 7', 'AmmoItem', 13),
 ('Scene Assets/Scenes/Level1.unity item 7', 'DrugItem', 5),
 ('Scene Assets/Scenes/Level1.unity item 11', 'AmmoItem', 14),

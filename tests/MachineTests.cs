@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using GameHost;
+using static GameHost.Level;
 using UnityEngine;
 using WorldMachine;
 using WorldMachineDialogueSystem;
@@ -22,25 +24,6 @@ public class MachineProbe : WorldMachine.Action, IOnEnterHandler, IOnUpdateHandl
 
 public class MachineTests
 {
-    // Builds machines as their asset holds them: objects from the machine's creation calls, fields as deserialized.
-    internal static T Set<T>(T obj, params object[] fieldsAndValues)
-    {
-        for (int i = 0; i < fieldsAndValues.Length; i += 2) Field(obj.GetType(), (string)fieldsAndValues[i]).SetValue(obj, fieldsAndValues[i + 1]);
-        return obj;
-    }
-
-    internal static object Get(object obj, string field) { return Field(obj.GetType(), field).GetValue(obj); }
-
-    static FieldInfo Field(Type type, string name)
-    {
-        for (; type != null; type = type.BaseType)
-        {
-            var f = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) return f;
-        }
-        throw new MissingFieldException(name);
-    }
-
     static StateMachine NewMachine() { return ScriptableObject.CreateInstance<StateMachine>(); }
 
     static IntegerVariable Int(StateMachine m, int value, string name = "")
@@ -49,11 +32,6 @@ public class MachineTests
         v.IntegerValue = value;
         v.VariableName = name;
         return v;
-    }
-
-    static T Act<T>(StateMachine m, params object[] fieldsAndValues) where T : StateMachineObject
-    {
-        return Set(m.CreateStateMachineObject<T>(), fieldsAndValues);
     }
 
     static MachineProbe NewProbe(StateMachine m, string name, bool ready = true)
@@ -67,7 +45,7 @@ public class MachineTests
     {
         var node = Act<ActionNode>(m, "actions", actions.ToList());
         var layer = m.Find<ActionsLayer>(x => true);
-        if (Get(layer, "entryNode") == null) Set(layer, "entryNode", node);
+        if (layer.Get<ActionNode>("entryNode") == null) layer.Set("entryNode", node);
         return node;
     }
 
@@ -75,10 +53,10 @@ public class MachineTests
     {
         var transition = Act<Transition>(m, "target", to, "conditions", conditions.ToList());
         var exit = Act<MultiTransitionsNodeExit>(m, "transitions", new List<Transition> { transition });
-        Set(from, "exitBehaviour", Act<MultiNodeExitBehaviour>(m, "exits", new List<MultiTransitionsNodeExit> { exit }));
+        from.Set("exitBehaviour", Act<MultiNodeExitBehaviour>(m, "exits", new List<MultiTransitionsNodeExit> { exit }));
     }
 
-    static List<StateMachineObject> Objects(StateMachine m) { return (List<StateMachineObject>)Get(m, "objects"); }
+    static List<StateMachineObject> Objects(StateMachine m) { return m.Get<List<StateMachineObject>>("objects"); }
 
     [Fact]
     public void J50_NodesAssignComputeLogFindAndSetActive()
@@ -142,7 +120,7 @@ public class MachineTests
         foreach (var m in new[] { running, idle, deleted })
         {
             var node = Act<ActionNode>(m, "actions", new List<WorldMachine.Action> { NewProbe(m, m == running ? "running" : "other") });
-            Set(m.Find<EventLayer>(x => true), "layerName", "Removed_Medkit", "entryNode", node);
+            m.Find<EventLayer>(x => true).Set("layerName", "Removed_Medkit").Set("entryNode", node);
         }
         running.Update();
         deleted.Update();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GameHost;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +15,7 @@ public class ScriptExecutorTests
         player.AddComponent<Player>().enabled = false; // asked for as Player.Instance only
         var executor = new GameObject("Scripts").AddComponent<ScriptExecutor>();
         var medkit = new TextAsset("{ amount=30:health; t=1:; }\nHeal(amount):t ;\nWait():2;\nHeal(amount):t;\n") { name = "medkit" };
-        MachineTests.Set(executor, "scriptSources", new List<TextAsset> { medkit });
+        executor.Set("scriptSources", new List<TextAsset> { medkit });
         health.SetCurrentHealth(10);
 
         executor.ExecuteScript("include:missing");

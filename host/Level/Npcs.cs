@@ -71,7 +71,8 @@ namespace GameHost
             return statement;
         }
 
-        static T Act<T>(StateMachine m, params object[] fieldsAndValues) where T : StateMachineObject
+        // A machine object as its asset holds it: made by the machine, fields as deserialized.
+        public static T Act<T>(StateMachine m, params object[] fieldsAndValues) where T : StateMachineObject
         {
             var obj = m.CreateStateMachineObject<T>();
             for (int i = 0; i < fieldsAndValues.Length; i += 2) obj.Set((string)fieldsAndValues[i], fieldsAndValues[i + 1]);

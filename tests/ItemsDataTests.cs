@@ -128,7 +128,7 @@ public class ItemsDataTests
         Assert.Empty(SQLite.Instance.GetItems(WearState.Inventory));
         Assert.Empty(SQLite.Instance.GetItems(WearState.Player));
         Assert.Equal(4, SQLite.Instance.GetHolderItems(BoxKey).Count);
-        Assert.Equal(21, SQLite.Instance.GetPickUps("Level1").Count);
+        Assert.Equal(22, SQLite.Instance.GetPickUps("Level1").Count);
         Assert.Equal(items.Count, SQLite.Instance.GetAllItems().Count);
     }
 
@@ -165,8 +165,8 @@ public class ItemsDataTests
         using (var connection = new SqliteConnection(ItemDatabase.Instance.ConnectionString))
         {
             connection.Open();
-            // The pick-ups (24) and their weapons' ammo (4), the trader's 7 and its pistol's ammo, the enemy's 2, the ammo crate's 2, the box's weapon saved without ammo.
-            Assert.Equal(24 + 4 + 7 + 1 + 2 + 2 + 1, Classes.Sum(c => (long)new SqliteCommand("SELECT count(*) FROM Saved" + c, connection).ExecuteScalar()));
+            // The pick-ups (25) and their weapons' ammo (4), the trader's 7 and its pistol's ammo, the enemy's 2, the ammo crate's 2, the box's weapon saved without ammo.
+            Assert.Equal(25 + 4 + 7 + 1 + 2 + 2 + 1, Classes.Sum(c => (long)new SqliteCommand("SELECT count(*) FROM Saved" + c, connection).ExecuteScalar()));
         }
     }
 
@@ -178,7 +178,7 @@ public class ItemsDataTests
         // First run: the shipped file is copied, and the save is a new game's.
         Boot();
         Assert.Equal(File.ReadAllBytes(Shipped), File.ReadAllBytes(data));
-        Assert.Equal(21, SQLite.Instance.GetPickUps("Level1").Count);
+        Assert.Equal(22, SQLite.Instance.GetPickUps("Level1").Count);
         Assert.Empty(SQLite.Instance.GetItems(WearState.Inventory));
         SQLite.Instance.SaveItems(WearState.Inventory, SQLite.Instance.GetAllItems().Take(2));
 
@@ -221,7 +221,7 @@ public class ItemsDataTests
         Boot();
         Run(PickUpManager.Instance.CreatePickUpItems("Level1"));
         var lying = Object.FindObjectsOfType<PickUpItem>();
-        Assert.Equal(21, lying.Length);
+        Assert.Equal(22, lying.Length);
         var rifle = lying.First(p => p.Item is WeaponItem);
         Assert.Equal(new Vector3(-7.5f, 0.5f, 4f), rifle.transform.position);
         Assert.Equal(30, ((WeaponItem)rifle.Item).Ammo.Count);
@@ -244,7 +244,7 @@ public class ItemsDataTests
         Engine.Frame();
         Run(PickUpManager.Instance.CreatePickUpItems("Level1"));
         lying = Object.FindObjectsOfType<PickUpItem>();
-        Assert.Equal(21, lying.Length);
+        Assert.Equal(22, lying.Length);
         Assert.Equal(3, lying.Count(p => p.Item is WeaponItem));
         var back = lying.Single(p => p.transform.position == pose);
         Assert.IsType<GarbageItem>(back.Item);

@@ -19,6 +19,7 @@ public class ItemsTests
     public void J16_WeightOverloadsThenSticks()
     {
         Game.Play();
+        Assert.Equal("bag", Hud("Inventory/Skin").GetComponent<Image>().sprite.name);
         EventManager.Instance.PickUp(Game.Item<AmmoItem>("", 7000));
         Engine.Step(2);
         Assert.Equal(77f, Inventory.Instance.Weight, 2);
@@ -105,6 +106,7 @@ public class ItemsTests
         bool? open = null;
         EventManager.Instance.OnPropertiesPopupStateChanged += state => open = state;
         PickUp("AssaultRifle");
+        PickUp("SealedCase");
         Game.Run("tap Inventory", "tap Items/AssaultRifle(Clone)", "tap Info");
         Assert.True(open);
         Assert.Equal("AK-74 assault rifle", Text("PropertiesWindow/ItemName"));
@@ -112,6 +114,8 @@ public class ItemsTests
         Assert.Contains("35", Hud("PropertiesWindow").GetComponentsInChildren<ItemPropertiesLine>().Select(l => l.transform.Find("Count").GetComponent<Text>().text));
         Game.Run("tap CloseProperties");
         Assert.False(open);
+        Game.Run("tap Items/SealedCase(Clone)", "tap Info");
+        Assert.Equal("Quest item", Text("PropertiesWindow/Price"));
     }
 
     [Fact]

@@ -216,9 +216,11 @@ public class PlayerTests
         Assert.True(radio.isPlaying);
         Game.Run("tap RadioStop");
         Assert.False(radio.isPlaying);
-        radio.GetComponent<SoundPlayer>().Set("randomOrder", true);
+        Game.Use("DoorToLevel2");
+        Game.Run("frames 30");
+        radio = Game.Find<AudioSource>("Radio");
         var heard = Enumerable.Range(0, 4).Select(i => { Game.Run("tap RadioNext"); Game.Run("frames 25"); return radio.clip.name; }).ToList();
-        Assert.NotEqual(new[] { "track 3", "track 1", "track 2", "track 3" }, heard);
+        Assert.NotEqual(new[] { "track 1", "track 2", "track 3", "track 1" }, heard);
     }
 
     [Fact]

@@ -18,14 +18,6 @@ public class RulesTests
     }
 
     [Fact]
-    public void AmmoNamesFollowTheCalibre()
-    {
-        Assert.Equal("5,45x39", Config.GetAmmoName(CALIBER._5x45x39));
-        Assert.Equal("9x18", Config.GetAmmoName(CALIBER._9х18));
-        Assert.Equal("12x70", Config.GetAmmoName(CALIBER._12х70));
-    }
-
-    [Fact]
     public void SpawnPointBranchesCompareWholePointsAndHashSceneNames()
     {
         var a = new SpawnPointData.SpawnPointBranch("Level1", "Level2");

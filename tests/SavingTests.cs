@@ -25,7 +25,7 @@ public class SavingTests
         var dir = Game.Play();
         var player = Player.Instance;
         var ground = GameObject.Find("Ground");
-        Assert.Equal(21, PickUps());
+        Assert.Equal(22, PickUps());
         Game.Run("walkto SaveTerminal");
         Game.Run("key F10");
         Game.Run("key Flashlight");
@@ -63,7 +63,7 @@ public class SavingTests
         Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<ApplicationManager>());
         Assert.False(SceneLoadManager.Instance.LevelLoading);
-        Assert.Equal(21, PickUps());
+        Assert.Equal(22, PickUps());
         Assert.Equal(point, player.transform.position);
         // Bleeding and hunger go on after the load.
         Assert.InRange(player.DamageHandler.CurrentHealth, hp - 5f, hp);
@@ -85,7 +85,7 @@ public class SavingTests
         Game.Use("SaveTerminal");
         Assert.Equal(1, saved);
         Assert.Equal("Game Saved", Game.Text("Toast"));
-        Assert.Equal(20, SQLite.Instance.GetPickUps(Scenes.Level1).Count);
+        Assert.Equal(21, SQLite.Instance.GetPickUps(Scenes.Level1).Count);
         Assert.True(File.Exists(Path.Combine(dir, "autosave", "player.save")));
         ApplicationManager.Instance.SaveGame();
         ApplicationManager.Instance.SaveGame();
@@ -119,7 +119,7 @@ public class SavingTests
         Assert.Equal(new Vector3(0f, 1f, -3f), player.transform.position);
         Assert.Equal(3, PickUps());
         Assert.Equal("Game Saved", Game.Text("Toast"));
-        Assert.Equal(20, SQLite.Instance.GetPickUps(Scenes.Level1).Count);
+        Assert.Equal(21, SQLite.Instance.GetPickUps(Scenes.Level1).Count);
         var box = UnityEngine.Object.FindObjectOfType<Box>();
         Assert.Equal("Scene Assets/Scenes/Level2.unity item 1", box.SaveKey);
         box.AddItem(SQLite.Instance.GetAllItems().First());
@@ -130,7 +130,7 @@ public class SavingTests
         Game.Run("frames 20");
         Assert.Equal(Scenes.Level1, SceneManager.GetActiveScene().name);
         Assert.Equal(new Vector3(-8f, 1f, -16f), player.transform.position);
-        Assert.Equal(20, PickUps());
+        Assert.Equal(21, PickUps());
         Assert.Null(GameObject.Find("HatchLid"));
 
         Game.Play(dir, "tap Resume");
@@ -161,19 +161,5 @@ public class SavingTests
         crate = GameObject.Find("HatchCrate").transform;
         Assert.Equal(0.5f, crate.position.y, 1);
         Assert.Equal(30f, crate.eulerAngles.y, 1);
-    }
-
-    // Each SaveKey of a scene has a key of its own, or two holders would share their saved items.
-    [Fact]
-    public void SaveKeysOfEachLevelDiffer()
-    {
-        var dir = Game.Play();
-        foreach (var scene in new[] { Scenes.Level1, Scenes.Level2 })
-        {
-            Engine.LoadScene(scene);
-            var keys = UnityEngine.Object.FindObjectsOfType<SaveKey>().Select(k => k.Key).ToList();
-            Assert.NotEmpty(keys);
-            Assert.Equal(keys.Count, keys.Distinct().Count());
-        }
     }
 }

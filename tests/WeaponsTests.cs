@@ -59,7 +59,7 @@ public class WeaponsTests
         Engine.Step(20);
         Assert.IsType<AssaultRifle>(Player.Instance.UsedWeapon);
         Assert.False(pistol.gameObject.activeSelf);
-        Assert.Contains("icons: walk, AssaultRifle, AssaultRifle crosshair", Screen());
+        Assert.Contains("icons: walk, bag, AssaultRifle, AssaultRifle crosshair", Screen());
         Game.Run("tap HideWeapon");
         Engine.Step(20);
         Assert.True(Player.Instance.UsedWeapon.InHideState);
@@ -70,7 +70,7 @@ public class WeaponsTests
         Game.Run("key 2");
         Engine.Step(20);
         Assert.Same(pistol, Player.Instance.UsedWeapon);
-        Assert.Contains("icons: walk, Pistol, Pistol crosshair", Screen());
+        Assert.Contains("icons: walk, bag, Pistol, Pistol crosshair", Screen());
         Game.Run("tap Inventory", "tap Weapon1/Pistol(Clone)", "tap TakeOff", "tap Weapon2/AssaultRifle(Clone)", "tap TakeOff", "tap Inventory");
         Assert.Null(Player.Instance.UsedWeapon);
         Assert.False(Game.Find<Image>("Player/HUD/Weapon/WeaponSkin").enabled);
@@ -204,7 +204,9 @@ public class WeaponsTests
         Game.Play();
         Armed("SVD", "7.62", 10);
         var enemy = Object.FindObjectOfType<Enemy>();
-        Game.Run("face Enemy", "tap Fire");
+        Game.Run("walkto Enemy", "face Enemy", "tap Look");
+        Assert.DoesNotContain("Bandit", Screen());
+        Game.Run("tap Fire");
         Assert.Equal(0.1f, EnemyHealth, 2);
         Assert.Contains("enemy health 10%", Screen());
         Assert.False(enemy.GetComponentInChildren<ViewField>().Trigger.enabled);
@@ -254,12 +256,10 @@ public class WeaponsTests
     public void BulletsGoThroughSoftCoverAndStopAtHardCover()
     {
         Game.Play();
-        var plank = new GameObject("Plank", typeof(BoxCollider), typeof(Decorations.BallisticObject));
-        plank.transform.position = new Vector3(0f, 1.5f, 10f);
         Armed("SVD", "7.62", 10);
-        Game.Run("face Enemy", "tap Fire");
+        Game.Run("walkto Ore", "face Enemy", "tap Fire");
         Assert.Equal(0.55f, EnemyHealth, 2);
-        plank.GetComponent<Decorations.BallisticObject>().Set("hardness", 1000f);
+        Game.Find<Decorations.BallisticObject>("Plank").Set("hardness", 1000f);
         Engine.Step(60);
         Game.Run("tap Fire");
         Assert.Equal(0.55f, EnemyHealth, 2);

@@ -118,7 +118,7 @@ namespace GameHost
             var run = hud.Button("Run", "Run");
             ui.Get<object>("moveStateButton").Set("button", run).Set("icon", run.gameObject.Icon("Icon")).Set("moveSkin", Build.Sprite("walk")).Set("runSkin", Build.Sprite("run"));
             var inventory = hud.Button("Inventory", "Inventory");
-            ui.Get<object>("inventoryButton").Set("button", inventory).Set("skin", inventory.gameObject.Icon("Skin")).Set("startSkin", Build.Sprite("bag"))
+            ui.Get<object>("inventoryButton").Set("button", inventory).Set("skin", inventory.gameObject.Icon("Skin", "bag")).Set("startSkin", Build.Sprite("bag"))
                 .Set("overLoadSkin", Build.Sprite("bag overloaded")).Set("stuckSkin", Build.Sprite("bag stuck"));
             ui.Set("flashlight", hud.Button("Flashlight", "Flashlight")).Set("binocularsButton", hud.Button("Binoculars", "Binoculars"));
 

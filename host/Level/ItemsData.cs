@@ -13,21 +13,23 @@ namespace GameHost
         static string DatabasePath(string dataPath) { return Path.Combine(dataPath, "assets", "Data.db"); }
 
         // <dataPath>/assets/Data.db, which ItemDatabase reads as jar:file://<dataPath>!/assets/Data.db; the same SQL gives the same bytes.
+        // Built in a file of its own and moved into place, so programs started at the same moment never see a half-built one.
         public static void BuildDatabase(string dataPath)
         {
-            string path = DatabasePath(dataPath);
+            string path = DatabasePath(dataPath), built = path + "." + Guid.NewGuid().ToString("N");
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.Delete(path);
             // The program runs from its build folder inside the project.
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "src", "StreamingAssets", "Data.sql"))) dir = dir.Parent;
             string sql = File.ReadAllText(Path.Combine(dir.FullName, "src", "StreamingAssets", "Data.sql"));
-            using (var connection = new SqliteConnection("URI=file:" + path))
+            using (var connection = new SqliteConnection("URI=file:" + built))
             using (var command = new SqliteCommand(sql, connection))
             {
                 connection.Open();
                 command.ExecuteNonQuery();
             }
+            if (File.Exists(path)) File.Replace(built, path, null);
+            else File.Move(built, path);
         }
 
         // The catalogue's icon, pick-up and model paths of the built database, registered for ObjectManager.GetObject.

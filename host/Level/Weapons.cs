@@ -1,5 +1,5 @@
 // Weapons: the weapon models (prefabs with their animator controllers), the player's and HUD's parts, the enemy,
-// the explosives with their detonators and a radiation zone.
+// the explosives with their detonators, a plank bullets go through and a radiation zone.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +10,7 @@ namespace GameHost
 {
     public static partial class Level
     {
-        const int WeaponLayer = 8, RadiationLayer = 10;
+        const int WeaponLayer = 8, RadiationLayer = 10, EnemyLayer = 11;
 
         // The models under the database's ModelPath values, the layers of weapons (hidden when scoped) and of radiation zones.
         static void WeaponPrefabs()
@@ -121,10 +121,14 @@ namespace GameHost
             layout.Set("gameButton", layout.Get<RectTransform[]>("gameButton").Concat(new[] { (RectTransform)zoomIn.transform, (RectTransform)zoomOut.transform }).ToArray());
         }
 
-        // The enemy, the charges with their detonators, a crate to push and a radiation zone.
+        // The enemy, the charges with their detonators, a crate to push, a plank and a radiation zone.
         static void Weapons()
         {
             EnemyTarget();
+            // Between the ore vein and the enemy: a shot from the vein goes through it, weakened.
+            var plank = Build.Root("Plank", new Vector3(1.75f, 1f, 12.35f), typeof(BoxCollider), typeof(Decorations.BallisticObject));
+            plank.GetComponent<BoxCollider>().size = new Vector3(1.2f, 2f, 0.1f);
+            plank.transform.rotation = Quaternion.Euler(0f, 334f, 0f);
             Charge("LaserMine", new Vector3(12f, 0.5f, 0f)).Detonator<LaserDetonator>("Laser", new Vector3(10f, 1f, 2f))
                 .Set("hitMask", (LayerMask)~(1 << 2)).transform.rotation = Quaternion.LookRotation(Vector3.right);
             Build.Root("LaserPost", new Vector3(16f, 1f, 2f), typeof(BoxCollider));
@@ -148,6 +152,8 @@ namespace GameHost
         {
             var go = Build.Root("Enemy", new Vector3(0f, 1f, 16f), typeof(BoxCollider), typeof(Rigidbody), typeof(MeshRenderer), typeof(SaveKey), typeof(Enemy));
             go.GetComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
+            // Out of the item mask (layer 0): bullets hit it, the look ray does not; its body is offered by its view field.
+            go.layer = EnemyLayer;
             go.GetComponent<Rigidbody>().mass = 80f;
             go.GetComponent<SaveKey>().Set("itemIndex", 7);
             go.GetComponent<Box>().Set("m_name", Build.Bundle("Bandit", "Бандит")).Set("m_icon", Build.Sprite("bandit"))

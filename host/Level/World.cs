@@ -17,7 +17,7 @@ namespace GameHost
             killZone.GetComponent<BoxCollider>().isTrigger = true;
             killZone.AddComponent<DamageField>().Set("damage", 10f);
 
-            Radio();
+            Radio(true);
 
             // A swamp 8 m right and back: while the player is in it, frogs or wind sound every 1 to 2 s.
             var swamp = Box("Swamp", new Vector3(8f, 1.6f, -8f), new Vector3(6f, 3f, 6f));
@@ -43,12 +43,14 @@ namespace GameHost
             return go;
         }
 
-        // A radio on a post 4 m to the right, its buttons on a world canvas: three tracks in order and a switch click.
-        static void Radio()
+        // A radio on a post 4 m to the right, its buttons on a world canvas: three tracks (in order, or at random as the
+        // game's default) and a switch click.
+        static void Radio(bool inOrder)
         {
             var radio = Box("Radio", new Vector3(4f, 1f, 2f), new Vector3(0.4f, 0.3f, 0.2f));
             var player = radio.AddComponent<SoundPlayer>();
-            player.Set("randomOrder", false).Set("switchSound", Build.Clip("click"))
+            if (inOrder) player.Set("randomOrder", false);
+            player.Set("switchSound", Build.Clip("click"))
                 .Set("playlist", new List<AudioClip> { Build.Clip("track 1", 3f), Build.Clip("track 2", 3f), Build.Clip("track 3", 3f) });
             player.Source.playOnAwake = false;
             var panel = radio.Ui("Panel", typeof(Canvas));

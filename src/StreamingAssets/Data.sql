@@ -72,7 +72,8 @@ INSERT INTO BatteryItem VALUES
 (1, '<En>Battery</En><Ru>Батарейка</Ru>', '<En>Recharges the flashlight.</En><Ru>Заряжает фонарик.</Ru>', 0.05, 30.0, 1, 1, 'Icons/Battery.prefab', 'PickUps/Battery.prefab', 1, 100.0, 64, 0, -1);
 
 INSERT INTO GarbageItem VALUES
-(1, '<En>Scrap metal</En><Ru>Металлолом</Ru>', '<En>Good for nothing but the workbench.</En><Ru>Годится только для верстака.</Ru>', 0.5, 5.0, 1, 1, 'Icons/ScrapMetal.prefab', 'PickUps/ScrapMetal.prefab', 1, 0, 0);
+(1, '<En>Scrap metal</En><Ru>Металлолом</Ru>', '<En>Good for nothing but the workbench.</En><Ru>Годится только для верстака.</Ru>', 0.5, 5.0, 1, 1, 'Icons/ScrapMetal.prefab', 'PickUps/ScrapMetal.prefab', 1, 0, 0),
+(2, '<En>Sealed case</En><Ru>Запечатанный кейс</Ru>', '<En>Someone is looking for it. Not for sale.</En><Ru>Его кто-то ищет. Не продаётся.</Ru>', 1.0, 0.0, 1, 1, 'Icons/SealedCase.prefab', 'PickUps/SealedCase.prefab', 1, 0, 0);
 
 INSERT INTO SpecialItem VALUES
 (1, '<En>Radiation detector</En><Ru>Детектор радиации</Ru>', '<En>Shows the radiation level around you.</En><Ru>Показывает уровень радиации вокруг.</Ru>', 0.4, 500.0, 1, 2, 'Icons/Detector.prefab', 'PickUps/Detector.prefab', 1, '', 'Special/Detector.prefab', 128, 0),
@@ -140,7 +141,8 @@ INSERT INTO SavedBatteryItem VALUES
 
 INSERT INTO SavedGarbageItem VALUES
 (1, '<En>Scrap metal</En><Ru>Металлолом</Ru>', '<En>Good for nothing but the workbench.</En><Ru>Годится только для верстака.</Ru>', 0.5, 5.0, 1, 1, 'Icons/ScrapMetal.prefab', 'PickUps/ScrapMetal.prefab', 3, 0, 0),
-(2, '<En>Scrap metal</En><Ru>Металлолом</Ru>', '<En>Good for nothing but the workbench.</En><Ru>Годится только для верстака.</Ru>', 0.5, 5.0, 1, 1, 'Icons/ScrapMetal.prefab', 'PickUps/ScrapMetal.prefab', 2, 0, 0);
+(2, '<En>Scrap metal</En><Ru>Металлолом</Ru>', '<En>Good for nothing but the workbench.</En><Ru>Годится только для верстака.</Ru>', 0.5, 5.0, 1, 1, 'Icons/ScrapMetal.prefab', 'PickUps/ScrapMetal.prefab', 2, 0, 0),
+(3, '<En>Sealed case</En><Ru>Запечатанный кейс</Ru>', '<En>Someone is looking for it. Not for sale.</En><Ru>Его кто-то ищет. Не продаётся.</Ru>', 1.0, 0.0, 1, 1, 'Icons/SealedCase.prefab', 'PickUps/SealedCase.prefab', 1, 0, 0);
 
 INSERT INTO SavedSpecialItem VALUES
 (1, '<En>Radiation detector</En><Ru>Детектор радиации</Ru>', '<En>Shows the radiation level around you.</En><Ru>Показывает уровень радиации вокруг.</Ru>', 0.4, 500.0, 1, 2, 'Icons/Detector.prefab', 'PickUps/Detector.prefab', 1, '', 'Special/Detector.prefab', 128, 0),
@@ -168,6 +170,7 @@ INSERT INTO PickUp (Scene, X, Y, Z, RX, RY, RZ, RW, ItemType, ItemId) VALUES
 ('Level1', 3.0, 0.5, 6.0, 0.0, 0.0, 0.0, 1.0, 'GarbageItem', 1),
 ('Level1', 4.5, 0.5, 6.0, 0.0, 0.0, 0.0, 1.0, 'SpecialItem', 1),
 ('Level1', 6.0, 0.5, 6.0, 0.0, 0.0, 0.0, 1.0, 'SpecialItem', 2),
+('Level1', 7.5, 0.5, 6.0, 0.0, 0.0, 0.0, 1.0, 'GarbageItem', 3),
 ('Level2', 0.0, 0.5, 3.0, 0.0, 0.0, 0.0, 1.0, 'AmmoItem', 9),
 ('Level2', 1.5, 0.5, 3.0, 0.0, 0.0, 0.0, 1.0, 'AquaItem', 2),
 ('Level2', -1.5, 0.5, 3.0, 0.0, 0.0, 0.0, 1.0, 'GarbageItem', 2);

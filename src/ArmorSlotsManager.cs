@@ -49,9 +49,8 @@ public class ArmorSlotsManager : MonoBehaviour
 
     private void OnEnable()
     {
-        // Every slot starts locked on enable, but openCount is not reset. Re-enabling only updates
-        // the sprites once the next wear event arrives.
-        SetUnlockedCount(0);
+        // The slots opened by the armor worn stay open across a disable and enable.
+        SetUnlockedCount(openCount);
         Equpment.Instance.OnCreateItem += OnItemWearedHandler;
         Equpment.Instance.OnWearItem += OnItemWearedHandler;
         Equpment.Instance.OnTakeOffItem += OnItemUnwearedHandler;

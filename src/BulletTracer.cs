@@ -12,7 +12,7 @@ public class BulletTracer : MonoBehaviour
     [SerializeField]
     private Color rayColor = Color.red;
 
-    private void Start()
+    private void OnEnable()
     {
         GetComponent<HitMaker>().OnMakeShoot += ShowBullet;
     }

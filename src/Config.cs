@@ -41,7 +41,7 @@ public static class Config
             case CALIBER._0x223:
                 return ".223";
             case CALIBER._0x45:
-                return ".045";
+                return ".45";
             case CALIBER._12x76:
                 return "12x76";
             case CALIBER._12x7x99:

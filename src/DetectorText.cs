@@ -48,8 +48,6 @@ public class DetectorText : MonoBehaviour, IOnSpecialItemCreateHandler
             return;
         }
 
-        // Only currentDetector is unsubscribed. Listeners added in OnItemCreated are not stored
-        // there.
         currentDetector.OnLevelChanged.RemoveListener(OnValueChanged);
     }
 
@@ -66,6 +64,7 @@ public class DetectorText : MonoBehaviour, IOnSpecialItemCreateHandler
                 continue;
             }
             detector.OnLevelChanged.AddListener(OnValueChanged);
+            currentDetector = detector;
         }
     }
 
@@ -83,20 +82,20 @@ public class DetectorText : MonoBehaviour, IOnSpecialItemCreateHandler
             displayValue = Mathf.Lerp(displayValue, currentValue, valueChangeSpeed * Time.deltaTime);
 
             // With chance 0.8, about 20% of frames pick a new offset within ±fluctuation/2.
-            // Otherwise the last offset is added again.
+            // Otherwise the last offset is shown again.
             if(Random.Range(0f, 1f) > randomnessChance)
             {
                 currentRandom = Random.Range(-fluctuation * 0.5f, fluctuation * 0.5f);
             }
 
-            displayValue += currentRandom;
+            float shownValue = displayValue + currentRandom;
 
-            if(displayValue < 0f)
+            if(shownValue < 0f)
             {
-                displayValue = 0f;
+                shownValue = 0f;
             }
 
-            Text.text = displayValue.ToString("0.0");
+            Text.text = shownValue.ToString("0.0");
             yield return null;
         }
     }

@@ -146,6 +146,7 @@ public class ItemDatabase : Singleton<ItemDatabase>
         {
             Debug.LogError(www.error);
         }
+        www.Dispose();
 
         Ready = true;
 

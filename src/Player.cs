@@ -3,6 +3,7 @@ using UnityEngine.Events;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using Localization;
 using UnityEngine.UI;
 
@@ -539,7 +540,7 @@ public class Player : Singleton<Player>
 
 	private void Equpment_OnCreateItem(IconItem icon)
 	{
-		// Hand items go to the weapon holder, and head, body and leg items count as armour.
+		// Hand items go to the weapon holder, and head, body, leg and armour-slot items count as armour.
 		// Anything else only plays a generic sound. The check uses flags, so an item with several
 		// wear bits matches the first branch that fits.
 		if ((icon.Item.WearType & (WearTypes.LeftHand | WearTypes.RightHand)) != 0)
@@ -547,7 +548,7 @@ public class Player : Singleton<Player>
 			weaponHolder.CreateWeapon(icon);
 		}
 		else
-		if ((icon.Item.WearType & (WearTypes.Head | WearTypes.Body | WearTypes.Legs)) != 0)
+		if ((icon.Item.WearType & (WearTypes.Head | WearTypes.Body | WearTypes.Legs | WearTypes.ArmorSlot)) != 0)
 		{
 			equipment.Add(icon.Item);
 			UpdateEqupmentArmor();
@@ -566,7 +567,7 @@ public class Player : Singleton<Player>
 			weaponHolder.EquipWeapon(icon);
 		}
 		else
-		if ((icon.Item.WearType & (WearTypes.Head | WearTypes.Body | WearTypes.Legs)) != 0)
+		if ((icon.Item.WearType & (WearTypes.Head | WearTypes.Body | WearTypes.Legs | WearTypes.ArmorSlot)) != 0)
 		{
 			equipment.Add(icon.Item);
 			UpdateEqupmentArmor();
@@ -777,14 +778,14 @@ public class Player : Singleton<Player>
 		float startTime = Time.time;
 		float delay = 0f;
 
-		if (!float.TryParse(time, out delay))
+		if (!float.TryParse(time, NumberStyles.Float, CultureInfo.InvariantCulture, out delay))
 		{
 			Debug.LogError("Heal should take float parameter as delay");
 			yield break;
 		}
 
 		float amountValue = 0;
-		if (!float.TryParse(amount, out amountValue))
+		if (!float.TryParse(amount, NumberStyles.Float, CultureInfo.InvariantCulture, out amountValue))
 		{
 			Debug.LogError("Value should be float");
 			yield break;
@@ -815,7 +816,7 @@ public class Player : Singleton<Player>
 	public IEnumerator Wait(string amount)
 	{
 		float parameter = 0f;
-		if (!float.TryParse(amount, out parameter))
+		if (!float.TryParse(amount, NumberStyles.Float, CultureInfo.InvariantCulture, out parameter))
 		{
 			Debug.LogError("Wait should take float parameter");
 			yield break;
@@ -830,14 +831,14 @@ public class Player : Singleton<Player>
 		float startTime = Time.time;
 		float delay = 0f;
 
-		if (!float.TryParse(time, out delay))
+		if (!float.TryParse(time, NumberStyles.Float, CultureInfo.InvariantCulture, out delay))
 		{
 			Debug.LogError("Damage should take float parameter as delay");
 			yield break;
 		}
 
 		float amountValue = 0;
-		if (!float.TryParse(amount, out amountValue))
+		if (!float.TryParse(amount, NumberStyles.Float, CultureInfo.InvariantCulture, out amountValue))
 		{
 			Debug.LogError("Value should be float");
 			yield break;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 using WorldMachineReflectionUtility;
@@ -145,43 +146,43 @@ public class ScriptExecutor : MonoBehaviour
     /// </summary>
     public void AddCalories(string value, string updateTime)
     {
-        var fValue = float.Parse(value);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(value, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         Player.Instance.HungryHandler.HungryLevel.Eat(fValue / fUpdateTime * Time.deltaTime);
     }
 
     public void ConsumeCalories(string value, string updateTime)
     {
-        var fValue = float.Parse(value);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(value, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         Player.Instance.HungryHandler.HungryLevel.Burn(fValue / fUpdateTime * Time.deltaTime);
     }
 
     public void Gidrate(string value, string updateTime)
     {
-        var fValue = float.Parse(value);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(value, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         Player.Instance.HungryHandler.ThirstyLevel.Eat(fValue / fUpdateTime * Time.deltaTime);
     }
 
     public void Degidrate(string value, string updateTime)
     {
-        var fValue = float.Parse(value);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(value, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         Player.Instance.HungryHandler.ThirstyLevel.Burn(fValue / fUpdateTime * Time.deltaTime);
     }
 
     public void Heal(string amount, string updateTime)
     {
-        var fValue = float.Parse(amount);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(amount, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         Player.Instance.DamageHandler.Heal(fValue / fUpdateTime * Time.deltaTime);
     }
 
     public void ApplyDamage(string amount, string damageType, string updateTime)
     {
-        var fValue = float.Parse(amount);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(amount, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         // The type name must match a DamageType member exactly, or Enum.Parse throws.
         var type = (DamageInfo.DamageType)Enum.Parse(typeof(DamageInfo.DamageType), damageType);
         // One DamageInfo instance is reused for every call, so each call overwrites its fields.
@@ -192,43 +193,43 @@ public class ScriptExecutor : MonoBehaviour
 
     public void Irradiate(string amount, string updateTime)
     {
-        var fValue = float.Parse(amount);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(amount, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         Player.Instance.RadiationHandler.Irradiate(fValue / fUpdateTime * Time.deltaTime);
     }
 
     public void Deradiate(string amount, string updateTime)
     {
-        var fValue = float.Parse(amount);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(amount, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         Player.Instance.RadiationHandler.Deradiate(fValue / fUpdateTime * Time.deltaTime);
     }
 
     public void Detoxicate(string amount, string updateTime)
     {
-        var fValue = float.Parse(amount);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(amount, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         Player.Instance.ToxicityHandler.Detoxicate(fValue / fUpdateTime * Time.deltaTime);
     }
 
     public void Toxicate(string amount, string updateTime)
     {
-        var fValue = float.Parse(amount);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(amount, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         Player.Instance.ToxicityHandler.AddToxicity(fValue / fUpdateTime * Time.deltaTime);
     }
 
     public void AddBleeding(string amount, string updateTime)
     {
-        var fValue = float.Parse(amount);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(amount, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         Player.Instance.BleedingHandler.AddBleeding(fValue / fUpdateTime * Time.deltaTime);
     }
 
     public void RemoveBleeding(string amount, string updateTime)
     {
-        var fValue = float.Parse(amount);
-        var fUpdateTime = float.Parse(updateTime);
+        var fValue = float.Parse(amount, CultureInfo.InvariantCulture);
+        var fUpdateTime = float.Parse(updateTime, CultureInfo.InvariantCulture);
         Player.Instance.BleedingHandler.RemoveBleeding(fValue / fUpdateTime * Time.deltaTime);
     }
 
@@ -418,7 +419,7 @@ public class ScriptExecutor : MonoBehaviour
         {
             timeToFinish = string.IsNullOrEmpty(time) 
                 ? 0f
-                : float.Parse(time);
+                : float.Parse(time, CultureInfo.InvariantCulture);
         }
 
         public bool IsFinished => timeToFinish <= 0f;

@@ -1,6 +1,7 @@
 using Mono.Data.Sqlite;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 [Serializable]
@@ -72,9 +73,8 @@ public class SpecialItem : BaseItem
 					else
 					{
 						float featureValue = 0;
-						// TryParse uses the current culture, so which decimal separator is
-						// accepted depends on the machine.
-						if (!float.TryParse(splittedFeature[1], out featureValue))
+						// Values are written with a dot, whatever the machine's culture.
+						if (!float.TryParse(splittedFeature[1], NumberStyles.Float, CultureInfo.InvariantCulture, out featureValue))
 						{
 							Debug.LogError("Error in info of the special item. Line index " + i + " " + splittedInfo[i]);
 						}

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-[RequireComponent(typeof(Animator), typeof(Animator))]
+[RequireComponent(typeof(Animator), typeof(AudioSource))]
 public abstract class Weapon : MonoBehaviour
 {
     [SerializeField] protected CrosshairSetup crosshairView;

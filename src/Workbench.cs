@@ -81,14 +81,14 @@ public class Workbench : Box
 
         if (itemsCount == 0)
         {
-            panel.ShowWarning();
+            if (panel)
+                panel.ShowWarning();
             return;
         }
 
-        holder.DestroyItems();
-
         if (panel)
         {
+            holder.DestroyItems();
             List<BaseItem> allItems = SQLite.Instance.GetAllItems();
             panel.Show(recipe, isTrash ? itemsCount : -1, (index, create) =>
             {

@@ -138,11 +138,18 @@ public class ItemsTests
         Game.Play();
         PickUp("ProtectiveSuit");
         PickUp("Detector");
+        PickUp("Artefact");
         Game.Run("tap Inventory", "tap Items/Detector(Clone)");
         Assert.False(Hud("ActionPopUp").transform.Find("Wear").gameObject.activeSelf);
         Game.Run("tap Items/ProtectiveSuit(Clone)", "tap Wear", "tap Items/Detector(Clone)", "tap Wear");
         Assert.Equal("30", Text("EquipmentWindow/Armor"));
         Assert.Equal("20", Text("EquipmentWindow/Protection/Radiation"));
+        Game.Run("tap Items/Artefact(Clone)", "tap Wear");
+        Assert.Contains(Player.Instance.Equipment, i => i is SpecialItem);
+        var slots = Hud("EquipmentWindow/ArmorSlots");
+        slots.SetActive(false);
+        slots.SetActive(true);
+        Assert.NotNull(Hud("EquipmentWindow/ArmorSlots/ArmorSlot2/Artefact(Clone)"));
         Assert.True(float.Parse(Game.Text("DetectorReadout")) < 5f);
         Game.Run("tap Inventory", "walkto RadiationZone", "frames 30");
         Assert.True(float.Parse(Game.Text("DetectorReadout")) > 50f);
@@ -228,7 +235,10 @@ public class ItemsTests
         var dir = Game.Play();
         PickUp("Water");
         PickUp("Helmet");
-        Game.Run("tap Inventory", "tap Items/Helmet(Clone)", "tap Wear", "tap Items/Water(Clone)", "tap Wear", "tap Inventory");
+        PickUp("ProtectiveSuit");
+        PickUp("Detector");
+        Game.Run("tap Inventory", "tap Items/Helmet(Clone)", "tap Wear", "tap Items/Water(Clone)", "tap Wear", "tap Items/ProtectiveSuit(Clone)", "tap Wear",
+            "tap Items/Detector(Clone)", "tap Wear", "tap Inventory");
         ApplicationManager.Instance.SaveGame();
         Engine.Step(5);
         Game.Run("key Slot 1");
@@ -239,8 +249,9 @@ public class ItemsTests
         Assert.Equal("2", Text("QuickSlots/Quick1/Water(Clone)/Count"));
 
         Game.Play(dir, "tap Resume");
-        Assert.Equal("10", Text("EquipmentWindow/Armor"));
+        Assert.Equal("40", Text("EquipmentWindow/Armor"));
         Assert.NotNull(Hud("EquipmentWindow/Head/Helmet(Clone)"));
+        Assert.Contains(Player.Instance.Equipment, i => i is SpecialItem);
         Assert.Equal("2", Text("QuickSlots/Quick1/Water(Clone)/Count"));
     }
 }

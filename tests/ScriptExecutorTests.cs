@@ -26,8 +26,17 @@ public class ScriptExecutorTests
         var json = JsonUtility.ToJson(executor, true);
         Object.Destroy(executor.gameObject);
         Engine.Step(1);
-        JsonUtility.FromJsonOverwrite(json, new GameObject("Scripts").AddComponent<ScriptExecutor>());
+        executor = new GameObject("Scripts").AddComponent<ScriptExecutor>();
+        JsonUtility.FromJsonOverwrite(json, executor);
         Engine.Step(60);
         Assert.InRange(health.CurrentHealth, 69.5f, 72.5f);
+
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        var before = health.CurrentHealth;
+        executor.ExecuteScript("{ }\nHeal(2.5):0.5;\n");
+        Engine.Step(30);
+        System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        Assert.InRange(health.CurrentHealth - before, 2f, 3f);
     }
 }

@@ -23,7 +23,7 @@ namespace Weaponry
         [SerializeField]
         private LayerMask explosionMask;
         [SerializeField]
-        private AnimationCurve damageOverDistance = AnimationCurve.Linear(0f, 0f, 1f, 30f);
+        private AnimationCurve damageOverDistance = AnimationCurve.Linear(0f, 30f, 1f, 0f);
         [SerializeField]
         private AnimationCurve forceOverDistance = AnimationCurve.Linear( 0f, 800f, 1f, 10f);
 

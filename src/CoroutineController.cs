@@ -45,7 +45,7 @@ public class CoroutineController
     // Coroutine 멈춤
     public bool Stop()
     {
-        if (Status == CoroutineController.STATUS.Running)
+        if (Status == CoroutineController.STATUS.Running || Status == CoroutineController.STATUS.Sleep)
         {
             Status = CoroutineController.STATUS.Stopped;
             return true;
@@ -140,6 +140,10 @@ public class CoroutineController
                     yield return null;
                 }
             }
+
+            // stopped while sleeping
+            if (Status == CoroutineController.STATUS.Stopped)
+                yield break;
 
             // check coroutine lifetime
             if (!m_coroutine.MoveNext())

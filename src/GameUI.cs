@@ -103,13 +103,13 @@ public class GameUI : MonoBehaviour
 
 	void LoadButtonsPosition()
 	{
-		// Stored entries are read by index into gameButton, so the saved array must have at least
-		// as many entries as gameButton, in the same order; reordering or adding buttons in the
-		// inspector shifts which saved rect each button gets.
+		// Stored entries are read by index into gameButton, in the same order; buttons past the end
+		// of a shorter saved array keep their place, and reordering buttons in the inspector shifts
+		// which saved rect each button gets.
 		SerializableRectTransform[] data = PlayerSaveManager.GetSettings<SerializableRectTransform[]>( saveName );
 		if ( data != null )
 		{
-			for ( int i = 0; i < gameButton.Length; i++ )
+			for ( int i = 0; i < gameButton.Length && i < data.Length; i++ )
 				data[ i ].SetupRectTransform( ref gameButton[ i ] );
 		}
 	}
@@ -231,8 +231,8 @@ public class GameUI : MonoBehaviour
 					// Returning to the default bar always exits edit mode without saving; unsaved
 					// drags keep their positions only until the next load.
 					Reset();
-					optionsBacklight.enabled = false;
-					settingsBacklight.enabled = true;
+					optionsBacklight.enabled = true;
+					settingsBacklight.enabled = false;
 					break;
 				case TopBarState.Options:
 					// Unhide UI

@@ -40,11 +40,11 @@ public class PositionSaver : MonoBehaviour
 
     IEnumerator Start()
     {
-        // Subscribes before waiting, so a save made while the database is still loading writes the
-        // current transform.
-        EventManager.Instance.OnSaveGame += Save;
         yield return WaitForDatabaseIsReady();
         Load();
+        // Subscribes only after loading, so a save made while the database is still loading keeps
+        // the stored transform.
+        EventManager.Instance.OnSaveGame += Save;
     }
 
     protected void OnDestroy()

@@ -156,7 +156,7 @@ public class SceneLoadManager
             OnLevelLoading(true);
 
         // Waits one unscaled frame so the loading screen can draw before the saving work starts.
-        yield return new WaitForSeconds(Time.unscaledDeltaTime);
+        yield return new WaitForSecondsRealtime(Time.unscaledDeltaTime);
 
         // Item holders and pickups of the outgoing scene are saved and removed before it unloads,
         // because afterward their objects are gone.
@@ -175,7 +175,7 @@ public class SceneLoadManager
         {
             if (OnUpdateLoadingProgress != null)
                 OnUpdateLoadingProgress(load.progress);
-            yield return new WaitForSeconds(Time.unscaledDeltaTime);
+            yield return new WaitForSecondsRealtime(Time.unscaledDeltaTime);
         }
         // Short real-time pause after the load, so it still runs when timeScale is zero.
         yield return new WaitForSecondsRealtime(0.2f);
@@ -213,7 +213,7 @@ public class SceneLoadManager
         {
             if (OnUpdateLoadingProgress != null)
                 OnUpdateLoadingProgress(load.progress);
-            yield return new WaitForSeconds(Time.unscaledDeltaTime);
+            yield return new WaitForSecondsRealtime(Time.unscaledDeltaTime);
         }
         yield return new WaitForSecondsRealtime(0.2f);
 

@@ -72,9 +72,10 @@ public class SoundPlayer : MonoBehaviour
 
     public void Play()
     {
-        // Also stops any running Switch, but switchCoroutine keeps its old handle; Next and
-        // Previous then stop it and start a new one.
+        // Also stops any running Switch and drops its handle, so WaitForEnd advances again; Next and
+        // Previous then start a new one.
         StopAllCoroutines();
+        switchCoroutine = null;
         StartCoroutine(WaitForEnd());
         // A paused or stopped clip resumes rather than being replaced.
         if (Source.clip == null)

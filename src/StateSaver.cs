@@ -101,11 +101,10 @@ public class StateSaver : MonoBehaviour
 
     IEnumerator Start()
     {
-        // Subscribed before loading, so a save made before Load writes the states set in the
-        // meantime.
-        EventManager.Instance.OnSaveGame += Save;
         yield return WaitForDatabaseIsReady();
         Load();
+        // Subscribed only after loading, so a save made before Load keeps the stored states.
+        EventManager.Instance.OnSaveGame += Save;
     }
 
     protected void OnDestroy()

@@ -149,6 +149,8 @@ public class UIManager : Singleton<UIManager>
         EventManager.Instance.OnSniperZoom += SniperSight;
         EventManager.Instance.OnGameSaved += ShowSaveText;
         GlobalEventReturn<bool>.Register("SimulateTouchWithMouse", CheckMouseSimulationMode);
+        SceneLoadManager.Instance.OnLevelLoading += lvlSplashScreen.SetActive;
+        SceneLoadManager.Instance.OnUpdateLoadingProgress += lvlSplashScreen.UpdateProgressBar;
     }
 
 
@@ -163,11 +165,6 @@ public class UIManager : Singleton<UIManager>
             SimulateTouchWithMouse = false;
         }
 
-        // These subscriptions are made in Awake but removed in OnDisable, so after a disable and
-        // re-enable the splash screen no longer receives loading events.
-        SceneLoadManager.Instance.OnLevelLoading += lvlSplashScreen.SetActive;
-        SceneLoadManager.Instance.OnUpdateLoadingProgress += lvlSplashScreen.UpdateProgressBar;
-    
         damageView.Init(m_player.FPPlayer);
         sniperView.Init(m_player.FPCamera);
         reflexSightView.Init(m_player.FPCamera);
@@ -968,9 +965,9 @@ public class UIManager : Singleton<UIManager>
     }
 
     /// <summary>
-    /// Scoping in hides the movement, flashlight, binoculars and jump controls and the main UI, and
-    /// scoping out restores them. Both branches act only when the current weapon has a sight, so a
-    /// weapon switched away mid-zoom leaves the controls hidden until a sighted weapon closes it.
+    /// Scoping in hides the movement, flashlight, binoculars and jump controls and the main UI when
+    /// the current weapon has a sight, and scoping out restores them whatever weapon is in hand by
+    /// then (only scoping in hides the binoculars button).
     /// </summary>
     void SniperSight(bool enable)
     {
@@ -1000,8 +997,7 @@ public class UIManager : Singleton<UIManager>
         }
         else
         {
-            Weapon weapon = Singleton<Player>.Instance.UsedWeapon;
-            if (weapon != null && weapon.Sight != null)
+            if (!binocularsButton.gameObject.activeSelf)
             {
                 if (sniperView.isActive)
                 {

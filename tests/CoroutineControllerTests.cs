@@ -29,5 +29,19 @@ public class CoroutineControllerTests
         Engine.Step(3);
         Assert.Equal(2, runs);
         Assert.Equal(CoroutineController.STATUS.None, controller.Status);
+
+        // Stopped while asleep without a timer: it ends there, and starts again.
+        controller.Setup(Save());
+        controller.Start();
+        Engine.Step(1);
+        Assert.True(controller.Sleep());
+        Engine.Step(1);
+        Assert.True(controller.Stop());
+        Engine.Step(3);
+        Assert.Equal(8, steps);
+        controller.Setup(Save());
+        Assert.True(controller.Start());
+        Engine.Step(3);
+        Assert.Equal(4, runs);
     }
 }

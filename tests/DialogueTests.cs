@@ -136,7 +136,7 @@ public class DialogueTests
         Game.Play();
         Assert.Equal("Ore mined", Mine(() => { Game.Run("frames 70", "pull Knob 40 0"); Game.Until(() => Free, 300); }));
         Assert.True(Free);
-        // The clock runs out in game time; 400 frames of it.
+        // The clock runs out in game time, 400 frames of it; the knob resting on its pad (off its anchor) mines nothing.
         Assert.Equal("The vein crumbled", Mine(() => Game.Pass(400 / 30f)));
         Assert.True(Free);
         Assert.Equal("Mining cancelled", Mine(() => Game.Run("tap CancelMining")));

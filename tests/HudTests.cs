@@ -23,6 +23,11 @@ public class HudTests
         Assert.False(Player.Instance.FPPlayer.Dead.Active);
         Assert.Equal("100%", Game.Text("HP"));
         Assert.Equal(800f, Player.Instance.Money);
+
+        // Restarted under the options' pause: the reload goes on in real time.
+        for (int i = 0; i < 4; i++) Game.Run("key F10");
+        Game.Run("tap Options", "tap Restart", "frames 30");
+        Assert.False(Player.Instance.FPPlayer.Dead.Active);
     }
 
     [Fact]
@@ -67,6 +72,15 @@ public class HudTests
         Game.Play(dir, "tap Resume");
         Assert.Equal(new Vector2(300f, 200f), At("Jump"));
         Assert.Equal(run, At("Run"));
+
+        // A layout saved before the last button came: the rest follow it, and the whole layout is saved again.
+        var saved = PlayerSaveManager.GetSettings<SerializableRectTransform[]>("buttonsPosition");
+        System.Array.Resize(ref saved, saved.Length - 1);
+        PlayerSaveManager.UpdateSettings("buttonsPosition", saved);
+        Game.Play(dir, "tap Resume");
+        Assert.Equal(new Vector2(300f, 200f), At("Jump"));
+        Game.Run("tap Options", "tap EditButtons", "tap SaveButtons");
+        Assert.Equal(saved.Length + 1, PlayerSaveManager.GetSettings<SerializableRectTransform[]>("buttonsPosition").Length);
     }
 
     [Fact]

@@ -114,7 +114,8 @@ public class SavingTests
         Assert.False(player.FPController.StateEnabled("Freeze"));
         Game.Run("move 0 -1 30");
         IntoThePassage();
-        Game.Run("tap Yes", "frames 20");
+        // Yes under the options' pause: the load goes on in real time.
+        Game.Run("tap Options", "tap Yes", "frames 20", "tap CloseOptions");
         Assert.Equal(Scenes.Level2, SceneManager.GetActiveScene().name);
         Assert.Equal(new Vector3(0f, 1f, -3f), player.transform.position);
         Assert.Equal(3, PickUps());

@@ -150,6 +150,14 @@ public class WeaponsTests
         Assert.False(Player.Instance.UsedWeapon.ZoomOn);
         Assert.DoesNotContain("sniper scope", Screen());
         Assert.Equal(0f, camera.ZoomOffset);
+        // The pistol taken while the scope comes up: the pistol's zoom ends the scope and the controls come back.
+        Wear("Makarov");
+        Game.Find<Button>("Zoom").onClick.Invoke();
+        Engine.Step(2);
+        Game.Run("tap NextWeapon", "frames 30", "tap Zoom", "tap Zoom");
+        var screen = Screen();
+        Assert.DoesNotContain("sniper scope", screen);
+        Assert.Contains("Jump", screen);
 
         Wear("AK-74");
         Game.Run("tap NextWeapon");

@@ -156,7 +156,7 @@ namespace GameHost
             description.GetComponent<QuestDescriptionPanel>().Set("questName", description.Text("QuestName", "")).Set("questDescription", description.Text("Description", ""));
         }
 
-        // The mining mini-game: time and progress bars, the spinning arrow, the knob on its pad (drag it), a cancel button.
+        // The mining mini-game: time and progress bars, the spinning arrow, the knob on its pad low down (drag it), a cancel button.
         static GameObject MineGame()
         {
             var game = Build.UiPrefab("MineMiniGame", typeof(Canvas));
@@ -165,6 +165,7 @@ namespace GameHost
             time.value = 10f;
             game.Ui("Progress", typeof(Slider)).GetComponent<Slider>().maxValue = 30f;
             var pad = game.Ui("Pad", typeof(Image), typeof(ScrollRect));
+            pad.transform.localPosition = new Vector3(0f, -150f, 0f);
             var knob = pad.Icon("Knob", "knob");
             pad.GetComponent<ScrollRect>().content = knob.rectTransform;
             var mine = game.AddComponent<MineMiniGame>().Set("timeSlider", time).Set("progressSlider", game.transform.Find("Progress").GetComponent<Slider>())

@@ -142,7 +142,7 @@ namespace MiniGames
 
                 var knobParent = knob.parent as RectTransform;
 
-                Vector3 difference = knob.anchoredPosition - knobParent.anchoredPosition;
+                Vector3 difference = knob.position - knobParent.position;
 
                 // Offsets inside the threshold add no progress, so a knob resting near its centre
                 // earns nothing.

@@ -124,11 +124,11 @@ namespace WorldMachineDialogueSystem
 						Debug.LogError("No matching display method for statement variant of type " + authorStatement.GetType().Name + Statement.GetType().Name + " in window of type" + window.GetType().Name);
 					}
 				}
+			}
 
-				if (!wasSuccess)
-				{
-					Debug.LogError("Not found matching method for dialogue statement");
-				}
+			if (!wasSuccess)
+			{
+				Debug.LogError("Not found matching method for dialogue statement");
 			}
 		}
 

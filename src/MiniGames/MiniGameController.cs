@@ -34,7 +34,7 @@ namespace MiniGames
                 return;
             }
 
-            miniGame = (GameObject)Instantiate(miniGamePrefab, transform.position, transform.rotation);
+            miniGame = Instantiate(miniGamePrefab, transform.position, transform.rotation);
             var currentMiniGame = miniGame.GetComponentInChildren<IMiniGame>();
             if (currentMiniGame == null)
             {

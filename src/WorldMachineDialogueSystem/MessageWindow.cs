@@ -99,7 +99,7 @@ namespace WorldMachineDialogueSystem
 		[ShowStatementMethod]
 		public void ShowImageAndTextStatement(DialogueTextStatement author, ImageAndTextDialogueStatement statement)
 		{
-			var item = (GameObject) Instantiate(textAndImageItemPrefab, transform.position, transform.rotation);
+			var item = Instantiate(textAndImageItemPrefab, transform.position, transform.rotation);
 			var itemGroup = item.GetComponent<LayoutGroup>();
 			var element = item.GetComponent<LayoutElement>();
 			var size = item.GetComponent<DialogueStatementSizeProvider>();

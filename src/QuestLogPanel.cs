@@ -35,17 +35,17 @@ public class QuestLogPanel : MonoBehaviour
             : holder.CompletedQuestsCount;
         for (var i = 0; i < len; ++i)
         {
-            QuestStateMachine child = type == QuestLogType.Active
+            QuestStateMachine quest = type == QuestLogType.Active
                 ? holder.GetActiveQuest(i).Key
                 : holder.GetCompletedQuest(i);
             
-            var ga = Instantiate(questItemPrefab, transform.position, transform.rotation, transform);
+            var entry = Instantiate(questItemPrefab, transform.position, transform.rotation, transform);
             // Each entry adds its preferred height plus spacing; the trailing spacing is removed
             // after the loop.
-            currentSize += ga.GetComponent<LayoutElement>().preferredHeight + layout.spacing;
+            currentSize += entry.GetComponent<LayoutElement>().preferredHeight + layout.spacing;
 
-            var button = ga.GetComponent<QuestPalmtopItem>();
-            button.Init(child);
+            var button = entry.GetComponent<QuestPalmtopItem>();
+            button.Init(quest);
         }
 
         currentSize -= layout.spacing;

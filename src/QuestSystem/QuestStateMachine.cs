@@ -28,14 +28,14 @@ namespace QuestSystem
             int startIndex = 0;
 
             while (true) {
-                string dialogueIdToBeSet = "Quest " + startIndex;
+                string questIdToBeSet = "Quest " + startIndex;
 
-                if (Array.Find(quests, x => x.questId == dialogueIdToBeSet) != null) {
+                if (Array.Find(quests, x => x.questId == questIdToBeSet) != null) {
                     ++startIndex;
                     continue;
                 }
 
-                questId = dialogueIdToBeSet;
+                questId = questIdToBeSet;
                 break;
             }
         }

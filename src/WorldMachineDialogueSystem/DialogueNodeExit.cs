@@ -76,9 +76,9 @@ namespace WorldMachineDialogueSystem
         {
             base.OnEnter(transition);
 
-            var t = action as IOnEnterHandler;
-            if (t != null) {
-                t.OnEnter(transition);
+            var handler = action as IOnEnterHandler;
+            if (handler != null) {
+                handler.OnEnter(transition);
             }
         }
 
@@ -86,9 +86,9 @@ namespace WorldMachineDialogueSystem
         {
             base.Update();
 
-            var t = action as IOnUpdateHandler;
-            if (t != null) {
-                t.Update();
+            var handler = action as IOnUpdateHandler;
+            if (handler != null) {
+                handler.Update();
             }
         }
 
@@ -96,9 +96,9 @@ namespace WorldMachineDialogueSystem
         {
             base.OnExit(transition);
 
-            var t = action as IOnExitHandler;
-            if (t != null) {
-                t.OnExit(transition);
+            var handler = action as IOnExitHandler;
+            if (handler != null) {
+                handler.OnExit(transition);
             }
         }
     }

@@ -59,18 +59,18 @@ namespace WorldMachineDialogueSystem
 		{
 			get
 			{
-				var res = pairs.Find(x => x.Language == Localization.LocalizationManager.CurrentLanguage);
-				if (res == null)
+				var pair = pairs.Find(x => x.Language == Localization.LocalizationManager.CurrentLanguage);
+				if (pair == null)
 				{
-					res = pairs.Find(x => x.Language == Localization.LocalizationManager.DefaultLanguage);
+					pair = pairs.Find(x => x.Language == Localization.LocalizationManager.DefaultLanguage);
 				}
 
-				if (res == null)
+				if (pair == null)
 				{
 					return null;
 				}
 
-				return res.LocalizedString;
+				return pair.LocalizedString;
 			}
 		}
 

@@ -222,19 +222,19 @@ namespace WorldMachineDialogueSystem
 			text.fontSize = fontSize;
 			text.verticalOverflow = VerticalWrapMode.Overflow;
 
-			var res = text.transform as RectTransform;
+			var textRect = text.transform as RectTransform;
 			// Width is set before reading preferredHeight, because the wrapped text height depends
 			// on it.
-			res.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, panel.rect.width - textShift);
+			textRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, panel.rect.width - textShift);
 			
-			var textPreferedHeight = res.GetComponent<Text>().preferredHeight;
+			var textPreferedHeight = textRect.GetComponent<Text>().preferredHeight;
 
 			// Height is the wrapped text height plus padding: 36 px of text with additionalSize 14
 			// gives 50.
 			var size = textPreferedHeight + additionalSize;
 
-			res.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, size);
-			var sizeProvider = res.gameObject.AddComponent<DialogueStatementSizeProvider>();
+			textRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, size);
+			var sizeProvider = textRect.gameObject.AddComponent<DialogueStatementSizeProvider>();
 			sizeProvider.Height = size;
 			var statementSize = statementText.AddComponent<LayoutElement>();
 
@@ -243,12 +243,12 @@ namespace WorldMachineDialogueSystem
 			// out until the next recalculation.
 			panel.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, RecalculateHeight(panel));
 			
-			var scale = res.transform.localScale;
-			res.SetParent(panel);
-			res.localScale = scale;
+			var scale = textRect.transform.localScale;
+			textRect.SetParent(panel);
+			textRect.localScale = scale;
 			statementSize.preferredHeight = size;
 			statementSize.preferredWidth = panel.rect.width - textShift;
-			res.localPosition = Vector3.zero;
+			textRect.localPosition = Vector3.zero;
 			panel.GetComponent<VerticalLayoutGroup>().SetLayoutVertical();
 			return statementText;
 		}

@@ -92,9 +92,7 @@ namespace QuestSystem
 
         public static QuestHolderSerializedData Deserialize(string value)
         {
-            var result = JsonUtility.FromJson<QuestHolderSerializedData>(value);
-
-            return result;
+            return JsonUtility.FromJson<QuestHolderSerializedData>(value);
         }
     }
 }

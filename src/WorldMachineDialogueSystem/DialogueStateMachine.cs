@@ -34,8 +34,6 @@ namespace WorldMachineDialogueSystem
             defaultVariantAuthor = this.CreateStateMachineObject<DialogueTextStatement>();
             defaultVariantAuthor.VariableName = "Default variant author";
 
-            var oldVariables = GetAllVariables();
-
             layersGroup = this.CreateStateMachineObject<LayersGroup>();
             layersGroup.GroupName = "Root";
 

@@ -17,7 +17,7 @@ public class DialogueTests
     static float[] Money() { return new[] { Player.Instance.Money, Find<NPC>().Money }; }
 
     [Fact]
-    public void J46_TalkShowsStatementsAndRepliesAndEnds()
+    public void TalkShowsStatementsAndRepliesAndEnds()
     {
         Game.Play();
         Game.Use("Trader");
@@ -35,7 +35,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void J47_TradeBuysAndSellsAtMarkupWithAForcedSaleThenLeaves()
+    public void TradeBuysAndSellsAtMarkupWithAForcedSaleThenLeaves()
     {
         Game.Play();
         Game.Use("Helmet(Clone)");
@@ -67,7 +67,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void J48_TraderMoneyMarkupAndDialogueAreSavedAndRestored()
+    public void TraderMoneyMarkupAndDialogueAreSavedAndRestored()
     {
         var dir = Game.Play();
         var npc = Find<NPC>();
@@ -85,7 +85,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void J49_QuestStartsFromDialogueRunsCompletesAndIsSavedAndListed()
+    public void QuestStartsFromDialogueRunsCompletesAndIsSavedAndListed()
     {
         var dir = Game.Play();
         Game.Use("Trader");
@@ -131,7 +131,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void J53_J54_MiningEndsBySuccessTimeoutOrCancelWithTheHudBack()
+    public void MiningEndsBySuccessTimeoutOrCancelWithTheHudBack()
     {
         Game.Play();
         Assert.Equal("Ore mined", Mine(() => { Game.Run("frames 70", "pull Knob 40 0"); Game.Until(() => Free, 300); }));

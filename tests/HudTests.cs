@@ -7,7 +7,7 @@ public class HudTests
     static Vector2 At(string name) { return Engine.ScreenPosition(GameObject.Find("HUD").transform.Find(name)); }
 
     [Fact]
-    public void J5_DeathWindowRestartsFromTheLastSave()
+    public void DeathWindowRestartsFromTheLastSave()
     {
         Game.Play();
         Player.Instance.Money = 800f;
@@ -31,7 +31,7 @@ public class HudTests
     }
 
     [Fact]
-    public void J6_ExitInTheOptionsQuits()
+    public void ExitInTheOptionsQuits()
     {
         Game.Play();
         Game.Run("tap Options");
@@ -40,7 +40,7 @@ public class HudTests
     }
 
     [Fact]
-    public void J8_OptionsPauseCloseTheInventoryAndKeepTheSensitivities()
+    public void OptionsPauseCloseTheInventoryAndKeepTheSensitivities()
     {
         var dir = Game.Play();
         Game.Run("tap Inventory", "tap Options");
@@ -62,7 +62,7 @@ public class HudTests
     }
 
     [Fact]
-    public void J9_DraggedButtonsComeBackAtTheNextStart()
+    public void DraggedButtonsComeBackAtTheNextStart()
     {
         var dir = Game.Play();
         var run = At("Run");
@@ -84,7 +84,7 @@ public class HudTests
     }
 
     [Fact]
-    public void J13_ToastsHelpSplashAndTheBackKey()
+    public void ToastsHelpSplashAndTheBackKey()
     {
         Game.Play();
         Assert.Null(GameObject.Find("LoadingSplash"));
@@ -112,7 +112,7 @@ public class HudTests
     }
 
     [Fact]
-    public void J14_PalmtopHidesTheHudUntilClosed()
+    public void PalmtopHidesTheHudUntilClosed()
     {
         Game.Play();
         Game.Run("tap Palmtop");

@@ -16,7 +16,7 @@ public class ItemsTests
     static IconItem Icon(string holder, string item) { return Cells(holder).icons.Find(i => i != null && i.name == item + "(Clone)"); }
 
     [Fact]
-    public void J16_WeightOverloadsThenSticks()
+    public void WeightOverloadsThenSticks()
     {
         Game.Play();
         Assert.Equal("bag", Hud("Inventory/Skin").GetComponent<Image>().sprite.name);
@@ -45,7 +45,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J19_LookButtonNamesWhatIsInViewAndUsesIt()
+    public void LookButtonNamesWhatIsInViewAndUsesIt()
     {
         Game.Play();
         Game.Run("walkto Helmet(Clone)", "face Helmet(Clone)");
@@ -64,7 +64,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J27_PickedUpItemsJoinTheirStack()
+    public void PickedUpItemsJoinTheirStack()
     {
         Game.Play();
         PickUp("Medkit");
@@ -76,7 +76,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J28_PanelsOpenAndAnIconShowsItsActions()
+    public void PanelsOpenAndAnIconShowsItsActions()
     {
         Game.Play();
         PickUp("Pistol");
@@ -100,7 +100,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J29_PropertiesShowTheItemAndTellTheWindows()
+    public void PropertiesShowTheItemAndTellTheWindows()
     {
         Game.Play();
         bool? open = null;
@@ -119,7 +119,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J30_UsedItemsTakeEffectAndTheStackDrops()
+    public void UsedItemsTakeEffectAndTheStackDrops()
     {
         Game.Play();
         Game.Run("key F10", "key F10");
@@ -133,7 +133,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J31_WornArmourProtectsOpensSlotsAndSpecialItemsAppear()
+    public void WornArmourProtectsOpensSlotsAndSpecialItemsAppear()
     {
         Game.Play();
         PickUp("ProtectiveSuit");
@@ -161,7 +161,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J32_DroppedItemLiesInFrontAndIsSaved()
+    public void DroppedItemLiesInFrontAndIsSaved()
     {
         Game.Play();
         PickUp("Water");
@@ -176,7 +176,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J33_BoxItemsAreTakenAndTheRestStays()
+    public void BoxItemsAreTakenAndTheRestStays()
     {
         Game.Play();
         Game.Use("Box");
@@ -190,7 +190,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J34_WorkbenchCraftsFromTheBagOrGivesTrash()
+    public void WorkbenchCraftsFromTheBagOrGivesTrash()
     {
         Game.Play();
         PickUp("ScrapMetal");
@@ -204,7 +204,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J35_RecipeBookInThePalmtop()
+    public void RecipeBookInThePalmtop()
     {
         Game.Play();
         Game.Run("tap Palmtop");
@@ -215,7 +215,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J36_QuickSlotsUseTheirItemsUnlessLocked()
+    public void QuickSlotsUseTheirItemsUnlessLocked()
     {
         Game.Play();
         PickUp("Water");
@@ -230,7 +230,7 @@ public class ItemsTests
     }
 
     [Fact]
-    public void J37_PlayerItemsComeBackAfterASaveAndAfterDeath()
+    public void PlayerItemsComeBackAfterASaveAndAfterDeath()
     {
         var dir = Game.Play();
         PickUp("Water");

@@ -59,7 +59,7 @@ public class MachineTests
     static List<StateMachineObject> Objects(StateMachine m) { return m.Get<List<StateMachineObject>>("objects"); }
 
     [Fact]
-    public void J50_NodesAssignComputeLogFindAndSetActive()
+    public void NodesAssignComputeLogFindAndSetActive()
     {
         Engine.Reset();
         var door = new GameObject("Door") { tag = "Finish" };
@@ -112,7 +112,7 @@ public class MachineTests
     }
 
     [Fact]
-    public void J51_InventoryChangesReachTheEventLayersOfRunningMachinesOnly()
+    public void InventoryChangesReachTheEventLayersOfRunningMachinesOnly()
     {
         Game.Play();
         MachineProbe.Calls.Clear();

@@ -20,7 +20,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J15_RunningDrainsEnergyToAPantAndRestRegainsIt()
+    public void RunningDrainsEnergyToAPantAndRestRegainsIt()
     {
         Game.Play();
         var player = Player.Instance;
@@ -39,7 +39,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J17_JumpLiftsThePlayer()
+    public void JumpLiftsThePlayer()
     {
         Game.Play();
         var player = Player.Instance;
@@ -50,7 +50,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J18_FootstepsSoundOfTheSurface()
+    public void FootstepsSoundOfTheSurface()
     {
         Game.Play();
         var player = Player.Instance;
@@ -61,7 +61,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J20_FlashlightDrainsGoesOutAndABatteryRecharges()
+    public void FlashlightDrainsGoesOutAndABatteryRecharges()
     {
         var dir = Game.Play();
         var light = Game.Find<FlashLight>("Flashlight");
@@ -85,7 +85,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J21_AKillZoneHurtsWithFlashAndArrowThenKills()
+    public void AKillZoneHurtsWithFlashAndArrowThenKills()
     {
         Game.Play();
         var player = Player.Instance;
@@ -102,7 +102,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J22_HungerAndThirstGrowColourHurtAreLoweredAndSaved()
+    public void HungerAndThirstGrowColourHurtAreLoweredAndSaved()
     {
         var dir = Game.Play();
         var player = Player.Instance;
@@ -125,7 +125,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J23_DamageBleedsHurtsOverTimeAndStops()
+    public void DamageBleedsHurtsOverTimeAndStops()
     {
         Game.Play();
         var player = Player.Instance;
@@ -138,7 +138,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J24_RadiationAndToxicityRiseHurtAndAreLowered()
+    public void RadiationAndToxicityRiseHurtAndAreLowered()
     {
         Game.Play();
         var player = Player.Instance;
@@ -164,7 +164,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J25_AnOpenInventoryFreezesTheInput()
+    public void AnOpenInventoryFreezesTheInput()
     {
         Game.Play();
         var player = Player.Instance;
@@ -183,7 +183,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J26_EnergyCheatAndSelfDamage()
+    public void EnergyCheatAndSelfDamage()
     {
         Game.Play();
         var player = Player.Instance;
@@ -195,7 +195,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J55_MusicPlayerPlaysSwitchesPausesAndGoesOn()
+    public void MusicPlayerPlaysSwitchesPausesAndGoesOn()
     {
         Game.Play();
         var radio = Game.Find<AudioSource>("Radio");
@@ -224,7 +224,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J56_AmbientZoneFanAndParticleHelpers()
+    public void AmbientZoneFanAndParticleHelpers()
     {
         Game.Play();
         var swamp = GameObject.Find("Swamp").GetComponentsInChildren<AudioSource>();

@@ -20,7 +20,7 @@ public class SavingTests
     }
 
     [Fact]
-    public void J2_ResumeLoadsTheSavedLevelAtTheSavedPointWithThePlayersState()
+    public void ResumeLoadsTheSavedLevelAtTheSavedPointWithThePlayersState()
     {
         var dir = Game.Play();
         var player = Player.Instance;
@@ -75,7 +75,7 @@ public class SavingTests
     }
 
     [Fact]
-    public void J3_TerminalAndCheckPointSaveOnceAtATimeAndShowGameSaved()
+    public void TerminalAndCheckPointSaveOnceAtATimeAndShowGameSaved()
     {
         var dir = Game.Play();
         UnityEngine.Object.FindObjectOfType<PickUpItem>().OnUse(UnityEngine.Object.FindObjectOfType<Player>());
@@ -100,7 +100,7 @@ public class SavingTests
     }
 
     [Fact]
-    public void J4_DoorAndLinkTakeThePlayerToLevel2AndBack()
+    public void DoorAndLinkTakeThePlayerToLevel2AndBack()
     {
         var dir = Game.Play();
         var player = Player.Instance;
@@ -144,7 +144,7 @@ public class SavingTests
     }
 
     [Fact]
-    public void J7_TheHatchAndTheCrateAreRememberedAfterALoad()
+    public void TheHatchAndTheCrateAreRememberedAfterALoad()
     {
         var dir = Game.Play();
         Game.Use("HatchLever");

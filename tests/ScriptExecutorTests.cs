@@ -6,7 +6,7 @@ using Xunit;
 public class ScriptExecutorTests
 {
     [Fact]
-    public void J52_DrugScriptsHealOverTimeWaitIncludeAndSurviveSaving()
+    public void DrugScriptsHealOverTimeWaitIncludeAndSurviveSaving()
     {
         Engine.Reset();
         var player = new GameObject("Player");

@@ -7,7 +7,7 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void J1_MainMenuStartsResumesAndQuits()
+    public void MainMenuStartsResumesAndQuits()
     {
         var dir = Game.Start();
         var kept = Directory.CreateDirectory(Path.Combine(dir, "autosave")).FullName + "/kept";
@@ -31,7 +31,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J10_LanguageSwitchChangesTextsAndIsKept()
+    public void LanguageSwitchChangesTextsAndIsKept()
     {
         var dir = Game.Start();
         Assert.Equal("Main menu", Game.Text("Title"));
@@ -44,7 +44,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J11_GraphicsSettingsAreKeptAndFollowed()
+    public void GraphicsSettingsAreKeptAndFollowed()
     {
         var dir = Game.Start();
         Assert.Equal(1024, Screen.width);
@@ -65,7 +65,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J12_ButtonOpensTheUrl()
+    public void ButtonOpensTheUrl()
     {
         Game.Start();
         Game.Run("tap Site");

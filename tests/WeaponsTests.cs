@@ -47,7 +47,7 @@ public class WeaponsTests
     static float EnemyHealth { get { return Game.Find<Image>("Enemy/EnemyHealth/Health").fillAmount; } }
 
     [Fact]
-    public void J38_WeaponsAreSwitchedAndHidden()
+    public void WeaponsAreSwitchedAndHidden()
     {
         Game.Play();
         Wear("Makarov");
@@ -78,7 +78,7 @@ public class WeaponsTests
     }
 
     [Fact]
-    public void J39_FireHitsTheEnemyUntilTheMagazineIsEmpty()
+    public void FireHitsTheEnemyUntilTheMagazineIsEmpty()
     {
         Game.Play();
         var rifle = Armed("AK-74", "5.45", 30);
@@ -111,7 +111,7 @@ public class WeaponsTests
     }
 
     [Fact]
-    public void J40_ReloadTakesTheInventorysRoundsShotgunShellByShell()
+    public void ReloadTakesTheInventorysRoundsShotgunShellByShell()
     {
         Game.Play();
         var shotgun = Wear("shotgun");
@@ -131,7 +131,7 @@ public class WeaponsTests
     }
 
     [Fact]
-    public void J41_SniperScopeZoomsInStepsAndTheReflexSightShows()
+    public void SniperScopeZoomsInStepsAndTheReflexSightShows()
     {
         Game.Play();
         Armed("SVD", "7.62", 10);
@@ -167,7 +167,7 @@ public class WeaponsTests
     }
 
     [Fact]
-    public void J42_BinocularsZoomInStepsOverTheHiddenWeapon()
+    public void BinocularsZoomInStepsOverTheHiddenWeapon()
     {
         Game.Play();
         Wear("Makarov");
@@ -194,7 +194,7 @@ public class WeaponsTests
     }
 
     [Fact]
-    public void J43_UnloadedRoundsLeaveTheWeapon()
+    public void UnloadedRoundsLeaveTheWeapon()
     {
         Game.Play();
         var pistol = Armed("Makarov", "9x18", 8);
@@ -207,7 +207,7 @@ public class WeaponsTests
     }
 
     [Fact]
-    public void J44_TheEnemyDiesAndItsBodyIsLooted()
+    public void TheEnemyDiesAndItsBodyIsLooted()
     {
         Game.Play();
         Armed("SVD", "7.62", 10);
@@ -232,7 +232,7 @@ public class WeaponsTests
     }
 
     [Fact]
-    public void J45_DetonatorsSetOffExplosivesThatHurtAndPushInTheirRadius()
+    public void DetonatorsSetOffExplosivesThatHurtAndPushInTheirRadius()
     {
         Game.Play();
         var crate = GameObject.Find("Crate").transform;

@@ -20,7 +20,7 @@ namespace GameHost
                 typeof(Player), typeof(HungryHandler), typeof(BleedingHandler), typeof(RadiationHandler), typeof(ToxicityHandler),
                 typeof(FootStepManager), typeof(DamageSelf), typeof(PlayerQuestsHolder));
             go.tag = "Player";
-            go.layer = 30;
+            go.layer = LayerHelper.PLAYERLAYER;
             go.GetComponent<AudioSource>().playOnAwake = false;
             go.GetComponent<DamageSelf>().Set("damage", 25f);
 

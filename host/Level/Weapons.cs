@@ -130,7 +130,7 @@ namespace GameHost
             plank.GetComponent<BoxCollider>().size = new Vector3(1.2f, 2f, 0.1f);
             plank.transform.rotation = Quaternion.Euler(0f, 334f, 0f);
             Charge("LaserMine", new Vector3(12f, 0.5f, 0f)).Detonator<LaserDetonator>("Laser", new Vector3(10f, 1f, 2f))
-                .Set("hitMask", (LayerMask)~(1 << 2)).transform.rotation = Quaternion.LookRotation(Vector3.right);
+                .Set("hitMask", (LayerMask)~(1 << LayerHelper.IGNORERAYCAST)).transform.rotation = Quaternion.LookRotation(Vector3.right);
             Build.Root("LaserPost", new Vector3(16f, 1f, 2f), typeof(BoxCollider));
             var trip = Charge("TripMine", new Vector3(22f, 0.5f, 0f)).Detonator<TriggerDetonator>("TripWire", new Vector3(22f, 1f, 2f));
             var tripWire = trip.gameObject.AddComponent<BoxCollider>();

@@ -21,8 +21,7 @@ static public class DataPrefs
             BinaryFormatter formatter = new BinaryFormatter();
             using (FileStream fs = new FileStream(path, FileMode.Open))
             {
-                T data = (T)formatter.Deserialize(fs);
-                return data;
+                return (T)formatter.Deserialize(fs);
             }
         }
 
@@ -67,8 +66,7 @@ static public class DataPrefs
             {
                 using (FileStream fs = new FileStream(path, FileMode.Open))
                 {
-                    T data = (T)formatter.Deserialize(fs);
-                    return data;
+                    return (T)formatter.Deserialize(fs);
                 }
             } catch(System.Exception ex)
             {
@@ -106,8 +104,7 @@ static public class DataPrefs
         {
             using (FileStream fs = new FileStream(path, FileMode.Open))
             {
-                T data = (T)formatter.Deserialize(fs);
-                return data;
+                return (T)formatter.Deserialize(fs);
             }
         }
 
@@ -119,8 +116,7 @@ static public class DataPrefs
         BinaryFormatter formatter = new BinaryFormatter();
         using (MemoryStream ms = new MemoryStream(asset.bytes))
         {
-            T data = (T)formatter.Deserialize(ms);
-            return data;
+            return (T)formatter.Deserialize(ms);
         }
     }
 }

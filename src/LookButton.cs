@@ -16,8 +16,7 @@ public class LookButton : MonoBehaviour
 	{
 		get
 		{
-			bool temp = true;
-			return m_text.enabled == temp;
+			return m_text.enabled;
 		}
 	}
 

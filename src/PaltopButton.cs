@@ -29,6 +29,6 @@ public class PaltopButton : MonoBehaviour
         }
 
         // A new palmtop is created on every click; nothing prevents several being open at once.
-        var g = Instantiate(palmtopPrefab, Vector3.zero, Quaternion.identity);
+        Instantiate(palmtopPrefab, Vector3.zero, Quaternion.identity);
     }
 }

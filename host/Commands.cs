@@ -24,7 +24,7 @@ namespace GameHost
             int space = line.IndexOf(' ');
             string command = space < 0 ? line : line.Substring(0, space);
             string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
-            var a = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            var words = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             try
             {
                 switch (command)
@@ -32,16 +32,16 @@ namespace GameHost
                     case "tap": var target = Find(rest, true); Pointer(target, true, false); Engine.Frame(); Pointer(target, false, true); break;
                     case "hold": Pointer(Find(rest, true), true, false); break;
                     case "release": Pointer(Find(rest, true), false, true); break;
-                    case "pull": Pull(string.Join(" ", a.Take(a.Length - 2)), new Vector2(F(a[a.Length - 2]), F(a[a.Length - 1]))); break;
+                    case "pull": Pull(string.Join(" ", words.Take(words.Length - 2)), new Vector2(F(words[words.Length - 2]), F(words[words.Length - 1]))); break;
                     case "key": Key(rest, true); Engine.Frame(); Key(rest, false); break;
-                    case "move": Move(F(a[0]), F(a[1]), int.Parse(a[2])); break;
-                    case "turn": Turn(F(a[0]), F(a[1])); break;
+                    case "move": Move(F(words[0]), F(words[1]), int.Parse(words[2])); break;
+                    case "turn": Turn(F(words[0]), F(words[1])); break;
                     case "face": Face(rest); break;
                     case "walkto": WalkTo(rest); break;
-                    case "type": Type(a[0], rest.Substring(a[0].Length).Trim()); break;
-                    case "wheel": Engine.SetAxis("Mouse ScrollWheel", F(a[0])); Engine.Frame(); Engine.SetAxis("Mouse ScrollWheel", 0f); break;
-                    case "drag": Drag(a[0], new Vector2(F(a[1]), F(a[2]))); break;
-                    case "frames": Engine.Step(int.Parse(a[0])); return !Engine.QuitRequested;
+                    case "type": Type(words[0], rest.Substring(words[0].Length).Trim()); break;
+                    case "wheel": Engine.SetAxis("Mouse ScrollWheel", F(words[0])); Engine.Frame(); Engine.SetAxis("Mouse ScrollWheel", 0f); break;
+                    case "drag": Drag(words[0], new Vector2(F(words[1]), F(words[2]))); break;
+                    case "frames": Engine.Step(int.Parse(words[0])); return !Engine.QuitRequested;
                     case "screen": Screen(); return true;
                     case "quit": return false;
                     default: Console.WriteLine(Usage); return true;

@@ -74,7 +74,7 @@ public class ApplicationManager : Singleton<ApplicationManager>
         // a fresh coroutine.
         if (saveGameController != null)
         {
-            if (saveGameController.Status != (CoroutineController.STATUS.Running))
+            if (saveGameController.Status != CoroutineController.STATUS.Running)
             {
                 saveGameController.Setup(CreateGameSave());
                 saveGameController.Start();
@@ -107,7 +107,7 @@ public class ApplicationManager : Singleton<ApplicationManager>
     {
         if (sceneLoadController != null)
         {
-            if (sceneLoadController.Status != (CoroutineController.STATUS.Running))
+            if (sceneLoadController.Status != CoroutineController.STATUS.Running)
             {
                 sceneLoadController.Setup(SceneLoadManager.Instance.Reload());
                 sceneLoadController.Start();
@@ -124,7 +124,7 @@ public class ApplicationManager : Singleton<ApplicationManager>
     {
         if (sceneLoadController != null)
         {
-            if (sceneLoadController.Status != (CoroutineController.STATUS.Running))
+            if (sceneLoadController.Status != CoroutineController.STATUS.Running)
             {
                 sceneLoadController.Setup(SceneLoadManager.Instance.Load(point));
                 sceneLoadController.Start();

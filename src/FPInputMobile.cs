@@ -73,7 +73,7 @@ public sealed class FPInputMobile : FPInput
         {
             FPPlayer.WearWeapon.TryStart(1, true);
         }
-        if ((eg_Input.GetButtonDown("HideWeapon")))
+        if (eg_Input.GetButtonDown("HideWeapon"))
         {
             Player.Instance.SwitchWeaponHideState();
         }

@@ -61,11 +61,11 @@ public class UIManager : Singleton<UIManager>
     private FadeText fadeText;
 
     [SerializeField]
-    private UIManager.SniperView sniperView;
+    private SniperView sniperView;
     [SerializeField]
-    private UIManager.ReflexSightView reflexSightView;
+    private ReflexSightView reflexSightView;
     [SerializeField]
-    private UIManager.DamageView damageView;
+    private DamageView damageView;
 
     [SerializeField]
     private Text overload;
@@ -270,7 +270,7 @@ public class UIManager : Singleton<UIManager>
 
     public void PingPongHelp()
     {
-        inputButtonsDescription.enabled = inputButtonsDescription.enabled ? false : true;
+        inputButtonsDescription.enabled = !inputButtonsDescription.enabled;
     }
 
     /// <summary>
@@ -1558,7 +1558,7 @@ public class UIManager : Singleton<UIManager>
             
         }
 
-        public bool isActive { get { return (scope.enabled == true); } }
+        public bool isActive { get { return scope.enabled; } }
 
         public void SetActive(bool enable)
         {

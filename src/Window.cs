@@ -335,11 +335,11 @@ public class Window : MonoBehaviour
             if (sprite != null)
             {
                 photo.sprite = sprite;
-                photo.enabled = (true);
+                photo.enabled = true;
             }
             else if (photo.enabled)
             {
-                photo.enabled = (false);
+                photo.enabled = false;
             }
         }
     }

@@ -31,14 +31,14 @@ public class ViewField : MonoBehaviour
         if (!trigger.isTrigger)
             trigger.isTrigger = true;
         // Layer 2 is Unity's built-in Ignore Raycast layer, keeping this volume out of raycasts.
-        if (gameObject.layer != 2)
-            gameObject.layer = 2;
+        if (gameObject.layer != LayerHelper.IGNORERAYCAST)
+            gameObject.layer = LayerHelper.IGNORERAYCAST;
     }
 
     void OnTriggerEnter(Collider other)
     {
         // Only colliders on layer 30 count as the player.
-        if (other.gameObject.layer == 30)
+        if (other.gameObject.layer == LayerHelper.PLAYERLAYER)
         {
             if(EventManager.Instance.OnViewFieldEnter != null)
                 EventManager.Instance.OnViewFieldEnter(other, trigger);
@@ -49,7 +49,7 @@ public class ViewField : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.layer == 30)
+        if (other.gameObject.layer == LayerHelper.PLAYERLAYER)
         {
             if (EventManager.Instance.OnViewFieldExit != null)
                 EventManager.Instance.OnViewFieldExit(other, trigger);

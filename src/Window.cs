@@ -551,11 +551,11 @@ public class Window : MonoBehaviour
         if (type == Type.Sell)
         {
             // The maximum weight shown is 70 kg for the sell window and 100 kg for the buy window.
-            bottomText.text = string.Format("Общий вес: {0:N2} кг (max {1:N2} кг)", allItems.TotalWeight, 70);
+            bottomText.text = string.Format("Общий вес: {0:N2} кг (max {1:N2} кг)", allItems.TotalWeight, Config.maxWeight);
         }
         else
         {
-            bottomText.text = string.Format("Общий вес: {0:N2} кг (max {1:N2} кг)", allItems.TotalWeight, 100);
+            bottomText.text = string.Format("Общий вес: {0:N2} кг (max {1:N2} кг)", allItems.TotalWeight, Config.maxNPCWeight);
         }
     }
 

@@ -3,11 +3,11 @@ using UnityEngine;
 [RequireComponent(typeof(ParticleSystem))]
 public class CFX_AutoStopLoopedEffect : MonoBehaviour {
 	public float effectDuration = 2.5f;
-	private float d;
+	private float timeLeft;
 
 	void OnEnable()
 	{
-		d = effectDuration;
+		timeLeft = effectDuration;
 	}
 	
 	/// <summary>
@@ -15,10 +15,10 @@ public class CFX_AutoStopLoopedEffect : MonoBehaviour {
 	/// CFX_Demo_Translate.
 	/// </summary>
 	void Update () {
-		if (d > 0)
+		if (timeLeft > 0)
 		{
-			d = d - Time.deltaTime;
-			if (d <= 0)
+			timeLeft = timeLeft - Time.deltaTime;
+			if (timeLeft <= 0)
 			{
 				GetComponent<ParticleSystem>().Stop(true);
 				CFX_Demo_Translate demo = gameObject.GetComponent<CFX_Demo_Translate>();

@@ -61,9 +61,9 @@ public class LookButton : MonoBehaviour
 	/// <summary>
 	/// A true argument hides the label; conversation start hides it and conversation end shows it.
 	/// </summary>
-	void HideText( bool enabled )
+	void HideText( bool hide )
 	{
-		m_text.gameObject.SetActive( !enabled );
+		m_text.gameObject.SetActive( !hide );
 	}
 
 	/// <summary>

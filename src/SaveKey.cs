@@ -36,8 +36,8 @@ public class SaveKey : MonoBehaviour
 
         if (items.Length > 0)
         {
-            var last = Array.Find(items, x => x.itemIndex == itemIndex && x != this);
-            if (last == null)
+            var duplicate = Array.Find(items, x => x.itemIndex == itemIndex && x != this);
+            if (duplicate == null)
             {
                 return;
             }

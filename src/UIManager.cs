@@ -1681,17 +1681,17 @@ public class UIManager : Singleton<UIManager>
 
         private void ShowArrow(DamageInfo info)
         {
-            Vector3 v = info.Source.position - m_player.transform.position;
+            Vector3 direction = info.Source.position - m_player.transform.position;
             // Flattens the direction to the horizontal plane so a source above or below the player
             // does not skew the arrow angle.
-            v.y = 0;
-            float angle = Vector3.Angle(m_player.transform.TransformDirection(Vector3.forward), v);
-            Vector3 cross = m_player.transform.InverseTransformPoint(info.Source.position);
+            direction.y = 0;
+            float angle = Vector3.Angle(m_player.transform.TransformDirection(Vector3.forward), direction);
+            Vector3 localSource = m_player.transform.InverseTransformPoint(info.Source.position);
             // The sign of atan2(x, z) of the source in player-local space tells left from right,
             // since Vector3.Angle alone is unsigned (0 to 180); it flips the rotation axis so the
             // arrow turns toward the side the hit came from. A source directly behind gives angle
             // 180 and either sign.
-            arrow.transform.rotation = Quaternion.AngleAxis(angle, Mathf.Sign(Mathf.Atan2(cross.x, cross.z)) * -Vector3.forward);
+            arrow.transform.rotation = Quaternion.AngleAxis(angle, Mathf.Sign(Mathf.Atan2(localSource.x, localSource.z)) * -Vector3.forward);
             arrowImage.CrossFadeAlpha(1, 0, true);
             arrowImage.CrossFadeAlpha(0, 3f, true);
         }

@@ -157,11 +157,11 @@ public class Window : MonoBehaviour
             return weaponItem != null && weaponItem.Ammo.Equals(ammo);
         });
 
-        List<IconItem> bus = selectedItems.icons.FindAll(query);
-        List<IconItem> ship = allItems.icons.FindAll(query);
-        bus.AddRange(ship);
+        List<IconItem> icons = selectedItems.icons.FindAll(query);
+        List<IconItem> listed = allItems.icons.FindAll(query);
+        icons.AddRange(listed);
 
-        return bus;
+        return icons;
     }
 
     private void HighlightWeaponForAmmo(BaseItem ammo, bool state)
@@ -360,11 +360,11 @@ public class Window : MonoBehaviour
     public void AddIcons(NPC npc)
     {
         curNPC = npc;
-        var bus = Inventory.Instance.GetIcons();
+        var inventoryIcons = Inventory.Instance.GetIcons();
 
-        allItems.icons.AddRange(bus);
+        allItems.icons.AddRange(inventoryIcons);
 
-        foreach (var icon in bus)
+        foreach (var icon in inventoryIcons)
         {
             // Items worn by the player are listed only when they belong in a quick-select slot.
             if (icon.Item.wearState == WearState.Player && (icon.Item.WearType & WearTypes.QuickSelect) != WearTypes.QuickSelect)

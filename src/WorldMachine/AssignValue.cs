@@ -3,8 +3,6 @@ using System.Reflection;
 using UnityEngine;
 using WorldMachine;
 using WorldMachineReflectionUtility;
-using Attributes = System.Attribute;
-using MethodInfo = System.Reflection.MethodInfo;
 
 namespace WorldMachine
 {
@@ -59,7 +57,7 @@ namespace WorldMachine
     /// Marks a variable method that AssignValue may call to take a value from another variable.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method)]
-    public class AssignValueMethodAttribute : Attributes
+    public class AssignValueMethodAttribute : Attribute
     {
     }
 }

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using WorldMachine;
 using WorldMachineReflectionUtility;
-using Attributes = System.Attribute;
 
 namespace WorldMachine
 {

@@ -30,14 +30,14 @@ public class FlashLight : MonoBehaviour
         LightIntensity = m_light.intensity;
         // Step is two fifteenths of full intensity: with intensity 1.5 it is 0.2, and seven
         // dimming steps leave 0.1.
-        m_intensityStep = m_light.intensity / 15 * 2;
+        m_intensityStep = m_light.intensity / Config.flashlightBlinkCount * 2;
         MathfHelper.Round(ref m_intensityStep, 2);
     }
 
     void Start()
     {
         // A missing save gives a full battery (100), 15 flickers and the light off.
-        if (!Load()) Init(100, 15, STATE.Off); 
+        if (!Load()) Init(Config.flashlightTime, Config.flashlightBlinkCount, STATE.Off); 
     }
 	
     void OnEnable()
@@ -92,7 +92,7 @@ public class FlashLight : MonoBehaviour
     {
         m_light.intensity = LightIntensity;
         // Init goes through SetState, so a saved On state restarts the discharge coroutine.
-        Init(100, 15, STATE.Off);
+        Init(Config.flashlightTime, Config.flashlightBlinkCount, STATE.Off);
     }
 
     private void Init(float charge, int blinkLeft, STATE state)
@@ -107,8 +107,8 @@ public class FlashLight : MonoBehaviour
         BatteryCharge += charge;
         // Charge stays within 0..100; flicker count and full brightness come back with any
         // recharge.
-        BatteryCharge = Mathf.Clamp(BatteryCharge, 0, 100);
-        BinkCount = 15;
+        BatteryCharge = Mathf.Clamp(BatteryCharge, 0, Config.flashlightTime);
+        BinkCount = Config.flashlightBlinkCount;
         m_light.intensity = LightIntensity;
         // Changing the state ends the flicker loop on its next check, and the coroutine then
         // restarts steady discharge.

@@ -755,7 +755,7 @@ public class Player : Singleton<Player>
 				BatteryItem battery = icon.Item as BatteryItem;
 				if (battery != null)
 				{
-					flashLight.Recharge(100);
+					flashLight.Recharge(Config.flashlightTime);
 				}
 			}
 		}

@@ -39,7 +39,7 @@ public class Player : Singleton<Player>
 	private EnergyHandler energyHandler;
 
 	private PlayerEyes eyes;
-	[SerializeField, Space(5), Range(0.1f, 5)] private float itemLookDistance = 2;
+	[SerializeField, Space(5), Range(0.1f, 5)] private float itemLookDistance = Config.itemViewDistance;
 	[SerializeField] private LayerMask itemMask;
 	[SerializeField] private LayerMask itemBlockingMask;
 
@@ -744,7 +744,7 @@ public class Player : Singleton<Player>
 				// 100 energy or more the kit does nothing but the sound.
 				if (energyHandler.Energy < 100)
 				{
-					energyHandler.GrowthSpeed += 2f;
+					energyHandler.GrowthSpeed += Config.energyKit;
 					// The method name string must match DisableEnergyKit. Renaming it silently
 					// breaks the undo and leaves GrowthSpeed raised.
 					Invoke("DisableEnergyKit", energy.Energy);
@@ -867,7 +867,7 @@ public class Player : Singleton<Player>
 
 	private void DisableEnergyKit()
 	{
-		energyHandler.GrowthSpeed -= 2f;
+		energyHandler.GrowthSpeed -= Config.energyKit;
 	}
 
 	private void UpdateAmmoCount(AmmoItem ammo)
@@ -897,7 +897,7 @@ public class Player : Singleton<Player>
 
 	bool CanStartRun()
 	{
-		if (energyHandler.Energy < 20)
+		if (energyHandler.Energy < Config.minRunEnergy)
 			return false;
 		if (FPController.Velocity.magnitude < 0.2f)
 			return false;
@@ -1405,9 +1405,9 @@ public class Player : Singleton<Player>
 		// The item always appears half a unit from the camera's lowered point, whatever the hit
 		// distance was. The distance only scales the impulse.
 		pickUpItem.transform.position = fpCamera.transform.position + Vector3.down * verticalDist + direction.normalized * 0.5f;
-		// Random.Range(1, 1) with int arguments always returns 1, so the impulse equals the
-		// direction vector.
-		pickUpItem.Body.AddForce(direction * UnityEngine.Random.Range(1, 1), ForceMode.Impulse);
+		// The throw power range has equal int ends, so Random.Range always returns 1 and the
+		// impulse equals the direction vector.
+		pickUpItem.Body.AddForce(direction * UnityEngine.Random.Range(Config.minThrowPower, Config.maxThrowPower), ForceMode.Impulse);
 		int side = UnityEngine.Random.value > 0.5f ? 1 : -1;
 		// The spin is a whole number from 10 to 99 (the int overload excludes the upper bound),
 		// with a random sign.

@@ -25,13 +25,13 @@ public class WeightHandler
     }
 
     private void Update(float weight) {
-        if (weight <= 70)
+        if (weight <= Config.maxWeight)
         {
             if(state != STATE.None) {
                 SetState(STATE.None);
             }
         }
-        else if (weight > 70 && weight <= 80)
+        else if (weight > Config.maxWeight && weight <= Config.overloadWeight)
         {
             if (state != STATE.Overload)
             {
@@ -56,7 +56,7 @@ public class WeightHandler
                 if(state == STATE.Stuck) {
                     m_player.FPController.SetState("Stuck");
                 }
-                m_energyHandler.GrowthSpeed += 1f;
+                m_energyHandler.GrowthSpeed += Config.overloadEnergyDelta;
                 break;
             case STATE.Overload:
                 if (state == STATE.Stuck)
@@ -64,13 +64,13 @@ public class WeightHandler
                     m_player.FPController.SetState("Stuck");
                 }
                 else if (state == STATE.None) { 
-                    m_energyHandler.GrowthSpeed -= 1f;
+                    m_energyHandler.GrowthSpeed -= Config.overloadEnergyDelta;
                 }
                 break;
             case STATE.Stuck:
                 m_player.FPController.SetState("Stuck", true);
                 if (state == STATE.None) {
-                    m_energyHandler.GrowthSpeed -= 1f;
+                    m_energyHandler.GrowthSpeed -= Config.overloadEnergyDelta;
                 }
                 break;
         }

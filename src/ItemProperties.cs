@@ -134,9 +134,9 @@ public class ItemProperties : BaseUIWindow
 		itemName.text = LocalizationManager.GetLocalized( item.Name );
 		weight.text = string.Format( weightString, item.TotalWeight );
 		price.text = item.IsQuestItem ? questItemString : string.Format( moneyString, item.TotalPrice );
-		string temp = LocalizationManager.GetLocalized( item.Description );
-		if ( !string.IsNullOrEmpty( temp ) )
-			description.text = temp;
+		string localizedDescription = LocalizationManager.GetLocalized( item.Description );
+		if ( !string.IsNullOrEmpty( localizedDescription ) )
+			description.text = localizedDescription;
 		else
 			description.text = string.Empty;
 
@@ -153,10 +153,10 @@ public class ItemProperties : BaseUIWindow
 	{
 		// Copies are parented with worldPositionStays false so they take the template's layout
 		// instead of keeping world coordinates.
-		var temp = Instantiate( line );
-		temp.transform.SetParent( line.transform.parent, false );
-		lineHolder.Add( temp );
-		return temp;
+		var copy = Instantiate( line );
+		copy.transform.SetParent( line.transform.parent, false );
+		lineHolder.Add( copy );
+		return copy;
 	}
 
 	void MakeLinesForKit( DrugItem kit )
@@ -172,13 +172,13 @@ public class ItemProperties : BaseUIWindow
 			return;
 		}
 
-		foreach (var var in variables)
+		foreach (var variable in variables)
 		{
-			var lineDesc = lineDescription.GetByName( var.type );
+			var lineDesc = lineDescription.GetByName( variable.type );
 			if ( lineDesc == null )
-				lineDesc = customDescriptions.Find( x => x.typeName == var.type );
+				lineDesc = customDescriptions.Find( x => x.typeName == variable.type );
 			if ( lineDesc != null )
-				MakeLine().Setup( lineDesc, var.value );
+				MakeLine().Setup( lineDesc, variable.value );
 		}
 	}
 
@@ -238,8 +238,8 @@ public class ItemProperties : BaseUIWindow
 		}
 		else if ( type == typeof( BatteryItem ) )
 		{
-			BatteryItem antiradin = ( BatteryItem )item;
-			MakeLine().Setup( lineDescription.Get( Description.Id.battery ), antiradin.Capacity.ToString() );
+			BatteryItem battery = ( BatteryItem )item;
+			MakeLine().Setup( lineDescription.Get( Description.Id.battery ), battery.Capacity.ToString() );
 		}
 		else if ( type == typeof( DrugItem ) || type.IsSubclassOf( typeof( DrugItem ) ) )
 		{
@@ -264,8 +264,8 @@ public class ItemProperties : BaseUIWindow
 		}
 		else if ( type == typeof( SpecialItem ) )
 		{
-			SpecialItem quest = ( SpecialItem )item;
-			var info = quest.Infos;
+			SpecialItem special = ( SpecialItem )item;
+			var info = special.Infos;
 			for ( int i = 0; i < info.features.Count; i++ )
 			{
 				var feature = info.features[ i ];

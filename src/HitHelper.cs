@@ -32,21 +32,21 @@ public static class HitHelper
 
             // Hit distance as a fraction of range, 0 to 1, is the input for all falloff curves; a
             // hit at 25 m of 100 m gives 0.25.
-            float aDist = hit.distance / bullet.fireRange;
-            float resultD = bullet.damage * Mathf.Clamp01(bullet.damageFalloff.Evaluate(aDist));
+            float relativeDistance = hit.distance / bullet.fireRange;
+            float hitDamage = bullet.damage * Mathf.Clamp01(bullet.damageFalloff.Evaluate(relativeDistance));
 
-            var goDamage = hit.collider.gameObject.GetComponent(typeof(IDestroyable)) as IDestroyable;
+            var destroyable = hit.collider.gameObject.GetComponent(typeof(IDestroyable)) as IDestroyable;
 
-            if (goDamage != null)
+            if (destroyable != null)
             {
-                goDamage.GetDamage(resultD, direction);
+                destroyable.GetDamage(hitDamage, direction);
             }
 
             var body = hit.rigidbody;
 
             if (body)
             {
-                float force = bullet.forceOverDistance.Evaluate(aDist);
+                float force = bullet.forceOverDistance.Evaluate(relativeDistance);
                 // Force pushes into the surface at the hit point, the opposite of its normal.
                 body.AddForceAtPosition(-hit.normal * force, hit.point, ForceMode.Impulse);
             }
@@ -55,7 +55,7 @@ public static class HitHelper
 
             if (damageHandler)
             {
-                damageHandler.Damage(new DamageInfo(resultD, origin, DamageInfo.DamageType.Physical));
+                damageHandler.Damage(new DamageInfo(hitDamage, origin, DamageInfo.DamageType.Physical));
             }
 
             var SFXHit = hit.collider.gameObject.GetComponent<SFX.SFXHitManager>();
@@ -83,11 +83,11 @@ public static class HitHelper
                 var ball = hit.collider.GetComponent<Decorations.BallisticObject>();
                 if (ball != null)
                 {
-                    float penetrationP = Mathf.Clamp01(bullet.penetrationPowerOverDistance.Evaluate(aDist)) * bullet.penetrationPower;
+                    float penetrationPower = Mathf.Clamp01(bullet.penetrationPowerOverDistance.Evaluate(relativeDistance)) * bullet.penetrationPower;
                     // Angle is the absolute cosine between the normal and the shot: 1 for a
                     // head-on hit, near 0 for a grazing one.
                     float angle = Mathf.Abs(Vector3.Dot(hit.normal, direction.normalized));
-                    var type = ball.GetInterationType(penetrationP, angle);
+                    var type = ball.GetInterationType(penetrationPower, angle);
                     if (type != Decorations.BallisticObject.InterationType.NonPenetration)
                     {
                         bullet.penetrationsCount--;

@@ -22,11 +22,10 @@ public class RecipeItem : MonoBehaviour
         recipeItemText.text = recipe.RecipeName;
         for (int i = 0; i < recipe.Ingredients.Count; ++i)
         {
-            var ingredient = recipe.Ingredients[i];
             // Icons are created unparented and reparented below; the scale is saved and restored
             // so reparenting does not change it.
-            var ga = Instantiate(iconPrefab, transform.position, transform.rotation);
-            var iconComponent = ga.GetComponent<RecipeItemIcon>();
+            var iconObject = Instantiate(iconPrefab, transform.position, transform.rotation);
+            var iconComponent = iconObject.GetComponent<RecipeItemIcon>();
             iconComponent.Init(recipe.Ingredients[i], recipe.Type == Recipe.RecipeType.Assembly, null);
             var scale = iconComponent.transform.localScale;
             iconComponent.transform.SetParent(recipeIngredientsPanel);
@@ -39,9 +38,8 @@ public class RecipeItem : MonoBehaviour
 
         for (int i = 0; i < recipe.ResultingItems.Count; ++i)
         {
-            var ingredient = recipe.ResultingItems[i];
-            var ga = Instantiate(iconPrefab, transform.position, transform.rotation);
-            var iconComponent = ga.GetComponent<RecipeItemIcon>();
+            var iconObject = Instantiate(iconPrefab, transform.position, transform.rotation);
+            var iconComponent = iconObject.GetComponent<RecipeItemIcon>();
             // Each result gets the result before it as previousItem; the first gets null.
             iconComponent.Init(recipe.ResultingItems[i], recipe.Type == Recipe.RecipeType.Assembly, i > 0 ? recipe.ResultingItems[i - 1] : null);
             var scale = iconComponent.transform.localScale;

@@ -31,8 +31,8 @@ public class RecipeItemIcon : MonoBehaviour
             probabilityPanel.gameObject.SetActive(true);
 
             // For example, a probability of 0.256 shows as "26%".
-            int p = (int)Mathf.Round(resutingInfo.Probability * 100f);
-            probabilityText.text = p + "%";
+            int percent = (int)Mathf.Round(resutingInfo.Probability * 100f);
+            probabilityText.text = percent + "%";
         }
         else
         {

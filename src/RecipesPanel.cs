@@ -24,12 +24,12 @@ public class RecipesPanel : MonoBehaviour
         {
             var recipe = holder.GetRecipe(i);
 
-            var ga = Instantiate(recipeItemPrefab, transform.position, transform.rotation);
-            var itemGa = ga.GetComponent<RecipeItem>();
-            itemGa.Init(recipe);
-            var scale = itemGa.transform.localScale;
-            itemGa.transform.SetParent(transform);
-            itemGa.transform.localScale = scale;
+            var recipeObject = Instantiate(recipeItemPrefab, transform.position, transform.rotation);
+            var recipeItem = recipeObject.GetComponent<RecipeItem>();
+            recipeItem.Init(recipe);
+            var scale = recipeItem.transform.localScale;
+            recipeItem.transform.SetParent(transform);
+            recipeItem.transform.localScale = scale;
 
             // Each recipe adds the fixed recipeHeight, not its actual layout height.
             currentSize += recipeHeight;

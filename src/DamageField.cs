@@ -69,11 +69,11 @@ public class DamageField : MonoBehaviour
     {
         if(other.gameObject.layer == 30)
         {
-            Player damageHandler = other.GetComponent<Player>();
+            Player player = other.GetComponent<Player>();
 
-            if (damageHandler != null)
+            if (player != null)
             {
-                targetList.Add(damageHandler);
+                targetList.Add(player);
                 // Keeps a second damage loop from starting while one runs.
                 if (state != STATE.Damage)
                 {
@@ -87,11 +87,11 @@ public class DamageField : MonoBehaviour
     {
         if (other.gameObject.layer == 30)
         {
-            Player damageHandler = other.GetComponent<Player>();
+            Player player = other.GetComponent<Player>();
 
-            if (damageHandler != null)
+            if (player != null)
             {
-                targetList.Remove(damageHandler);
+                targetList.Remove(player);
             }
         }
     }

@@ -45,7 +45,7 @@ public class HungryHandler : MonoBehaviour
         /// </summary>
         private Dictionary<ColorTransition.Transition, System.Action> transitionTable = new Dictionary<ColorTransition.Transition, System.Action>();
 
-        private HungryHandler m_damageHandler;
+        private HungryHandler m_handler;
         /// <summary>
         /// The damage coroutine is started and stopped by its method name, so that name must match
         /// a coroutine method on HungryHandler.
@@ -74,7 +74,7 @@ public class HungryHandler : MonoBehaviour
 
         public void Init(HungryHandler handler, string coroutine)
         {
-            m_damageHandler = handler;
+            m_handler = handler;
             damageRoutine = coroutine;
 
             noneLevel = maxHungry * 0.25f;
@@ -120,7 +120,7 @@ public class HungryHandler : MonoBehaviour
             DamageData = yellowStateDamage;
             // Entering yellow or red from a non-damaging state starts the damage routine. Moving
             // between yellow and red only swaps DamageData, so the routine keeps running.
-            m_damageHandler.StartCoroutine(damageRoutine);
+            m_handler.StartCoroutine(damageRoutine);
         }
 
         private void NoneToRed()
@@ -128,7 +128,7 @@ public class HungryHandler : MonoBehaviour
             skin.gameObject.SetActive(true);
             skin.color = thirdColor;
             DamageData = redStateDamage;
-            m_damageHandler.StartCoroutine(damageRoutine);
+            m_handler.StartCoroutine(damageRoutine);
         }
 
         private void GreenToNone()
@@ -140,27 +140,27 @@ public class HungryHandler : MonoBehaviour
         {
             skin.color = secondColor;
             DamageData = yellowStateDamage;
-            m_damageHandler.StartCoroutine(damageRoutine);
+            m_handler.StartCoroutine(damageRoutine);
         }
 
         private void GreenToRed()
         {
             skin.color = thirdColor;
             DamageData = redStateDamage;
-            m_damageHandler.StartCoroutine(damageRoutine);
+            m_handler.StartCoroutine(damageRoutine);
         }
 
         private void YellowToNone()
         {
             // Leaving yellow or red for None or Green stops the routine, so at most one instance
             // runs per meter.
-            m_damageHandler.StopCoroutine(damageRoutine);
+            m_handler.StopCoroutine(damageRoutine);
             skin.gameObject.SetActive(false);
         }
 
         private void YellowToGreen()
         {
-            m_damageHandler.StopCoroutine(damageRoutine);
+            m_handler.StopCoroutine(damageRoutine);
             skin.color = firstColor;
         }
 
@@ -174,13 +174,13 @@ public class HungryHandler : MonoBehaviour
 
         private void RedToNone()
         {
-            m_damageHandler.StopCoroutine(damageRoutine);
+            m_handler.StopCoroutine(damageRoutine);
             skin.gameObject.SetActive(false);
         }
 
         private void RedToGreen()
         {
-            m_damageHandler.StopCoroutine(damageRoutine);
+            m_handler.StopCoroutine(damageRoutine);
             skin.color = firstColor;
         }
 

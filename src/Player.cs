@@ -65,8 +65,8 @@ public class Player : Singleton<Player>
 	[SerializeField] private float itemRadius = 1f;
 	[SerializeField] private LayerMask dropItemLayerMask;
 
-	private int hideWeaponMask;
-	private int showWeaponMask;
+	private int hideWeaponLayer;
+	private int showWeaponLayer;
 
 	public float MouseLookSensivity
 	{
@@ -239,8 +239,8 @@ public class Player : Singleton<Player>
 
 			weaponHolder.Init(this);
 
-			hideWeaponMask = LayerMask.NameToLayer("CameraHide");
-			showWeaponMask = LayerMask.NameToLayer("Weapon");
+			hideWeaponLayer = LayerMask.NameToLayer("CameraHide");
+			showWeaponLayer = LayerMask.NameToLayer("Weapon");
 
 			m_input = GetComponent<FPInputMobile>();
 
@@ -1129,14 +1129,14 @@ public class Player : Singleton<Player>
 					// While the scope overlay is shown, every child of the sniper rifle moves to
 					// the CameraHide layer. ZoomOff sends the event that moves them back to
 					// Weapon.
-					transform.gameObject.layer = hideWeaponMask;
+					transform.gameObject.layer = hideWeaponLayer;
 				}
 			}
 			else
 			{
 				foreach (var transform in transforms)
 				{
-					transform.gameObject.layer = showWeaponMask;
+					transform.gameObject.layer = showWeaponLayer;
 				}
 			}
 		}

@@ -106,8 +106,8 @@ public class Workbench : Box
                 {
                     foreach (Recipe.ResutingCraftInfo info in items)
                     {
-                        BaseItem prefab = allItems.Find(x => x.PickUpPath == info.PrefabName);
-                        IconItem icon = holder.CreateItem(prefab, true);
+                        BaseItem catalogueItem = allItems.Find(x => x.PickUpPath == info.PrefabName);
+                        IconItem icon = holder.CreateItem(catalogueItem, true);
                         if (icon.Item is StackableItem)
                         {
                             icon.Item.Count = isTrash ? itemsCount : info.Count;
@@ -116,7 +116,7 @@ public class Workbench : Box
                         {
                             for (int i = (isTrash ? itemsCount : info.Count) - 1; i > 0; i--)
                             {
-                                holder.CreateItem(prefab.Copy(), true);
+                                holder.CreateItem(catalogueItem.Copy(), true);
                             }
                         }
                     }

@@ -42,14 +42,14 @@ public class EnergyHandler
         // clamped to 0..100.
         if (energy < 100.0f)
         {
-            float e = Mathf.Clamp(energy, 0, 100);
+            float clampedEnergy = Mathf.Clamp(energy, 0, 100);
             if (m_player.OnUpdateEnergy != null)
             {
-                m_player.OnUpdateEnergy(e);
+                m_player.OnUpdateEnergy(clampedEnergy);
             }
             // At zero energy the run is forced to stop and the pant sound plays, unless it is
             // already playing.
-            if (e == 0 && m_player.FPPlayer.Run.Active)
+            if (clampedEnergy == 0 && m_player.FPPlayer.Run.Active)
             {
                 m_player.FPPlayer.Run.Stop(0.0f);
                 if (audioSource != null && audioSource.isPlaying)

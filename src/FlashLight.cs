@@ -116,20 +116,20 @@ public class FlashLight : MonoBehaviour
             State = STATE.On;
     }
 
-    public void SetState(STATE n_state)
+    public void SetState(STATE newState)
     {
         // With endless light the battery is never drained and no coroutine runs.
         if (Config.endlessFlashlight)
         {
-            if (n_state == STATE.On && State != STATE.On)
+            if (newState == STATE.On && State != STATE.On)
                 m_light.enabled = true;
-            else if (n_state == STATE.Off && State != STATE.Off)
+            else if (newState == STATE.Off && State != STATE.Off)
                 m_light.enabled = false;
 
-            State = n_state;
+            State = newState;
         }
         else
-            switch (n_state)
+            switch (newState)
             {
                 case STATE.On:
                     // Only a light that is off or uninitialised can switch on; an empty battery
@@ -138,7 +138,7 @@ public class FlashLight : MonoBehaviour
                         if (BatteryCharge > 0)
                         {
                             m_light.enabled = true;
-                            State = n_state;
+                            State = newState;
                             StartCoroutine("BatteryDiscarge");
                         }
                         else if (State == STATE.Off)
@@ -155,7 +155,7 @@ public class FlashLight : MonoBehaviour
                         if (m_light.enabled)
                             m_light.enabled = false;
 
-                        State = n_state;
+                        State = newState;
                     }
                     break;
                 case STATE.Blink:
@@ -164,7 +164,7 @@ public class FlashLight : MonoBehaviour
                     if (State == STATE.None)
                     {
                         m_light.enabled = true;
-                        State = n_state;
+                        State = newState;
                         StartCoroutine("BatteryDiscarge");
                     }
                     break;

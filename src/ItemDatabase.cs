@@ -49,13 +49,13 @@ public class ItemDatabase : Singleton<ItemDatabase>
 
     private bool SameDbFile(string pathFrom, string pathTo)
     {
-        string md51 = GetMD5(pathFrom);
-        string md52 = GetMD5(pathTo);
+        string hashFrom = GetMD5(pathFrom);
+        string hashTo = GetMD5(pathTo);
 
-        if (string.IsNullOrEmpty(md51) || string.IsNullOrEmpty(md52))
+        if (string.IsNullOrEmpty(hashFrom) || string.IsNullOrEmpty(hashTo))
             return false;
 
-        return md51.Equals(md52, StringComparison.Ordinal);
+        return hashFrom.Equals(hashTo, StringComparison.Ordinal);
     }
 
     private string GetMD5(string path)

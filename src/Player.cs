@@ -310,11 +310,11 @@ public class Player : Singleton<Player>
 
 		Load();
 
-		var cheatManager = FindObjectsOfType<CheatManager>();
+		var cheatManagers = FindObjectsOfType<CheatManager>();
 
-		foreach (var c in cheatManager)
+		foreach (var cheatManager in cheatManagers)
 		{
-			c.OnCheatEntered.AddListener(OnCheat);
+			cheatManager.OnCheatEntered.AddListener(OnCheat);
 		}
 	}
 
@@ -962,14 +962,14 @@ public class Player : Singleton<Player>
 	{
 		// unhideWeapon is copied first because UnHideWeapon clears it, and the UI needs the value
 		// from before that.
-		var temp = unhideWeapon;
+		var weaponRestored = unhideWeapon;
 		if (unhideWeapon)
 		{
 			UnHideWeapon();
 		}
 		FPCamera.SetState("Binocular", false, false, false);
 		FPController.SetState("Zoom", false, false, false);
-		UIManager.Instance.OnBinocularsOff(temp, temp);
+		UIManager.Instance.OnBinocularsOff(weaponRestored, weaponRestored);
 	}
 
 	IEnumerator EnableBinoculars()

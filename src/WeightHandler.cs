@@ -5,7 +5,7 @@ using UnityEngine;
 public class WeightHandler
 {
     public enum STATE { None, Overload, Stuck }
-    public delegate void ChangeState(STATE n_state);
+    public delegate void ChangeState(STATE newState);
 
     [HideInInspector]
     [SerializeField] private STATE state = STATE.None;
@@ -50,8 +50,8 @@ public class WeightHandler
     /// Compares against the old state, so GrowthSpeed drops by 1 once when leaving None and rises
     /// by 1 when returning to None. Switching between Overload and Stuck leaves it unchanged.
     /// </summary>
-    private void SetState(STATE n_state) {
-        switch(n_state) {
+    private void SetState(STATE newState) {
+        switch(newState) {
             case STATE.None:
                 if(state == STATE.Stuck) {
                     m_player.FPController.SetState("Stuck");
@@ -75,7 +75,7 @@ public class WeightHandler
                 break;
         }
         // Assigned after the switch because the cases test the previous state.
-        state = n_state;
+        state = newState;
         if(m_player.OnChangeState != null) {
             m_player.OnChangeState(state);
         }

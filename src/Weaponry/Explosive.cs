@@ -120,21 +120,21 @@ namespace Weaponry
         {
             Gizmos.color = new Color(1f, 0f, 0f, 0.3f);
             Gizmos.DrawSphere(this.transform.position, this.damageRadius);
-            float theta_scale = 5f;
-            Quaternion q1 = Quaternion.AngleAxis(theta_scale, Vector3.right);
-            Quaternion q2 = Quaternion.AngleAxis(theta_scale, Vector3.up);
+            float stepAngle = 5f;
+            Quaternion tiltStep = Quaternion.AngleAxis(stepAngle, Vector3.right);
+            Quaternion turnStep = Quaternion.AngleAxis(stepAngle, Vector3.up);
             var currentVector = Vector3.up;
-            for (int i = 0; i * theta_scale < 90; i++)
+            for (int i = 0; i * stepAngle < 90; i++)
             {
-                currentVector = q1 * currentVector;
-                for (int j = 0; j * theta_scale < 360; j++)
+                currentVector = tiltStep * currentVector;
+                for (int j = 0; j * stepAngle < 360; j++)
                 {
                     RaycastHit hit;
                     if (Physics.Raycast(this.transform.position, currentVector, out hit, this.damageRadius, explosionMask.value))
                     {
                         Debug.DrawLine(this.transform.position, hit.point);
                     }
-                    currentVector = q2 * currentVector;
+                    currentVector = turnStep * currentVector;
                 }
 
             }

@@ -775,7 +775,6 @@ public class Player : Singleton<Player>
 	/// </summary>
 	public IEnumerator Heal(string amount, string time)
 	{
-		float startTime = Time.time;
 		float delay = 0f;
 
 		if (!float.TryParse(time, NumberStyles.Float, CultureInfo.InvariantCulture, out delay))
@@ -828,7 +827,6 @@ public class Player : Singleton<Player>
 
 	public IEnumerator Deradiate(string amount, string time)
 	{
-		float startTime = Time.time;
 		float delay = 0f;
 
 		if (!float.TryParse(time, NumberStyles.Float, CultureInfo.InvariantCulture, out delay))

@@ -46,9 +46,9 @@ public class AmmoItem : StackableItem
 
     public override StackableItem Copy(int count)
     {
-        AmmoItem i = (AmmoItem)MemberwiseClone();
-        i.m_count = count;
-        return i;
+        AmmoItem item = (AmmoItem)MemberwiseClone();
+        item.m_count = count;
+        return item;
     }
 
     public override BaseItem Copy()

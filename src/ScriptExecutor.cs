@@ -513,14 +513,12 @@ public class ScriptExecutor : MonoBehaviour
             // updateTime. For example, Heal(amount) becomes Heal(amount, time).
             parameters.Add(timeName);
 
-            var command = new Command
+            return new Command
             {
                 commandName = commandName, 
                 parameters = parameters.ToArray(), 
                 time = timeName, 
             };
-
-            return command;
         }
 
         public bool Execute(ScriptExecutor executor)

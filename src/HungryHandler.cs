@@ -378,16 +378,16 @@ public class HungryHandler : MonoBehaviour
     private void UpdateHungry(IconItem icon)
     {
         // Only edible items count. Food lowers hunger, while AquaItem lowers the thirst meter.
-        EdibleItem itemInHand = icon.Item as EdibleItem;
-        if (itemInHand != null)
+        EdibleItem edible = icon.Item as EdibleItem;
+        if (edible != null)
         {
-            if (itemInHand is FoodItem)
+            if (edible is FoodItem)
             {
-                hungryLevel.Eat(itemInHand.Calories);
+                hungryLevel.Eat(edible.Calories);
             }
-            else if (itemInHand is AquaItem)
+            else if (edible is AquaItem)
             {
-                thirstyLevel.Eat(itemInHand.Calories);
+                thirstyLevel.Eat(edible.Calories);
             }
         }
     }

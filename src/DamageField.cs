@@ -35,9 +35,9 @@ public class DamageField : MonoBehaviour
         {
             trigger.isTrigger = true;
         }
-        if(gameObject.layer != 2)
+        if(gameObject.layer != LayerHelper.IGNORERAYCAST)
         {
-            gameObject.layer = 2;
+            gameObject.layer = LayerHelper.IGNORERAYCAST;
         }
     }
     // Use this for initialization
@@ -67,7 +67,7 @@ public class DamageField : MonoBehaviour
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-        if(other.gameObject.layer == 30)
+        if(other.gameObject.layer == LayerHelper.PLAYERLAYER)
         {
             Player player = other.GetComponent<Player>();
 
@@ -85,7 +85,7 @@ public class DamageField : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.layer == 30)
+        if (other.gameObject.layer == LayerHelper.PLAYERLAYER)
         {
             Player player = other.GetComponent<Player>();
 

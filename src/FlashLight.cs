@@ -190,7 +190,7 @@ public class FlashLight : MonoBehaviour
                 {
                     // Each toggle uses one flicker; intensity only drops on the off half, so
                     // brightness falls about every second toggle.
-                    m_light.enabled = m_light.enabled ? false : true;
+                    m_light.enabled = !m_light.enabled;
                     if (!m_light.enabled)
                         m_light.intensity -= m_intensityStep;
                     yield return new WaitForSeconds(UnityEngine.Random.Range(0.2f, 0.5f));
